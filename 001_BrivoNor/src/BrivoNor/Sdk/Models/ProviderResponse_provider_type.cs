@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+using Microsoft.Kiota.Abstractions.Serialization;
+#nullable enable
+#pragma warning disable CS1591
+namespace BrivoNor.Sdk.Models
+{
+    // Deserialization maps the wire strings "azure" and "google" onto these members.
+    [global::System.CodeDom.Compiler.GeneratedCode("Kiota", "1.0.0")]
+    #pragma warning disable CS1591
+    public enum ProviderResponse_provider_type
+    {
+        [EnumMember(Value = "azure")]
+        Azure,
+        [EnumMember(Value = "google")]
+        Google,
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Trial selects the Trial sublevel in the level menu's progress checks.
+/// </summary>
+public enum EGameMode
+{
+    Trial = 0,
+    FullGame = 1,
+    FullGameWithOptimista = 2,
+}

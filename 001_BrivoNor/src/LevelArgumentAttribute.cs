@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Only marks classes; nothing inside the class itself reads it.
+/// </summary>
+[AttributeUsage(AttributeTargets.Class, Inherited = false)]
+public sealed class LevelArgumentAttribute : Attribute
+{
+    
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TextTranslator : MonoBehaviour
+{
+    [SerializeField] private TMPro.TextMeshProUGUI textObject; 
+    /// <summary>
+    /// Index into translations; defaults to the second entry.
+    /// </summary>
+    [SerializeField] private int currentLanguage = 1; 
+    [SerializeField] private List<string> translations = new List<string>();
+    
+    void Update()
+    {
+    }
+
+}
