@@ -168,7 +168,7 @@ public class BackendManager : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (AuthState == null)
+        if (AuthState is not SignedIn)
         {
             // Clearing on sign-out makes the next sign-in wait for a fresh download again.
             _hash = null;

@@ -1,4 +1,4 @@
-using Emotion;
+using static Emotion;
 using NaughtyAttributes;
 using UnityEngine;
 using UnityEngine.SceneManagement;

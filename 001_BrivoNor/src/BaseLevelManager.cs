@@ -37,7 +37,7 @@ public abstract class BaseLevelManager : MonoBehaviour
 
         // In normal mode the player always moves on; in other modes only if the backend counts
         // half the level as done.
-        if (SettingsManager.GameMode == GameModeType.Normal /* If we are running on Normal Mode ignore the check below */
+        if (SettingsManager.GameMode == EGameMode.Normal /* If we are running on Normal Mode ignore the check below */
             || BackendManager.Instance.IsHalfOfThisLevelDone(model) /* If we are in speedrun/challenge mode, check if user not failed */)
         {
             Debug.Log("Load Next");

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Emotion;
+using static Emotion;
 using UnityEngine;
 using UnityEngine.Video;
 

@@ -1,4 +1,3 @@
-using Eco.Rewild;
 using Torranor.OIDC;
 using LitMotion;
 using LitMotion.Extensions;
@@ -12,7 +11,6 @@ using TranslationSupport;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using UnityUtils;
 
 /// <summary>
 /// Plays the intro picked for the next scene, shows its subtitles, and then shows an optional
@@ -270,7 +268,7 @@ public class IntroManager : MonoBehaviour
             return false;
         }
 
-        if (_currentIntroVideo.levelCode != ELevelCode.Unknown)
+        if (_currentIntroVideo.levelCode != ELevelCode.None)
         {
             // In Trial mode the check uses the Trial sublevel, whatever sublevel the entry has.
             if (!BackendManager.Instance.IsLevelDone(_currentIntroVideo.levelCode, SettingsManager.GameMode == EGameMode.Trial ? ESubLevelCode.Trial : _currentIntroVideo.subLevelCode))

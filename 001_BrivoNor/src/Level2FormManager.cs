@@ -45,7 +45,7 @@ public class Level2FormManager : BaseLevelManager
         _answerTime = DateTime.Now;
         // Study mode submits at once with no feedback; other modes show the comparison first and
         // wait for Continue.
-        if (SettingsManager.GameMode == GameMode.Study)
+        if (SettingsManager.GameMode == EGameMode.Study)
         {
             SendDataToFirebaseAndLoadNextScene();
         }

@@ -254,7 +254,7 @@ public class Level3IntroManager : BaseLevelManager
         // The interval keeps running while this flag is set. Only the thought itself is skipped.
         if (!_disableSoundInstantiation)
         {
-            CharacterThoughtManager.PlayRandomNegativeThought(GetSoundVolume(), ignorePlayTime: true);
+            CharacterThoughtManager.PlayRandomNegativeThought(GetSoundVolume(), withSubtitles: true);
         }
 
         // Schedules itself again, so random thoughts repeat for as long as this object runs

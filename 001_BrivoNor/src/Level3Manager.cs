@@ -2,10 +2,8 @@
 
 using System.Collections;
 using System.Collections.Generic;
-using Constants;
 using Firebase;
 using NaughtyAttributes;
-using UI;
 using UnityEngine;
 
 #endregion

@@ -14,8 +14,8 @@ public class LevelInitializer : MonoBehaviour
     {
         StaticLevelSwitching.CurrentLevelCode = _level;
         // The sublevel set in the scene is used only in Development mode; every other mode always
-        // starts at Sublevel_1.
-        StaticLevelSwitching.CurrentSublevelCode = SettingsManager.GameMode == EGameMode.Development ? _sublevel : ESubLevelCode.Sublevel_1;
+        // starts at SubLevel1.
+        StaticLevelSwitching.CurrentSublevelCode = SettingsManager.GameMode == EGameMode.Development ? _sublevel : ESubLevelCode.SubLevel1;
         StaticLevelSwitching.CurrentLevelStartTime = DateTime.Now;
         
         SoundManager.Instance.PlayGlobalSound("music", true);

@@ -132,8 +132,8 @@ public class SettingsManager : MonoBehaviour
 
     public void SwitchCameraMode()
     {
-        // Any mode other than RotatingCamera switches to RotatingCamera.
-        CameraMode = (CameraMode == ECameraMode.RotatingCamera) ? ECameraMode.StaticCamera : ECameraMode.RotatingCamera;
+        // Any mode other than FreeCameraMovement switches to FreeCameraMovement.
+        CameraMode = (CameraMode == ECameraMode.FreeCameraMovement) ? ECameraMode.StaticCamera : ECameraMode.FreeCameraMovement;
         RefreshSettings();
     }
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Audio;
 
-using Utils;
-
 [System.Serializable]
 public class Sound
 {

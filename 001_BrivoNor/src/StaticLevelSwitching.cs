@@ -17,7 +17,7 @@ public class StaticLevelSwitching
 
     public static LevelScene CurrentScene { get; private set; }
 
-    public static IReadOnlyList<ScriptableObject> CurrentArguments => CurrentScene?.Arguments ?? Array.Empty<ScriptableObject>();
+    public static IReadOnlyList<ScriptableObject> CurrentArguments => (IReadOnlyList<ScriptableObject>)CurrentScene?.Arguments ?? Array.Empty<ScriptableObject>();
 
     public static T GetArgument<T>() where T : ScriptableObject
     {

@@ -27,7 +27,7 @@ public class TaskFeedback : MonoBehaviour
     private void Start()
     {
         // In Control mode, all feedback objects are hidden and every later update returns early.
-        if (SettingsManager.GameMode == GameMode.Control)
+        if (SettingsManager.GameMode == EGameMode.Control)
         {
             foreach (GameObject feedbackObject in allFeedbackObjects)
             {
@@ -78,7 +78,7 @@ public class TaskFeedback : MonoBehaviour
 
     public void UpdateScore(int newScore)
     {
-        if (SettingsManager.GameMode == GameMode.Control)
+        if (SettingsManager.GameMode == EGameMode.Control)
         {
             return;
         }
@@ -100,7 +100,7 @@ public class TaskFeedback : MonoBehaviour
 
     public void ShowTaskFeedback(bool correct, int taskScore, bool playSound = true)
     {
-        if (SettingsManager.GameMode == GameMode.Control)
+        if (SettingsManager.GameMode == EGameMode.Control)
         {
             return;
         }

@@ -346,8 +346,8 @@ public sealed class UnityWebRequestAdapter : IRequestAdapter
             type == typeof(Guid) ? node.GetGuidValue() :
             type == typeof(DateTimeOffset) ? node.GetDateTimeOffsetValue() :
             type == typeof(TimeSpan) ? node.GetTimeSpanValue() :
-            type == typeof(Date) ? node.GetDateValue() :
-            type == typeof(Time) ? node.GetTimeValue() :
+            type == typeof(Microsoft.Kiota.Abstractions.Date) ? node.GetDateValue() :
+            type == typeof(Microsoft.Kiota.Abstractions.Time) ? node.GetTimeValue() :
             type == typeof(byte[]) ? node.GetByteArrayValue() :
             throw new NotSupportedException($"Unsupported primitive response type: {typeof(T)}.");
         // A null node value becomes default, so a non-nullable int result reads as 0.

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace Torranor.CalendarScheduler
 {
@@ -102,8 +103,18 @@ namespace Torranor.CalendarScheduler
     {
         public static ICalendarScheduler CreatePlatformScheduler()
         {
-            // Always returns the unsupported scheduler.
-            return new UnsupportedCalendarScheduler();
+            // The running platform's scheduler; any other platform gets the unsupported one.
+            switch (Application.platform)
+            {
+                case RuntimePlatform.Android:
+                    return new AndroidCalendarScheduler();
+                case RuntimePlatform.IPhonePlayer:
+                    return new IOSCalendarScheduler();
+                case RuntimePlatform.WebGLPlayer:
+                    return new WebGLCalendarScheduler();
+                default:
+                    return new UnsupportedCalendarScheduler();
+            }
         }
     }
 }

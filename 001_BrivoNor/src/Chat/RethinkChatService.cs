@@ -32,10 +32,10 @@ namespace Chat
         /// <param name="openingPrompt">The prompt that requests the AI's greeting, marked as coming from the player.</param>
         public RethinkChatService(int level, string results, string openingPrompt)
         {
-            // Language index 1 is Romanian; every other index is sent as English.
+            // Language index 1 is English, as in TranslationManager.LanguageCode; every other index is sent as Romanian.
             var language = TranslationManager.Instance != null && TranslationManager.Instance.LanguageIndex == 1
-                ? ELanguage.Romanian
-                : ELanguage.English;
+                ? ELanguage.English
+                : ELanguage.Romanian;
             Debug.Log($"RethinkChatService started with language {language}");
             _level = level;
             _language = language == ELanguage.English ? "en" : "ro";
@@ -102,7 +102,7 @@ namespace Chat
                     int status = ex.ResponseStatusCode;
                     unconfigured = status == 401 || status == 403;
                 }
-                return ChatResult.Failed(unconfigured ? ChatFailure.NotConfigured : ChatFailure.Request);
+                return ChatResult.Failed(unconfigured ? ChatFailure.NotConfigured : ChatFailure.RequestFailed);
             }
         }
 

@@ -29,14 +29,14 @@ namespace Firebase
         {
             Platform = Utils.GetPlatformName();
             ClientVersion = Application.version;
-            // Before any level has started (Level0), the start time falls back to now, giving a
+            // Before any level has started (None), the start time falls back to now, giving a
             // zero-length duration.
-            TimeStart = StaticLevelSwitching.CurrentLevelCode != StaticLevelSwitching.StateLevel.Level0
+            TimeStart = StaticLevelSwitching.CurrentLevelCode != ELevelCode.None
                 ? StaticLevelSwitching.CurrentLevelStartTime
                 : DateTime.Now;
             TimeEnd = DateTime.Now;
-            // Level0 is written as a fixed string rather than through the enum's ToString.
-            CodeLevel = StaticLevelSwitching.CurrentLevelCode != StaticLevelSwitching.StateLevel.Level0
+            // No level (None) is written as the fixed string "Level0" rather than through the enum's ToString.
+            CodeLevel = StaticLevelSwitching.CurrentLevelCode != ELevelCode.None
                 ? StaticLevelSwitching.CurrentLevelCode.ToString()
                 : "Level0";
             CodeSubLevel = StaticLevelSwitching.CurrentSublevelCode.ToString();

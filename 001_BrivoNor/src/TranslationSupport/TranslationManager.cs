@@ -54,6 +54,8 @@ namespace TranslationSupport
         private void Awake()
         {
             _instance = this;
+            // The serialized index is the language the manager starts with.
+            _currentLanguageIndex = _languageIndexToSet;
 
             // Every text asset under Resources/Localization is merged; a key repeated in a later
             // file overwrites the earlier value.

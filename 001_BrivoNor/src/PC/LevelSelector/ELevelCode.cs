@@ -178,7 +178,8 @@ namespace PC.LevelSelector
 
         public void ChangeAvatar(int avatarIndex)
         {
-           
+            SettingsManager.AvatarId = avatarIndex;
+            UpdateAvatar(avatarIndex);
         }
 
         private void UpdateAvatar(int avatarId)

@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Player.Scenes;
+using Servers;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    /// <summary>The game's four server addresses (BackendManager's URL fields).</summary>
+    public sealed record Endpoints(string Auth, string Api, string Ai, string Localization)
+    {
+        public static Endpoints Of(StandInServer servers) => new Endpoints(servers.AuthUrl, servers.ApiUrl, servers.AiUrl, servers.LocalizationUrl);
+    }
+
+    /// <summary>
+    /// What the Unity player does: boots the engine with the game and its content, runs the frames (in real time, or
+    /// on a fixed step for tests), and is the screen and the input devices.
+    /// </summary>
+    public sealed class PlayerHost : IDisposable
+    {
+        private const double RealFrame = 1.0 / 60.0;
+        private readonly float _fixedStep;
+        private readonly Stopwatch _clock = Stopwatch.StartNew();
+        private double _last;
+
+        private PlayerHost(float fixedStep) => _fixedStep = fixedStep;
+
+        public static PlayerHost Start(StandInServer servers, float fixedStep = 0f, string dataPath = null)
+        {
+            return Start(Endpoints.Of(servers), fixedStep, dataPath);
+        }
+
+        /// <summary>Boots the engine (SystemsInitializer instantiates "Systems") and opens the register room.</summary>
+        public static PlayerHost Start(Endpoints urls, float fixedStep = 0f, string dataPath = null)
+        {
+            EngineHost.Reset();
+            if (dataPath != null) EngineHost.PersistentDataPath = dataPath;
+            Content.Register(urls);
+            EngineHost.Boot(typeof(BackendManager).Assembly);
+            // The input module: pointer clicks and the selection reach the UI through it.
+            var eventSystem = new GameObject("EventSystem");
+            eventSystem.AddComponent<EventSystem>();
+            UnityEngine.Object.DontDestroyOnLoad(eventSystem);
+            EngineHost.LoadFirstScene(Content.RegisterRoom);
+            return new PlayerHost(fixedStep);
+        }
+
+        public void Dispose() => EngineHost.Reset();
+
+        /// <summary>One frame: the fixed step, or the real time since the last frame (at most 60 frames a second).</summary>
+        public void Step()
+        {
+            if (_fixedStep > 0f)
+            {
+                EngineHost.Step(_fixedStep);
+                // Lets the servers and the transfers on other threads answer between frames.
+                Thread.Sleep(1);
+                return;
+            }
+            double wait = _last + RealFrame - _clock.Elapsed.TotalSeconds;
+            if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
+            double now = _clock.Elapsed.TotalSeconds;
+            EngineHost.Step((float)Math.Min(now - _last, 0.1));
+            _last = now;
+        }
+
+        /// <summary>Frames for this many seconds.</summary>
+        public void Run(float seconds)
+        {
+            double end = _clock.Elapsed.TotalSeconds + seconds;
+            for (int i = 0; _fixedStep > 0f ? i < Math.Round(seconds / _fixedStep) : _clock.Elapsed.TotalSeconds < end; i++) Step();
+        }
+
+        /// <summary>Frames until done() holds; a TimeoutException after this many seconds of real time.</summary>
+        public void RunUntil(Func<bool> done, float seconds = 15f)
+        {
+            double end = _clock.Elapsed.TotalSeconds + seconds;
+            while (!done())
+            {
+                if (_clock.Elapsed.TotalSeconds > end) throw new TimeoutException($"Not reached in {seconds} s; the screen:\n{Screen()}");
+                Step();
+            }
+        }
+
+        /// <summary>Runs one typed line; false for quit.</summary>
+        public bool Execute(string line)
+        {
+            var parts = line.Trim().Split(' ', 2);
+            string rest = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0].ToLowerInvariant())
+            {
+                case "": return true;
+                case "click": Click(rest); return true;
+                case "type": Type(rest); return true;
+                case "key": Key(rest); return true;
+                case "wait": Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
+                case "quit": return false;
+                default: throw new ArgumentException("Lines: click <object> [value], type <text>, key <KeyCode or Map/Action>, wait <seconds>, quit");
+            }
+        }
+
+        /// <summary>A pointer click on a UI control (on a slider, at the value given), or on a world object through PCInteractor.</summary>
+        public void Click(string name, float? value = null)
+        {
+            var target = Find(name);
+            int space = name.LastIndexOf(' ');
+            if (target == null && value == null && space > 0
+                && float.TryParse(name.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float parsed))
+            {
+                target = Find(name.Substring(0, space));
+                value = parsed;
+            }
+            if (target == null) throw new ArgumentException($"No '{name}' on the screen.");
+            if (target.GetComponent<Slider>() is Slider slider && value.HasValue)
+            {
+                if (EventSystem.IsPointerReachable(target) && slider.IsInteractable()) slider.value = value.Value;
+            }
+            else if (ExecuteEvents.GetEventHandler<IPointerClickHandler>(target) != null) EventSystem.current.Click(target);
+            else if (target.GetComponent<Interactable>() != null) ClickWorld(target.transform);
+            else throw new ArgumentException($"'{name}' cannot be clicked.");
+            Step();
+        }
+
+        /// <summary>Types into the focused input field, or into the only one on the screen.</summary>
+        public void Type(string text)
+        {
+            var field = FocusedField();
+            if (field == null)
+            {
+                var shown = UnityEngine.Object.FindObjectsOfType<TMP_InputField>().Where(f => f.IsActive()).ToList();
+                if (shown.Count != 1) throw new ArgumentException(shown.Count == 0 ? "No input field on the screen." : "Click the input field first.");
+                field = shown[0];
+                EventSystem.current.Click(field.gameObject);
+            }
+            field.Type(text);
+            Step();
+        }
+
+        /// <summary>Presses and releases a key (Return also submits the focused field; 1-9 are the digit keys) or an
+        /// action of MainInputActions, e.g. XRLeftController/Menu.</summary>
+        public void Key(string name)
+        {
+            if (name.Length == 1 && char.IsDigit(name[0])) name = "Alpha" + name;
+            if (!char.IsDigit(name[0]) && Enum.TryParse(name, true, out KeyCode key))
+            {
+                if (key == KeyCode.Return) FocusedField()?.Submit();
+                InputFeed.SetKey(key, true);
+                Step();
+                InputFeed.SetKey(key, false);
+            }
+            else
+            {
+                var action = name.Contains('/') ? InputManager.Instance.InputActions.asset.FindAction(name) : null;
+                if (action == null) throw new ArgumentException($"No key or action '{name}'.");
+                InputActionFeed.Press(action);
+                Step();
+                InputActionFeed.Release(action);
+            }
+            Step();
+        }
+
+        /// <summary>The texts and controls now visible, in hierarchy order, under the scene's name.</summary>
+        public string Screen()
+        {
+            var screen = new StringBuilder($"== {SceneManager.GetActiveScene().name} ==\n");
+            foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Describe(root, screen);
+            return screen.ToString();
+        }
+
+        private static void Describe(Transform t, StringBuilder screen)
+        {
+            if (Control(t.gameObject) is string control)
+            {
+                var inside = t.GetComponentsInChildren<Transform>().Skip(1).Select(c => Shown(c.gameObject)).Where(s => s != null);
+                screen.AppendLine(string.Join(" ", inside.Prepend(control)));
+                return;
+            }
+            if (Shown(t.gameObject) is string shown) screen.AppendLine($"{Name(t.gameObject)}: {shown}");
+            foreach (Transform child in t) Describe(child, screen);
+        }
+
+        /// <summary>A control as [Name] with its state; a world object that can be clicked as &lt;Name&gt;.</summary>
+        private static string Control(GameObject go)
+        {
+            string name = $"[{Name(go)}]";
+            if (go.GetComponent<TMP_InputField>() is TMP_InputField field && field.IsActive())
+                return $"{name} \"{field.text}\"{(field.isFocused ? " (typing)" : "")}{Disabled(field)}";
+            if (go.GetComponent<Slider>() is Slider slider && slider.IsActive())
+                return $"{name} {Number(slider.value)} ({Number(slider.minValue)}..{Number(slider.maxValue)}){Disabled(slider)}";
+            if (go.GetComponent<Toggle>() is Toggle toggle && toggle.IsActive())
+                return $"{name} {(toggle.isOn ? "on" : "off")}{Disabled(toggle)}";
+            if (go.GetComponent<Button>() is Button button && button.IsActive()) return name + Disabled(button);
+            if (go.GetComponents<MonoBehaviour>().FirstOrDefault(b => b is IPointerClickHandler) is MonoBehaviour clickable)
+                return name + (clickable.enabled ? "" : " (disabled)");
+            return go.GetComponent<Interactable>() is Interactable thing && thing.isActiveAndEnabled ? $"<{Name(go)}>" : null;
+        }
+
+        /// <summary>A shown text, or a shown image's sprite (the stand-in for its art) in parentheses.</summary>
+        private static string Shown(GameObject go)
+        {
+            if (go.GetComponent<TMP_Text>() is TMP_Text text && text.IsShown && !string.IsNullOrWhiteSpace(text.text)) return text.text.Replace('\n', ' ');
+            return go.GetComponent<Image>() is Image image && image.IsShown && image.sprite != null ? $"({image.sprite.name})" : null;
+        }
+
+        private static string Disabled(Selectable selectable) => selectable.IsInteractable() ? "" : " (disabled)";
+
+        private static string Number(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
+
+        private static string Name(GameObject go) => go.name.Replace("(Clone)", "");
+
+        /// <summary>The visible object of that name, a control before anything else.</summary>
+        private static GameObject Find(string name)
+        {
+            var named = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => Name(go) == name).ToList();
+            return named.FirstOrDefault(go => Control(go) != null) ?? named.FirstOrDefault();
+        }
+
+        private static TMP_InputField FocusedField()
+        {
+            var selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            var field = selected != null ? selected.GetComponent<TMP_InputField>() : null;
+            return field != null && field.isFocused ? field : null;
+        }
+
+        /// <summary>Points at the object as a person would (the mouse in the static camera mode, the view otherwise) and clicks.</summary>
+        private void ClickWorld(Transform target)
+        {
+            var camera = Camera.main;
+            if (Cursor.lockState == CursorLockMode.Locked)
+            {
+                camera.transform.LookAt(target);
+            }
+            else
+            {
+                Vector3 local = Quaternion.Inverse(camera.transform.rotation) * (target.position - camera.transform.position);
+                float tanHalf = (float)Math.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+                float aspect = (float)UnityEngine.Screen.width / UnityEngine.Screen.height;
+                InputFeed.MousePosition = new Vector2((local.x / local.z / (tanHalf * aspect) + 1f) * 0.5f * UnityEngine.Screen.width,
+                    (local.y / local.z / tanHalf + 1f) * 0.5f * UnityEngine.Screen.height);
+            }
+            InputFeed.SetMouseButton(0, true);
+            Step();
+            InputFeed.SetMouseButton(0, false);
+        }
+
+        /// <summary>
+        /// dotnet run --project player [-- authUrl apiUrl aiUrl localizationUrl]: without the four URLs the stand-in servers
+        /// start in-process on their configured port. Prints the screen, then runs the typed lines.
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            using var servers = args.Length == 4 ? null : StandInServers.Start(Servers.Settings.Load().Port);
+            using var game = Start(servers != null ? Endpoints.Of(servers) : new Endpoints(args[0], args[1], args[2], args[3]));
+            var lines = new BlockingCollection<string>();
+            new Thread(() =>
+            {
+                for (string line; (line = Console.ReadLine()) != null;) lines.Add(line);
+                lines.CompleteAdding();
+            }) { IsBackground = true }.Start();
+            Console.Write(game.Screen());
+            while (!EngineHost.QuitRequested && !lines.IsCompleted)
+            {
+                if (!lines.TryTake(out string line))
+                {
+                    game.Step();
+                    continue;
+                }
+                try
+                {
+                    if (!game.Execute(line)) break;
+                }
+                catch (Exception e) when (e is ArgumentException || e is FormatException)
+                {
+                    Console.WriteLine(e.Message);
+                }
+                // What the line set going shows after a moment, as on a screen.
+                game.Run(0.3f);
+                Console.Write(game.Screen());
+            }
+        }
+    }
+}

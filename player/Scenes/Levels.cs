@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Player.Scenes
+{
+    /// <summary>
+    /// The four levels: their scene names in play order (the same for the three game modes), their scores, and
+    /// what every level scene holds (its LevelInitializer, sounds, fade and pause).
+    /// </summary>
+    internal static class Levels
+    {
+        private static readonly string[][] SceneNames =
+        {
+            new[] { "Level1" },
+            new[] { "Level2Butterflies", "Level2Form", "Level2Dandelion" },
+            new[] { "Level3Intro", "Level3" },
+            new[] { "Level4" },
+        };
+
+        /// <summary>MaxScore and RecommendedScore of each level.</summary>
+        private static readonly (float max, float recommended)[] ScoreLimits = { (300, 200), (750, 500), (500, 300), (300, 200) };
+
+        public static LevelData Data(IEnumerable<string> scenes)
+        {
+            var data = ScriptableObject.CreateInstance<LevelData>();
+            data.Scenes = scenes.Select(name => new LevelScene(Content.Tag(name))).ToArray();
+            return data;
+        }
+
+        /// <summary>Each level's scenes, then back to the level selector.</summary>
+        public static GameModeLevels[] Modes()
+        {
+            return new[] { EGameMode.Trial, EGameMode.FullGame, EGameMode.FullGameWithOptimista }.Select(mode =>
+            {
+                var levels = ScriptableObject.CreateInstance<GameModeLevels>();
+                levels.GameMode = mode;
+                levels.PerLevelData = SceneNames.Select(names => Data(names.Append(Content.LevelSelector))).ToList();
+                return levels;
+            }).ToArray();
+        }
+
+        /// <summary>A level's results carry SubLevel1 outside Development mode, and Trial in the trial checks.</summary>
+        public static LevelsScoreManager.LevelData[] Scores()
+        {
+            return ScoreLimits.SelectMany((limit, i) => new[] { ESubLevelCode.SubLevel1, ESubLevelCode.Trial }.Select(sublevel =>
+                new LevelsScoreManager.LevelData
+                {
+                    LevelCode = (ELevelCode)(i + 1), SubLevelCode = sublevel, MaxScore = limit.max, RecommendedScore = limit.recommended
+                })).ToArray();
+        }
+
+        public static void Register()
+        {
+            for (int i = 0; i < SceneNames.Length; i++)
+            {
+                var level = (ELevelCode)(i + 1);
+                foreach (var name in SceneNames[i])
+                {
+                    EngineHost.RegisterScene(name, () => Base(level));
+                }
+            }
+        }
+
+        /// <summary>What every level scene holds; Escape (or the left Menu button) leads back to the level selector.</summary>
+        public static Transform Base(ELevelCode level)
+        {
+            var canvas = Ui.Canvas();
+            Ui.Set(Ui.Add<LevelInitializer>("LevelInitializer"), ("_level", level), ("_sublevel", ESubLevelCode.SubLevel1));
+            Ui.Sounds("music", "click");
+            Ui.Fade(canvas);
+            Ui.Pause(canvas);
+            return canvas;
+        }
+    }
+}

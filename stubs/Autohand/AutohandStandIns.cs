@@ -1,0 +1,77 @@
+// Stand-in for the Autohand VR interaction package (Autohand): called members only, pressed by the host.
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Autohand
+{
+    public class Hand : MonoBehaviour
+    {
+    }
+
+    public class Grabbable : MonoBehaviour
+    {
+    }
+
+    public class PlacePoint : MonoBehaviour
+    {
+    }
+
+    public class Stabber : MonoBehaviour
+    {
+    }
+
+    public class Stabbable : MonoBehaviour
+    {
+    }
+
+    /// <summary>The player's body: it is moved and turned as a whole, standing upright.</summary>
+    public class AutoHandPlayer : MonoBehaviour
+    {
+        public void SetPosition(Vector3 position) => transform.position = position;
+
+        public void SetRotation(Quaternion rotation) => transform.rotation = Quaternion.Euler(0f, rotation.eulerAngles.y, 0f);
+    }
+
+    /// <summary>
+    /// A button a hand pushes in; it stays in until ReleaseButton. A hand cannot reach it while its
+    /// collider, object or component is off.
+    /// </summary>
+    public class HandTouchButton : MonoBehaviour
+    {
+        public UnityEvent pressed = new UnityEvent();
+        public UnityEvent unpressed = new UnityEvent();
+
+        public bool Pressed { get; private set; }
+
+        /// <summary>A hand touching the button (the host's side).</summary>
+        public void PressButton()
+        {
+            var touchCollider = GetComponent<Collider>();
+            if (Pressed || !isActiveAndEnabled || (touchCollider != null && !touchCollider.enabled))
+                return;
+
+            Pressed = true;
+            pressed.Invoke();
+        }
+
+        public void ReleaseButton()
+        {
+            if (!Pressed)
+                return;
+
+            Pressed = false;
+            unpressed.Invoke();
+        }
+    }
+}
+
+namespace Autohand.Demo
+{
+    public class Smasher : MonoBehaviour
+    {
+    }
+
+    public class Smash : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Audio namespace (imported by SoundManager.cs; nothing of it is called).
+namespace UnityEngine.Audio
+{
+    public class AudioMixerGroup : Object
+    {
+    }
+}
