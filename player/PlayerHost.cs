@@ -179,9 +179,10 @@ namespace Player
 
         private static void Describe(Transform t, StringBuilder screen)
         {
+            if (!t.gameObject.activeInHierarchy) return;
             if (Control(t.gameObject) is string control)
             {
-                var inside = t.GetComponentsInChildren<Transform>().Skip(1).Select(c => Shown(c.gameObject)).Where(s => s != null);
+                var inside = t.GetComponentsInChildren<Transform>().Select(c => Shown(c.gameObject)).Where(s => s != null);
                 screen.AppendLine(string.Join(" ", inside.Prepend(control)));
                 return;
             }
@@ -194,7 +195,7 @@ namespace Player
         {
             string name = $"[{Name(go)}]";
             if (go.GetComponent<TMP_InputField>() is TMP_InputField field && field.IsActive())
-                return $"{name} \"{field.text}\"{(field.isFocused ? " (typing)" : "")}{Disabled(field)}";
+                return name + (field.isFocused ? " (typing)" : "") + Disabled(field);
             if (go.GetComponent<Slider>() is Slider slider && slider.IsActive())
                 return $"{name} {Number(slider.value)} ({Number(slider.minValue)}..{Number(slider.maxValue)}){Disabled(slider)}";
             if (go.GetComponent<Toggle>() is Toggle toggle && toggle.IsActive())
@@ -267,6 +268,7 @@ namespace Player
                 for (string line; (line = Console.ReadLine()) != null;) lines.Add(line);
                 lines.CompleteAdding();
             }) { IsBackground = true }.Start();
+            game.Run(0.3f);
             Console.Write(game.Screen());
             while (!EngineHost.QuitRequested && !lines.IsCompleted)
             {

@@ -17,6 +17,8 @@ namespace Player.Scenes
     {
         public static void Build()
         {
+            // Before the level selector, which starts its music in Start.
+            Ui.Sounds("Main Music", "Credits Music", "Hover", "click");
             var canvas = Ui.Canvas();
             var selector = Ui.Add<LevelSelector>("LevelSelector", canvas);
             var email = Ui.Text(canvas, "Email");
@@ -59,7 +61,6 @@ namespace Player.Scenes
                 ("_avatars", avatars), ("_levelButtons", buttons.ToArray()), ("_levelFogClouds", fog), ("_levelLocks", locks), ("_levelStars", stars));
 
             Chat(canvas, levelScreen.gameObject);
-            Ui.Sounds("Main Music", "Credits Music", "Hover", "click");
             Ui.Pause(canvas);
             Ui.Text(canvas, "FPS").gameObject.AddComponent<FPS>();
             Ui.Fade(canvas);

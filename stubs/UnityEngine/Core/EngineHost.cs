@@ -203,6 +203,13 @@ namespace UnityEngine
             InputFeed.Reset();
             PlayerPrefs.Unload();
             Application.ResetEvents();
+            // The other stand-ins' statics, as a new run of the player has them.
+            LitMotion.Motion._running.Clear();
+            Physics.gravity = new Vector3(0f, -9.81f, 0f);
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = true;
+            XR.XRSettings.enabled = false;
+            Rendering.Universal.UniversalRenderPipeline.asset.renderScale = 1f;
         }
 
         private static IEnumerable<Type> TypesOf(Assembly assembly)

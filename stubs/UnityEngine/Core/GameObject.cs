@@ -118,6 +118,7 @@ namespace UnityEngine
             try
             {
                 var component = (Component)Activator.CreateInstance(type, true);
+                SerializedCopy.FillDefaults(component);
                 component._gameObject = this;
                 _components.Add(component);
                 return component;

@@ -202,6 +202,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            SerializedCopy.FillDefaults(instance);
             instance.name = "";
             instance.Awaken();
             return instance;
@@ -242,6 +243,27 @@ namespace UnityEngine
                 field.SetValue(target, CopyValue(field.GetValue(source), map));
             }
             (target as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+        }
+
+        /// <summary>
+        /// What Unity's serializer gives a new component or asset: null serialized fields of game types
+        /// become "" (strings), empty arrays and lists, and new [Serializable] class instances (UnityEvents too).
+        /// </summary>
+        internal static void FillDefaults(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (var field in FieldsOf(target.GetType()))
+            {
+                Type t = field.FieldType;
+                if (field.DeclaringType.Assembly == Engine || field.GetValue(target) != null || typeof(Object).IsAssignableFrom(t)) continue;
+                object value = t == typeof(string) ? ""
+                    : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0)
+                    : t.IsClass && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                        ? Activator.CreateInstance(t, true) : null;
+                if (value == null) continue;
+                if (!(value is string) && !t.IsArray && !(value is IList)) FillDefaults(value, depth + 1);
+                field.SetValue(target, value);
+            }
         }
 
         private static FieldInfo[] FieldsOf(Type type)

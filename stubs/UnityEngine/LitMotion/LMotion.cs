@@ -72,7 +72,7 @@ namespace LitMotion
     /// </summary>
     internal sealed class Motion
     {
-        private static readonly List<Motion> _running = new List<Motion>();
+        internal static readonly List<Motion> _running = new List<Motion>();
         private static bool _hooked;
 
         private readonly float _duration;

@@ -8,7 +8,7 @@ namespace UnityEngine
         public static Shader Find(string name) => new Shader { name = name };
     }
 
-    /// <summary>A blank placeholder (LevelSelectorSkyboxManager only lists them).</summary>
+    /// <summary>A blank placeholder (LevelSelectorSkyboxManager blends the skybox material between them).</summary>
     public class Cubemap : Texture
     {
     }
@@ -17,6 +17,7 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
         private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+        private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
 
         public Material(Shader shader)
         {
@@ -30,6 +31,7 @@ namespace UnityEngine
             name = source.name;
             _colors = new Dictionary<string, Color>(source._colors);
             _floats = new Dictionary<string, float>(source._floats);
+            _textures = new Dictionary<string, Texture>(source._textures);
         }
 
         public Shader shader { get; set; }
@@ -47,5 +49,9 @@ namespace UnityEngine
         public float GetFloat(string name) => _floats.TryGetValue(name, out var value) ? value : 0f;
 
         public void SetFloat(string name, float value) => _floats[name] = value;
+
+        public Texture GetTexture(string name) => _textures.TryGetValue(name, out var value) ? value : null;
+
+        public void SetTexture(string name, Texture value) => _textures[name] = value;
     }
 }
