@@ -13,6 +13,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.Video;
+using UnityEngine.XR;
 
 namespace Player
 {
@@ -103,11 +105,19 @@ namespace Player
                 case "click": Click(rest); return true;
                 case "type": Type(rest); return true;
                 case "key": Key(rest); return true;
+                case "hold": Hold(Before(rest), float.Parse(After(rest), CultureInfo.InvariantCulture)); return true;
+                case "drag": Drag(Before(rest), After(rest)); return true;
                 case "wait": Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
                 case "quit": return false;
-                default: throw new ArgumentException("Lines: click <object> [value], type <text>, key <KeyCode or Map/Action>, wait <seconds>, quit");
+                default: throw new ArgumentException("Lines: click <object> [value], type <text>, key <KeyCode or Map/Action>, "
+                    + "hold <key, Map/Action or object> <seconds>, drag <object> <object, up or down>, wait <seconds>, quit");
             }
         }
+
+        private static string Before(string line) =>
+            line.LastIndexOf(' ') is int space && space > 0 ? line.Substring(0, space) : throw new ArgumentException("Two words expected.");
+
+        private static string After(string line) => line.Substring(line.LastIndexOf(' ') + 1);
 
         /// <summary>A pointer click on a UI control (on a slider, at the value given), or on a world object through PCInteractor.</summary>
         public void Click(string name, float? value = null)
@@ -126,7 +136,8 @@ namespace Player
                 if (EventSystem.IsPointerReachable(target) && slider.IsInteractable()) slider.value = value.Value;
             }
             else if (ExecuteEvents.GetEventHandler<IPointerClickHandler>(target) != null) EventSystem.current.Click(target);
-            else if (target.GetComponent<Interactable>() != null) ClickWorld(target.transform);
+            else if (target.GetComponentInParent<Autohand.HandTouchButton>() is Autohand.HandTouchButton touch) touch.PressButton();
+            else if (target.GetComponentInParent<Interactable>() is Interactable thing) ClickWorld(thing.transform);
             else throw new ArgumentException($"'{name}' cannot be clicked.");
             Step();
         }
@@ -150,8 +161,7 @@ namespace Player
         /// action of MainInputActions, e.g. XRLeftController/Menu.</summary>
         public void Key(string name)
         {
-            if (name.Length == 1 && char.IsDigit(name[0])) name = "Alpha" + name;
-            if (!char.IsDigit(name[0]) && Enum.TryParse(name, true, out KeyCode key))
+            if (KeyOf(name) is KeyCode key)
             {
                 if (key == KeyCode.Return) FocusedField()?.Submit();
                 InputFeed.SetKey(key, true);
@@ -160,14 +170,77 @@ namespace Player
             }
             else
             {
-                var action = name.Contains('/') ? InputManager.Instance.InputActions.asset.FindAction(name) : null;
-                if (action == null) throw new ArgumentException($"No key or action '{name}'.");
+                var action = ActionOf(name);
                 InputActionFeed.Press(action);
                 Step();
                 InputActionFeed.Release(action);
             }
             Step();
         }
+
+        /// <summary>Holds a key (Mouse0 is the left mouse button), an action, or the pointer on a control or a world object
+        /// for that many seconds while the frames run.</summary>
+        public void Hold(string name, float seconds)
+        {
+            if (KeyOf(name) is KeyCode key)
+            {
+                InputFeed.SetKey(key, true);
+                Run(seconds);
+                InputFeed.SetKey(key, false);
+            }
+            else if (name.Contains('/'))
+            {
+                var action = ActionOf(name);
+                InputActionFeed.Press(action);
+                Run(seconds);
+                InputActionFeed.Release(action);
+            }
+            else if (Find(name) is GameObject target && ExecuteEvents.GetEventHandler<IPointerDownHandler>(target) != null
+                && EventSystem.IsPointerReachable(target))
+            {
+                var pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+                var pressed = ExecuteEvents.ExecuteHierarchy(target, pointer, ExecuteEvents.pointerDownHandler);
+                Run(seconds);
+                ExecuteEvents.Execute(pressed, pointer, ExecuteEvents.pointerUpHandler);
+            }
+            else
+            {
+                Point(World(name));
+                InputFeed.SetMouseButton(0, true);
+                Run(seconds);
+                InputFeed.SetMouseButton(0, false);
+            }
+            Step();
+        }
+
+        /// <summary>Presses the pointer on a world object, moves it onto another (or 300 pixels up or down), and lets go there.</summary>
+        public void Drag(string from, string to)
+        {
+            Point(World(from));
+            Step();
+            InputFeed.SetMouseButton(0, true);
+            Run(0.2f);
+            if (to == "up" || to == "down") InputFeed.MousePosition += new Vector2(0f, to == "up" ? 300f : -300f);
+            else Point(World(to));
+            Run(1f);
+            InputFeed.SetMouseButton(0, false);
+            Step();
+        }
+
+        /// <summary>A key by its KeyCode name (1-9 are the digit keys), or null.</summary>
+        private static KeyCode? KeyOf(string name)
+        {
+            if (name.Length == 1 && char.IsDigit(name[0])) name = "Alpha" + name;
+            return name.Length > 0 && !char.IsDigit(name[0]) && Enum.TryParse(name, true, out KeyCode key) ? key : null;
+        }
+
+        /// <summary>An action of MainInputActions by its Map/Action path, e.g. XRLeftController/Menu.</summary>
+        private static InputAction ActionOf(string name) =>
+            (name.Contains('/') ? InputManager.Instance.InputActions.asset.FindAction(name) : null) ?? throw new ArgumentException($"No key or action '{name}'.");
+
+        /// <summary>The world object (an Interactable) of that name or label.</summary>
+        private static Transform World(string name) => Find(name)?.GetComponentInParent<Interactable>() is Interactable thing
+            ? thing.transform : throw new ArgumentException($"No '{name}' in the world on the screen.");
 
         /// <summary>The texts and controls now visible, in hierarchy order, under the scene's name.</summary>
         public string Screen()
@@ -179,39 +252,48 @@ namespace Player
 
         private static void Describe(Transform t, StringBuilder screen)
         {
-            if (!t.gameObject.activeInHierarchy) return;
-            if (Control(t.gameObject) is string control)
+            // A disabled canvas (a closed popup or panel) shows nothing.
+            if (!t.gameObject.activeInHierarchy || t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return;
+            if (State(t.gameObject) is string state)
             {
                 var inside = t.GetComponentsInChildren<Transform>().Select(c => Shown(c.gameObject)).Where(s => s != null);
-                screen.AppendLine(string.Join(" ", inside.Prepend(control)));
+                string name = t.GetComponent<Interactable>() != null ? $"<{Name(t.gameObject)}>" : $"[{Name(t.gameObject)}]";
+                screen.AppendLine(string.Join(" ", inside.Prepend(name)) + state);
                 return;
             }
             if (Shown(t.gameObject) is string shown) screen.AppendLine($"{Name(t.gameObject)}: {shown}");
             foreach (Transform child in t) Describe(child, screen);
         }
 
-        /// <summary>A control as [Name] with its state; a world object that can be clicked as &lt;Name&gt;.</summary>
-        private static string Control(GameObject go)
+        /// <summary>A control's state ("" when there is nothing to say), or null for what is no control. Controls show as
+        /// [Name], world objects that can be clicked as &lt;Name&gt;.</summary>
+        private static string State(GameObject go)
         {
-            string name = $"[{Name(go)}]";
+            if (!EventSystem.IsPointerReachable(go) || Faded(go.transform)) return null;
             if (go.GetComponent<TMP_InputField>() is TMP_InputField field && field.IsActive())
-                return name + (field.isFocused ? " (typing)" : "") + Disabled(field);
+                return (field.isFocused ? " (typing)" : "") + Disabled(field);
             if (go.GetComponent<Slider>() is Slider slider && slider.IsActive())
-                return $"{name} {Number(slider.value)} ({Number(slider.minValue)}..{Number(slider.maxValue)}){Disabled(slider)}";
+                return $" {Number(slider.value)} ({Number(slider.minValue)}..{Number(slider.maxValue)}){Disabled(slider)}";
             if (go.GetComponent<Toggle>() is Toggle toggle && toggle.IsActive())
-                return $"{name} {(toggle.isOn ? "on" : "off")}{Disabled(toggle)}";
-            if (go.GetComponent<Button>() is Button button && button.IsActive()) return name + Disabled(button);
+                return (toggle.isOn ? " on" : " off") + Disabled(toggle);
+            if (go.GetComponent<Button>() is Button button && button.IsActive()) return Disabled(button);
             if (go.GetComponents<MonoBehaviour>().FirstOrDefault(b => b is IPointerClickHandler) is MonoBehaviour clickable)
-                return name + (clickable.enabled ? "" : " (disabled)");
-            return go.GetComponent<Interactable>() is Interactable thing && thing.isActiveAndEnabled ? $"<{Name(go)}>" : null;
+                return clickable.enabled ? "" : " (disabled)";
+            if (go.GetComponent<Autohand.HandTouchButton>() is Autohand.HandTouchButton touch && touch.isActiveAndEnabled)
+                return go.GetComponent<Collider>() is Collider touched && !touched.enabled ? " (disabled)" : "";
+            return go.GetComponent<Interactable>() is Interactable thing && thing.isActiveAndEnabled ? "" : null;
         }
 
-        /// <summary>A shown text, or a shown image's sprite (the stand-in for its art) in parentheses.</summary>
+        /// <summary>A shown text, or a shown image's sprite or a playing video's clip (the stand-ins for their art) in parentheses.</summary>
         private static string Shown(GameObject go)
         {
             if (go.GetComponent<TMP_Text>() is TMP_Text text && text.IsShown && !string.IsNullOrWhiteSpace(text.text)) return text.text.Replace('\n', ' ');
+            if (go.GetComponent<VideoPlayer>() is VideoPlayer video && video.isActiveAndEnabled && video.isPrepared && video.clip != null)
+                return $"({video.clip.name})";
             return go.GetComponent<Image>() is Image image && image.IsShown && image.sprite != null ? $"({image.sprite.name})" : null;
         }
+
+        private static bool Faded(Transform t) => t != null && (t.GetComponent<CanvasGroup>() is CanvasGroup group && group.alpha <= 0f || Faded(t.parent));
 
         private static string Disabled(Selectable selectable) => selectable.IsInteractable() ? "" : " (disabled)";
 
@@ -219,11 +301,13 @@ namespace Player
 
         private static string Name(GameObject go) => go.name.Replace("(Clone)", "");
 
-        /// <summary>The visible object of that name, a control before anything else.</summary>
+        /// <summary>The visible object of that name, a control before anything else; else what shows that text (a quiz
+        /// option or a mood wheel emotion, whose objects share one name).</summary>
         private static GameObject Find(string name)
         {
             var named = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => Name(go) == name).ToList();
-            return named.FirstOrDefault(go => Control(go) != null) ?? named.FirstOrDefault();
+            return named.FirstOrDefault(go => State(go) != null) ?? named.FirstOrDefault()
+                ?? UnityEngine.Object.FindObjectsOfType<TMP_Text>().FirstOrDefault(text => text.IsShown && text.text == name)?.gameObject;
         }
 
         private static TMP_InputField FocusedField()
@@ -233,13 +317,23 @@ namespace Player
             return field != null && field.isFocused ? field : null;
         }
 
-        /// <summary>Points at the object as a person would (the mouse in the static camera mode, the view otherwise) and clicks.</summary>
+        /// <summary>Points at the object as a person would and clicks.</summary>
         private void ClickWorld(Transform target)
+        {
+            Point(target);
+            InputFeed.SetMouseButton(0, true);
+            Step();
+            InputFeed.SetMouseButton(0, false);
+        }
+
+        /// <summary>The mouse over the object in the static camera mode; otherwise the view turned to it, the locked cursor in the middle.</summary>
+        private static void Point(Transform target)
         {
             var camera = Camera.main;
             if (Cursor.lockState == CursorLockMode.Locked)
             {
                 camera.transform.LookAt(target);
+                InputFeed.MousePosition = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
             }
             else
             {
@@ -249,19 +343,19 @@ namespace Player
                 InputFeed.MousePosition = new Vector2((local.x / local.z / (tanHalf * aspect) + 1f) * 0.5f * UnityEngine.Screen.width,
                     (local.y / local.z / tanHalf + 1f) * 0.5f * UnityEngine.Screen.height);
             }
-            InputFeed.SetMouseButton(0, true);
-            Step();
-            InputFeed.SetMouseButton(0, false);
         }
 
         /// <summary>
-        /// dotnet run --project player [-- authUrl apiUrl aiUrl localizationUrl]: without the four URLs the stand-in servers
-        /// start in-process on their configured port. Prints the screen, then runs the typed lines.
+        /// dotnet run --project player [-- [--vr] authUrl apiUrl aiUrl localizationUrl]: without the four URLs the stand-in servers
+        /// start in-process on their configured port; --vr plays with the headset (XR) on. Prints the screen, then runs the typed lines.
         /// </summary>
         public static void Main(string[] args)
         {
+            bool vr = args.Contains("--vr");
+            args = args.Where(arg => arg != "--vr").ToArray();
             using var servers = args.Length == 4 ? null : StandInServers.Start(Servers.Settings.Load().Port);
             using var game = Start(servers != null ? Endpoints.Of(servers) : new Endpoints(args[0], args[1], args[2], args[3]));
+            XRSettings.enabled = vr;
             var lines = new BlockingCollection<string>();
             new Thread(() =>
             {

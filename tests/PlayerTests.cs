@@ -44,6 +44,20 @@ public sealed class PlayerTests : IDisposable
     private static void WaitForLevelSelector(PlayerHost game) =>
         game.RunUntil(() => Scene == "LevelSelector" && game.Screen().Contains("ana.popescu@example.com"));
 
+    /// <summary>Plays a level's intro as a person would (headphones, the video, the daily challenge) into the level's first scene.</summary>
+    private static void ThroughIntro(PlayerHost game, string scene)
+    {
+        game.RunUntil(() => Scene == "Intro");
+        game.RunUntil(() =>
+        {
+            if (game.Screen().Contains("[Ready]")) game.Click("Ready");
+            return game.Screen().Contains("Challenge: ");
+        });
+        game.Run(0.5f);
+        game.Click("Close");
+        game.RunUntil(() => Scene == scene);
+    }
+
     private T Await<T>(Task<T> task)
     {
         _game.RunUntil(() => task.IsCompleted);
@@ -97,14 +111,17 @@ public sealed class PlayerTests : IDisposable
     public void J3_The_banner_shows_while_the_connection_is_lost()
     {
         var game = Start();
-        game.Run(1f);
-        var checker = InternetChecker.Instance;
-        Assert.Equal(!checker.IsConnected, game.Screen().Contains("No internet connection"));
+        // Two polls (one every 10 s), with real time for the stand-in server to answer.
+        for (int frame = 0; frame < 330; frame++)
+        {
+            game.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(InternetChecker.Instance.IsConnected);
+        Assert.DoesNotContain("No internet connection", game.Screen());
 
-        // As a failed poll leaves it.
-        checker.StopAllCoroutines();
-        typeof(InternetChecker).GetField("_isConnected", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(checker, false);
+        _servers.Dispose();
+        game.RunUntil(() => !InternetChecker.Instance.IsConnected, 30f);
         game.Step();
 
         Assert.Contains("NoConnection: No internet connection", game.Screen());
@@ -133,6 +150,7 @@ public sealed class PlayerTests : IDisposable
     public void J6_A_cached_session_skips_the_buttons_and_logout_returns_signed_out()
     {
         SignedIn();
+        Assert.Single(Directory.GetFiles(_data, "auth_cache_*"));
 
         var game = Start();
         WaitForLevelSelector(game);
@@ -225,12 +243,12 @@ public sealed class PlayerTests : IDisposable
     {
         var game = SignedIn();
         game.Click("Level1");
-        game.RunUntil(() => Scene == "Level1");
+        ThroughIntro(game, "Level1");
         game.Key("Escape");
         WaitForLevelSelector(game);
 
         game.Click("Level1");
-        game.RunUntil(() => Scene == "Level1");
+        ThroughIntro(game, "Level1");
         StaticLevelSwitching.SkipToFeedbackRoom();
         game.RunUntil(() => Scene == "FeedbackRoom");
         StaticLevelSwitching.LoadNextScene();
@@ -259,8 +277,8 @@ public sealed class PlayerTests : IDisposable
         }, levels);
 
         game.Click("Level2");
-        game.RunUntil(() => Scene == "Level2Butterflies");
-        Assert.Equal(new[] { "Level2Form", "Level2Dandelion", "LevelSelector" }, StaticLevelSwitching.SceneQueue.Select(s => s.SceneTag.SceneName));
+        ThroughIntro(game, "Level2Butterflies");
+        Assert.Equal(new[] { "Level2Form", "Level2Dandelion", "Quiz", "FeedbackRoom", "LevelSelector" }, StaticLevelSwitching.SceneQueue.Select(s => s.SceneTag.SceneName));
     }
 
     [Fact]
@@ -285,7 +303,7 @@ public sealed class PlayerTests : IDisposable
         var game = SignedIn();
         game.Click("Chat");
         game.RunUntil(() => game.Screen().Contains("Coach: "));
-        Assert.Contains("[Send] (disabled)", game.Screen());
+        Assert.Contains("[Send] Send (disabled)", game.Screen());
         game.Click("Send");
         Assert.DoesNotContain("You: ", game.Screen());
 

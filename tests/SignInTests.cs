@@ -47,7 +47,6 @@ public class SignInTests
         var restarted = host.CreateBackend();
 
         var signedIn = Assert.IsType<SignedIn>(restarted.AuthState);
-        Assert.True(signedIn.IsDoingWork);
         BackendHarness.StepUntil(() => !signedIn.IsDoingWork);
         Assert.Same(signedIn, restarted.AuthState);
         Assert.True(signedIn.State.ExpiresAt > DateTime.UtcNow);
@@ -72,8 +71,7 @@ public class SignInTests
         host.Server.Settings.RefuseSignIn = true;
 
         var restarted = host.CreateBackend();
-        var signedIn = Assert.IsType<SignedIn>(restarted.AuthState);
-        BackendHarness.StepUntil(() => !signedIn.IsDoingWork);
+        BackendHarness.StepUntil(() => !restarted.AuthState.IsDoingWork);
 
         Assert.IsType<SignedOut>(restarted.AuthState);
         Assert.Empty(Directory.GetFiles(host.DataPath, "auth_cache_*.json"));

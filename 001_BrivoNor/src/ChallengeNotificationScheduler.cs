@@ -1,10 +1,11 @@
 using System;
 using System.Collections;
 using TranslationSupport;
+using Unity.Notifications.Android;
 using UnityEngine;
 
 /// <summary>
-/// Holds the settings and texts of the local reminder for the daily challenge.
+/// Schedules the local reminder for the daily challenge, with its settings and texts.
 /// </summary>
 public class ChallengeNotificationScheduler : MonoBehaviour
 {
@@ -106,14 +107,25 @@ public class ChallengeNotificationScheduler : MonoBehaviour
 
     private IEnumerator Start()
     {
+        AndroidNotificationCenter.RegisterNotificationChannel(new AndroidNotificationChannel(ChannelId, ChannelName, ChannelDescription, Importance.Default));
         yield break;
     }
 
+    /// <summary>
+    /// Replaces the pending reminder with one at the next reminder time.
+    /// </summary>
     public void Schedule()
     {
+        CancelPending();
+        var notification = new AndroidNotification(ResolveTitle(), ResolveText(), NextReminderTime());
+        PlayerPrefs.SetInt(PENDING_ID_KEY, AndroidNotificationCenter.SendNotification(notification, ChannelId));
     }
 
     public void CancelPending()
     {
+        if (!PlayerPrefs.HasKey(PENDING_ID_KEY)) return;
+
+        AndroidNotificationCenter.CancelScheduledNotification(PlayerPrefs.GetInt(PENDING_ID_KEY));
+        PlayerPrefs.DeleteKey(PENDING_ID_KEY);
     }
 }

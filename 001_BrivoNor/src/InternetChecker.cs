@@ -5,6 +5,7 @@ using UnityEngine.Networking;
 public class InternetChecker : MonoBehaviour
 {
     [SerializeField] private float _checkInterval = 10f;
+    [SerializeField] private string _checkUrl = "https://google.com";
     private bool _isConnected;
 
     private static InternetChecker _instance;
@@ -21,7 +22,7 @@ public class InternetChecker : MonoBehaviour
     {
         while (true)
         {
-            UnityWebRequest request = new UnityWebRequest("https://google.com");
+            UnityWebRequest request = new UnityWebRequest(_checkUrl);
             yield return request.SendWebRequest();
             // Any request error, including a server error response, counts as disconnected.
             _isConnected = request.error == null;

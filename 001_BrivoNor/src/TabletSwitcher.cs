@@ -15,6 +15,10 @@ public class TabletSwitcher : MonoBehaviour
 
     void Update()
     {
+        if (canSwitch && InputManager.Instance.InputActions.XRLeftController.X.WasPressedThisFrame())
+        {
+            Switch();
+        }
     }
 
     /// <summary>

@@ -29,6 +29,9 @@ namespace Player.Scenes
             EngineHost.RegisterResource("Systems", () => Systems(urls));
             EngineHost.RegisterScene(RegisterRoom, RegisterRoomScene.Build);
             EngineHost.RegisterScene(LevelSelector, LevelSelectorScene.Build);
+            EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
+            EngineHost.RegisterScene(QuizScene.Name, QuizScene.Build);
+            EngineHost.RegisterScene(FeedbackRoom, FeedbackRoomScene.Build);
             Levels.Register();
         }
 
@@ -46,9 +49,10 @@ namespace Player.Scenes
             Ui.Set(systems.AddComponent<Constants>(), ("_registerRoomScene", Tag(RegisterRoom)), ("_levelSelectorScene", Tag(LevelSelector)),
                 ("_feedbackRoomScene", Tag(FeedbackRoom)));
             systems.AddComponent<InputManager>();
-            systems.AddComponent<InternetChecker>();
+            Ui.Set(systems.AddComponent<InternetChecker>(), ("_checkUrl", urls.Auth));
             Ui.Set(systems.AddComponent<ChallengeNotificationScheduler>(), ("_fallbackDays", 1), ("_fallbackTitle", "Daily challenge"),
-                ("_fallbackText", "Your daily challenge is waiting for you."));
+                ("_fallbackText", "Your daily challenge is waiting for you."), ("_titleKey", "challenge.reminder_title"),
+                ("_textKey", "challenge.reminder_text"), ("_textNoNameKey", "challenge.reminder_text_no_name"));
             return systems;
         }
     }

@@ -85,6 +85,7 @@ namespace Player.Scenes
             Ui.Set(panel.gameObject.AddComponent<ChatPanel>(), ("_messagesContent", messages.content), ("_scrollRect", messages), ("_inputField", input),
                 ("_sendButton", send), ("_continueButton", next), ("_composer", composer.gameObject),
                 ("_aiBubblePrefab", Bubble("Coach")), ("_userBubblePrefab", Bubble("You")), ("_typingBubblePrefab", Bubble("Typing", "...")));
+            World.ChatFitting(panel.GetComponent<ChatPanel>());
             var texts = Ui.Set(new ChatTexts(), ("_opening", Fallback("Hello! What should I know before I start the levels?")),
                 ("_unavailable", Fallback("The coach is not available right now.")), ("_error", Fallback("Something went wrong. Please try again.")));
             Ui.Set(controller, ("_chatPanel", panel.GetComponent<ChatPanel>()), ("_chatButton", chatButton.gameObject), ("_levelScreen", levelScreen),

@@ -18,24 +18,25 @@ namespace Player.Scenes
             new[] { "Level4" },
         };
 
+        /// <summary>The scenes with builders of their own; the others hold only what every level scene holds.</summary>
+        private static readonly Dictionary<string, System.Action> Builders = new Dictionary<string, System.Action>
+        {
+            ["Level1"] = Level1Scene.Build, ["Level2Butterflies"] = Level2ButterfliesScene.Build, ["Level2Form"] = Level2FormScene.Build,
+            ["Level2Dandelion"] = Level2DandelionScene.Build,
+            ["Level3Intro"] = Level3IntroScene.Build, ["Level3"] = Level3Scene.Build, ["Level4"] = Level4Scene.Build,
+        };
+
         /// <summary>MaxScore and RecommendedScore of each level.</summary>
         private static readonly (float max, float recommended)[] ScoreLimits = { (300, 200), (750, 500), (500, 300), (300, 200) };
 
-        public static LevelData Data(IEnumerable<string> scenes)
-        {
-            var data = ScriptableObject.CreateInstance<LevelData>();
-            data.Scenes = scenes.Select(name => new LevelScene(Content.Tag(name))).ToArray();
-            return data;
-        }
-
-        /// <summary>Each level's scenes, then back to the level selector.</summary>
+        /// <summary>Each level's intro, scenes, quiz and feedback room, then back to the level selector (Flow.Level).</summary>
         public static GameModeLevels[] Modes()
         {
             return new[] { EGameMode.Trial, EGameMode.FullGame, EGameMode.FullGameWithOptimista }.Select(mode =>
             {
                 var levels = ScriptableObject.CreateInstance<GameModeLevels>();
                 levels.GameMode = mode;
-                levels.PerLevelData = SceneNames.Select(names => Data(names.Append(Content.LevelSelector))).ToList();
+                levels.PerLevelData = SceneNames.Select((names, i) => Flow.Level(mode, i + 1, names)).ToList();
                 return levels;
             }).ToArray();
         }
@@ -57,7 +58,7 @@ namespace Player.Scenes
                 var level = (ELevelCode)(i + 1);
                 foreach (var name in SceneNames[i])
                 {
-                    EngineHost.RegisterScene(name, () => Base(level));
+                    EngineHost.RegisterScene(name, Builders.TryGetValue(name, out var build) ? build : () => Base(level));
                 }
             }
         }

@@ -14,10 +14,10 @@ namespace Player.Scenes
             var register = Ui.Pressable(privacy.transform, "Register", "Register");
             var loading = Ui.Obj("LoadingPopup", canvas);
             Ui.Text(loading.transform, "LoadingText", "Loading...");
-            // The intro scene comes before the level selector once the intro is supplied.
+            Ui.Image(loading.transform, "Spinner", "Spinner").gameObject.AddComponent<LoadingSpinner>();
             Ui.Set(Ui.Add<AuthenticationManager>("Authentication", canvas), ("_mainScreen", Ui.Obj("MainScreen", canvas)),
                 ("_privacyPolicyScreen", privacy), ("_signInButton", signIn), ("_registerButton", register), ("_loadingPopup", loading),
-                ("_introLevelData", Levels.Data(new[] { Content.LevelSelector })));
+                ("_introLevelData", Flow.SignedIn()));
             Ui.Settings(canvas);
             Ui.Set(Ui.Add<InternetStatusUI>("InternetStatus", canvas),
                 ("lostConnectionText", Ui.Text(canvas, "NoConnection", "No internet connection").gameObject));

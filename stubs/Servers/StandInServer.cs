@@ -109,6 +109,8 @@ namespace Servers
             var app = builder.Build();
 
             var tokens = new Tokens(settings);
+            // The realm's public information, as Keycloak serves it; the game's connection check polls it.
+            app.MapGet($"/auth/realms/{settings.Realm}", () => Results.Json(new { realm = settings.Realm }));
             new SignInServer(settings, tokens).Map(app.MapGroup($"/auth/realms/{settings.Realm}/protocol/openid-connect"));
             new GameApiServer().Map(RequireUser(app.MapGroup("/game"), tokens), settings);
             new CoachServer(settings).Map(RequireUser(app.MapGroup("/coach/api"), tokens));

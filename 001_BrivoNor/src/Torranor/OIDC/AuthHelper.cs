@@ -56,7 +56,6 @@ namespace Torranor.OIDC
                 File.Delete(CachePath);
             }
 
-            Console.WriteLine($"DBG awake {State} {(State as SignedIn)?.State.ExpiresAt:o} {DateTime.UtcNow:o}");
             // Started here, so whoever sees the restored session at Start already sees IsDoingWork.
             Update();
         }

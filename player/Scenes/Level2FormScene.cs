@@ -1,0 +1,22 @@
+using TMPro;
+
+namespace Player.Scenes
+{
+    /// <summary>Level 2, second part: the form that asks how many butterflies flew by, then scores the answer.</summary>
+    internal static class Level2FormScene
+    {
+        public static void Build()
+        {
+            var canvas = Levels.Base(ELevelCode.Level2);
+            PcRig.Build(canvas, UnityEngine.Vector3.zero);
+            World.Keyboard(null, new UnityEngine.Vector3(-0.55f, 0.2f, 1.2f));
+            var form = Ui.Add<Level2FormManager>("Form", canvas);
+            Ui.Text(form.transform, "Question", "How many butterflies did you see?");
+            var field = Ui.Add<TMP_InputField>("Answer", form.transform);
+            field.textComponent = Ui.Text(field.transform, "Text");
+            Ui.Set(form, ("_answerField", field), ("_infoText", Ui.Text(form.transform, "Info")),
+                ("_answerButton", Ui.Button(form.transform, "AnswerButton", "Answer", form.OnAnswerButtonClicked).gameObject),
+                ("_continueButton", Ui.Button(form.transform, "Continue", "Continue", form.OnContinueButtonClicked).gameObject));
+        }
+    }
+}
