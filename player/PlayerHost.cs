@@ -217,7 +217,7 @@ namespace Player
         public void Drag(string from, string to)
         {
             Point(World(from));
-            Step();
+            Run(0.3f);
             InputFeed.SetMouseButton(0, true);
             Run(0.2f);
             if (to == "up" || to == "down") InputFeed.MousePosition += new Vector2(0f, to == "up" ? 300f : -300f);
@@ -262,6 +262,12 @@ namespace Player
                 return;
             }
             if (Shown(t.gameObject) is string shown) screen.AppendLine($"{Name(t.gameObject)}: {shown}");
+            else if (t.GetComponent<MeshRenderer>() is MeshRenderer mesh && mesh.enabled && Camera.main is Camera camera
+                && View(camera, t.position) is Vector3 seen && seen.z > 0f && Math.Abs(seen.x) <= 1f && Math.Abs(seen.y) <= 1f)
+            {
+                // A drawn thing of the world in the camera's view (e.g. a butterfly to count).
+                screen.AppendLine($"{Name(t.gameObject)}: (in view)");
+            }
             foreach (Transform child in t) Describe(child, screen);
         }
 
@@ -280,7 +286,7 @@ namespace Player
             if (go.GetComponents<MonoBehaviour>().FirstOrDefault(b => b is IPointerClickHandler) is MonoBehaviour clickable)
                 return clickable.enabled ? "" : " (disabled)";
             if (go.GetComponent<Autohand.HandTouchButton>() is Autohand.HandTouchButton touch && touch.isActiveAndEnabled)
-                return go.GetComponent<Collider>() is Collider touched && !touched.enabled ? " (disabled)" : "";
+                return (touch.Pressed ? " (pressed)" : "") + (go.GetComponent<Collider>() is Collider touched && !touched.enabled ? " (disabled)" : "");
             return go.GetComponent<Interactable>() is Interactable thing && thing.isActiveAndEnabled ? "" : null;
         }
 
@@ -337,12 +343,18 @@ namespace Player
             }
             else
             {
-                Vector3 local = Quaternion.Inverse(camera.transform.rotation) * (target.position - camera.transform.position);
-                float tanHalf = (float)Math.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
-                float aspect = (float)UnityEngine.Screen.width / UnityEngine.Screen.height;
-                InputFeed.MousePosition = new Vector2((local.x / local.z / (tanHalf * aspect) + 1f) * 0.5f * UnityEngine.Screen.width,
-                    (local.y / local.z / tanHalf + 1f) * 0.5f * UnityEngine.Screen.height);
+                Vector3 seen = View(camera, target.position);
+                InputFeed.MousePosition = new Vector2((seen.x + 1f) * 0.5f * UnityEngine.Screen.width, (seen.y + 1f) * 0.5f * UnityEngine.Screen.height);
             }
+        }
+
+        /// <summary>Where a point is on the camera's screen: x and y from -1 to 1 across it, z its depth.</summary>
+        private static Vector3 View(Camera camera, Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(camera.transform.rotation) * (position - camera.transform.position);
+            float tanHalf = (float)Math.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float aspect = (float)UnityEngine.Screen.width / UnityEngine.Screen.height;
+            return new Vector3(local.x / local.z / (tanHalf * aspect), local.y / local.z / tanHalf, local.z);
         }
 
         /// <summary>

@@ -70,29 +70,6 @@ public sealed class PlayerLevel34Tests : IDisposable
             .SelectMany(group => group.Value).Where(r => r.CodeLevel == level).ToList();
     }
 
-    /// <summary>Moves the mouse over a world object (the static camera's pointer).</summary>
-    private static void PointAt(Transform target)
-    {
-        var camera = Camera.main.transform;
-        Vector3 local = Quaternion.Inverse(camera.rotation) * (target.position - camera.position);
-        float tanHalf = (float)Math.Tan(Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad);
-        InputFeed.MousePosition = new Vector2((local.x / local.z / (tanHalf * Screen.width / Screen.height) + 1f) * 0.5f * Screen.width,
-            (local.y / local.z / tanHalf + 1f) * 0.5f * Screen.height);
-    }
-
-    /// <summary>Presses the mouse on one world object, moves it onto another and lets go there.</summary>
-    private void Drag(Transform from, Transform to)
-    {
-        PointAt(from);
-        _game.Step();
-        InputFeed.SetMouseButton(0, true);
-        _game.Run(0.2f);
-        PointAt(to);
-        _game.Run(0.2f);
-        InputFeed.SetMouseButton(0, false);
-        _game.Run(0.3f);
-    }
-
     private static EmotionTask Current()
     {
         var shown = UnityEngine.Object.FindObjectsOfType<EmotionTask>();
@@ -107,12 +84,10 @@ public sealed class PlayerLevel34Tests : IDisposable
         int score = 0;
         manager.ScoreChanged += (_, now) => score = now;
 
-        InputFeed.SetKey(KeyCode.Alpha2, true);
-        _game.Run(20f);
+        _game.Hold("2", 20f);
         Assert.True(Find<Transform>("Attacker2").position.y > Find<Transform>("Attacker1").position.y + 1f);
         Assert.True(score > 0);
         Assert.Contains("Thought: ", _game.Screen());
-        InputFeed.SetKey(KeyCode.Alpha2, false);
 
         _game.RunUntil(() => _game.Screen().Contains("[Quit] I give up"), 60f);
         _game.Click("Quit");
@@ -126,7 +101,6 @@ public sealed class PlayerLevel34Tests : IDisposable
         Open(3, "Level3Intro");
         StaticLevelSwitching.LoadNextScene();
         _game.RunUntil(() => Scene == "Level3");
-        var dropZone = UnityEngine.Object.FindObjectsOfType<Transform>(true).First(t => t.name == "DropZone");
         Emotion previous = null;
         for (int i = 0; i < 4; i++)
         {
@@ -136,7 +110,7 @@ public sealed class PlayerLevel34Tests : IDisposable
             previous = task.Emotion;
             if (i == 0) _game.RunUntil(() => _game.Screen() is var screen && screen.Contains("Subtitles: ") && !screen.Contains("[Missing"));
             var solver = i == 1 ? Enum.GetValues<Emotion.PositiveCharacter>().First(s => !previous.solvers.Contains(s)) : previous.solvers[0];
-            Drag(Find<Transform>(solver.ToString()), dropZone);
+            _game.Drag(solver.ToString(), "DropZone");
         }
 
         _game.RunUntil(() => Scene != "Level3", 30f);
@@ -177,13 +151,10 @@ public sealed class PlayerLevel34Tests : IDisposable
         _game.Click("Answer");
         foreach (var label in new[] { "2", "5" })
         {
-            PointAt(UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>().First(key => key.name == "Label" && key.text == label).transform.parent);
+            // A key by its label, a moment after the last click (as lines come; PCInteractor takes a click every 0.2 s).
             _game.Run(0.3f);
-            InputFeed.SetMouseButton(0, true);
-            _game.Step();
-            InputFeed.SetMouseButton(0, false);
+            _game.Click(label);
         }
-        _game.Step();
         Assert.Equal("25", UnityEngine.Object.FindObjectOfType<TMPro.TMP_InputField>().text);
         _game.Key("Escape");
         _game.RunUntil(() => Scene == "LevelSelector");
@@ -213,15 +184,7 @@ public sealed class PlayerLevel34Tests : IDisposable
 
         var rules = Find<Transform>("Rules");
         float top = rules.localPosition.y;
-        Camera.main.transform.LookAt(Find<Transform>("RulesBoard"));
-        _game.Run(0.3f);
-        InputFeed.MousePosition = new Vector2(960, 540);
-        InputFeed.SetMouseButton(0, true);
-        _game.Step();
-        InputFeed.MousePosition = new Vector2(960, 900);
-        _game.Run(1f);
-        InputFeed.SetMouseButton(0, false);
-        _game.Step();
+        _game.Drag("RulesBoard", "up");
         Assert.True(rules.localPosition.y > top + 0.5f);
     }
 

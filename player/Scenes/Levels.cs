@@ -26,8 +26,8 @@ namespace Player.Scenes
             ["Level3Intro"] = Level3IntroScene.Build, ["Level3"] = Level3Scene.Build, ["Level4"] = Level4Scene.Build,
         };
 
-        /// <summary>MaxScore and RecommendedScore of each level.</summary>
-        private static readonly (float max, float recommended)[] ScoreLimits = { (300, 200), (750, 500), (500, 300), (300, 200) };
+        /// <summary>MaxScore and RecommendedScore of each level as its scenes score (half the maximum passes; Level 3's intro is a fight meant to be lost).</summary>
+        private static readonly (float max, float recommended)[] ScoreLimits = { (240, 200), (375, 300), (100, 80), (200, 150) };
 
         /// <summary>Each level's intro, scenes, quiz and feedback room, then back to the level selector (Flow.Level).</summary>
         public static GameModeLevels[] Modes()

@@ -138,6 +138,7 @@ namespace Player.Scenes
                 var input = Ui.Add<TMP_InputField>("Answer", root);
                 input.textComponent = Ui.Text(input.transform, "Text");
                 var placeholder = Ui.Text(input.transform, "Placeholder");
+                input.placeholder = placeholder;
 
                 var drawer = Ui.Add<QuizItemsDrawer>("Options", root);
                 var items = Ui.Obj("Items", drawer.transform).transform;
