@@ -26,6 +26,8 @@ public sealed class PlayerFlowTests : IDisposable
     {
         // The headphones popup shows once per level in a run of the program.
         ((HashSet<ELevelCode>)typeof(IntroManager).GetField("_headphonePopupsShown", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        // A failed level of an earlier test may have left its detour flag, which a new run of the program starts without.
+        FeedbackManager.IsForceLoadedFromFailedLevel = false;
         _game = PlayerHost.Start(_servers, 1 / 30f, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "brivonor-flow", Guid.NewGuid().ToString("N")));
         Application.logMessageReceived += (message, _, _) => _logs.Add(message);
         _game.Step();

@@ -73,30 +73,11 @@ namespace Player.Scenes
         {
             var controller = Ui.Add<LevelSelectorChatController>("Coach", canvas);
             var chatButton = Ui.Button(canvas, "Chat", "Talk to the coach", controller.OpenChat);
-            var panel = Ui.Obj("ChatPanel", canvas, false).transform;
-            var messages = Ui.Add<ScrollRect>("Messages", panel);
-            messages.viewport = (RectTransform)Ui.Obj("Viewport", messages.transform).transform;
-            messages.content = (RectTransform)Ui.Obj("Content", messages.viewport).transform;
-            var composer = Ui.Obj("Composer", panel).transform;
-            var input = Ui.Add<TMP_InputField>("Message", composer);
-            input.textComponent = Ui.Text(input.transform, "Text");
-            var send = Ui.Button(composer, "Send", "Send");
-            var next = Ui.Button(panel, "Continue", "Continue");
-            Ui.Set(panel.gameObject.AddComponent<ChatPanel>(), ("_messagesContent", messages.content), ("_scrollRect", messages), ("_inputField", input),
-                ("_sendButton", send), ("_continueButton", next), ("_composer", composer.gameObject),
-                ("_aiBubblePrefab", Bubble("Coach")), ("_userBubblePrefab", Bubble("You")), ("_typingBubblePrefab", Bubble("Typing", "...")));
-            World.ChatFitting(panel.GetComponent<ChatPanel>());
-            var texts = Ui.Set(new ChatTexts(), ("_opening", Fallback("Hello! What should I know before I start the levels?")),
-                ("_unavailable", Fallback("The coach is not available right now.")), ("_error", Fallback("Something went wrong. Please try again.")));
-            Ui.Set(controller, ("_chatPanel", panel.GetComponent<ChatPanel>()), ("_chatButton", chatButton.gameObject), ("_levelScreen", levelScreen),
+            var panel = World.ChatPanel(canvas);
+            var texts = Ui.Set(new ChatTexts(), ("_opening", World.Fallback("Hello! What should I know before I start the levels?")),
+                ("_unavailable", World.Fallback("The coach is not available right now.")), ("_error", World.Fallback("Something went wrong. Please try again.")));
+            Ui.Set(controller, ("_chatPanel", panel), ("_chatButton", chatButton.gameObject), ("_levelScreen", levelScreen),
                 ("_texts", texts));
         }
-
-        private static GameObject Bubble(string name, string text = "")
-        {
-            return EngineHost.CreateAsset(() => Ui.Text(null, name, text).gameObject);
-        }
-
-        private static LocalizedText Fallback(string text) => Ui.Set(new LocalizedText(), ("_fallback", text));
     }
 }

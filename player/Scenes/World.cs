@@ -102,28 +102,42 @@ namespace Player.Scenes
         }
 
         /// <summary>
-        /// Fits a chat panel to the screen: inside the safe area, anchored by the screen's shape, the composer lifted over
-        /// the on-screen keyboard, the placeholder hidden while typing, and the typing bubble's three dots pulsing.
+        /// A chat panel (hidden until opened): messages, the composer with Send, and Continue; fitted to the screen: inside
+        /// the safe area, anchored by the screen's shape, the composer lifted over the on-screen keyboard, the placeholder
+        /// hidden while typing, and the typing bubble's three dots pulsing.
         /// </summary>
-        public static void ChatFitting(Chat.ChatPanel chat)
+        public static Chat.ChatPanel ChatPanel(Transform canvas)
         {
-            var panel = chat.transform;
-            var safeArea = Ui.Obj("SafeArea", panel.parent);
+            var safeArea = Ui.Obj("SafeArea", canvas);
             safeArea.AddComponent<Chat.SafeAreaFitter>();
-            panel.SetParent(safeArea.transform, false);
-            panel.gameObject.AddComponent<Chat.ChatBoardFitter>();
-            Field<GameObject>(chat, "_composer").AddComponent<Chat.MobileKeyboardOffset>();
-            var input = Field<TMPro.TMP_InputField>(chat, "_inputField");
+            var panel = Ui.Obj("ChatPanel", safeArea.transform, false).transform;
+            var messages = Ui.Add<UnityEngine.UI.ScrollRect>("Messages", panel);
+            messages.viewport = (RectTransform)Ui.Obj("Viewport", messages.transform).transform;
+            messages.content = (RectTransform)Ui.Obj("Content", messages.viewport).transform;
+            var composer = Ui.Obj("Composer", panel).transform;
+            composer.gameObject.AddComponent<Chat.MobileKeyboardOffset>();
+            var input = Ui.Add<TMPro.TMP_InputField>("Message", composer);
+            input.textComponent = Ui.Text(input.transform, "Text");
             input.placeholder = Ui.Text(input.transform, "Placeholder", "Write a message...");
             input.gameObject.AddComponent<Chat.ChatInputFocus>();
-            var typing = Field<GameObject>(chat, "_typingBubblePrefab");
+            var typing = Bubble("Typing", "...");
             EngineHost.CreateAsset(() =>
             {
                 var dots = Ui.Obj("Dots", typing.transform);
                 for (int i = 0; i < 3; i++) Ui.Image(dots.transform, $"Dot{i + 1}");
                 return dots.AddComponent<Chat.ChatTypingDots>();
             });
+            panel.gameObject.AddComponent<Chat.ChatBoardFitter>();
+            return Ui.Set(panel.gameObject.AddComponent<Chat.ChatPanel>(), ("_messagesContent", messages.content), ("_scrollRect", messages),
+                ("_inputField", input), ("_sendButton", Ui.Button(composer, "Send", "Send")), ("_continueButton", Ui.Button(panel, "Continue", "Continue")),
+                ("_composer", composer.gameObject), ("_aiBubblePrefab", Bubble("Coach")), ("_userBubblePrefab", Bubble("You")),
+                ("_typingBubblePrefab", typing));
         }
+
+        private static GameObject Bubble(string name, string text = "") => EngineHost.CreateAsset(() => Ui.Text(null, name, text).gameObject);
+
+        /// <summary>A chat text shown as it is (no translation key).</summary>
+        public static Chat.LocalizedText Fallback(string text) => Ui.Set(new Chat.LocalizedText(), ("_fallback", text));
 
         public static Camera Camera(Transform parent, Vector3 position)
         {
