@@ -195,9 +195,12 @@ public sealed class PlayerTests : IDisposable
         var game = SignedIn();
         game.RunUntil(() => game.Screen().Contains("[About] Despre joc"));
 
+        Assert.Contains("[SettingsButton] Setări", game.Screen());
+
         game.Click("SettingsButton");
         game.Click("English");
         Assert.Contains("[About] About the game", game.Screen());
+        Assert.Contains("[SettingsButton] Settings", game.Screen());
         game.Click("Romanian");
         Assert.Contains("[About] Despre joc", game.Screen());
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TranslationSupport;
 using UnityEngine;
 
 public class TextTranslator : MonoBehaviour
@@ -12,6 +13,8 @@ public class TextTranslator : MonoBehaviour
     
     void Update()
     {
+        if (TranslationManager.Instance != null) currentLanguage = TranslationManager.Instance.LanguageIndex;
+        textObject.text = translations[currentLanguage];
     }
 
 }

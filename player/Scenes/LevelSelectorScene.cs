@@ -30,7 +30,9 @@ namespace Player.Scenes
             var aboutLabel = Ui.Add<TextMeshPro>("Label", about.transform);
             Ui.Set(aboutLabel.gameObject.AddComponent<TextTranslatorComponent>(), ("_uniqueId", "about"));
             var settings = Ui.Settings(canvas);
-            Ui.Button<bool>(canvas, "SettingsButton", "Settings", settings.Show, false);
+            var settingsButton = Ui.Button<bool>(canvas, "SettingsButton", "Settings", settings.Show, false);
+            Ui.Set(settingsButton.gameObject.AddComponent<TextTranslator>(), ("textObject", settingsButton.GetComponentInChildren<TextMeshProUGUI>()),
+                ("translations", new List<string> { "Setări", "Settings" }));
 
             var levelScreen = Ui.Obj("LevelScreen", canvas).transform;
             var buttons = new List<Image>();
