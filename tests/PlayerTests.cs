@@ -256,6 +256,21 @@ public sealed class PlayerTests : IDisposable
         game.RunUntil(() => Scene == "FeedbackRoom");
         StaticLevelSwitching.LoadNextScene();
         WaitForLevelSelector(game);
+
+        game.Click("Level1");
+        ThroughIntro(game, "Level1");
+        // The debug skip (Left Shift + Q held, R pressed) works in a development build only.
+        InputFeed.SetKey(KeyCode.LeftShift, true);
+        InputFeed.SetKey(KeyCode.Q, true);
+        game.Key("R");
+        game.Run(0.5f);
+        Assert.Equal("Level1", Scene);
+        Debug.isDebugBuild = true;
+        game.Key("R");
+        game.RunUntil(() => Scene == "Quiz");
+        Debug.isDebugBuild = false;
+        InputFeed.SetKey(KeyCode.LeftShift, false);
+        InputFeed.SetKey(KeyCode.Q, false);
     }
 
     [Fact]

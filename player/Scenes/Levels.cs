@@ -68,6 +68,7 @@ namespace Player.Scenes
         {
             var canvas = Ui.Canvas();
             Ui.Set(Ui.Add<LevelInitializer>("LevelInitializer"), ("_level", level), ("_sublevel", ESubLevelCode.SubLevel1));
+            Ui.Add<SkipManager>("SkipManager");
             Ui.Sounds("music", "click");
             Ui.Fade(canvas);
             Ui.Pause(canvas);

@@ -82,7 +82,8 @@ namespace UnityEngine
     /// <summary>Logs go to the console and Application.logMessageReceived; errors carry a stack trace.</summary>
     public static class Debug
     {
-        public static bool isDebugBuild => false;
+        /// <summary>A release build; a test may make it a development build.</summary>
+        public static bool isDebugBuild { get; set; }
 
         public static void Log(object message) => Write(LogType.Log, message);
 

@@ -208,6 +208,7 @@ namespace UnityEngine
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
+            Debug.isDebugBuild = false;
             XR.XRSettings.enabled = false;
             Rendering.Universal.UniversalRenderPipeline.asset.renderScale = 1f;
         }
