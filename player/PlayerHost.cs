@@ -1,3 +1,4 @@
+// Stand-in for the Unity player (the host's part): boots the engine stand-in, runs the frames, is the screen and the input.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;

@@ -1,3 +1,4 @@
+// Part of the player: builds the game's prefabs, scenes and data assets in code, in place of the Unity editor's; blank art.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
