@@ -24,11 +24,7 @@ namespace Player.Scenes
 
         public static EmotionData Build()
         {
-            var characters = ScriptableObject.CreateInstance<CharactersRepository>();
-            characters.positiveCharacters = Enum.GetValues(typeof(Emotion.PositiveCharacter)).Cast<Emotion.PositiveCharacter>()
-                .Select(c => new PositiveVideoCharacter { character = c, videoclip = Clip(c.ToString()) }).ToList();
-            characters.negativeCharacters = Enum.GetValues(typeof(Emotion.NegativeCharacter)).Cast<Emotion.NegativeCharacter>()
-                .Select(c => new NegativeVideoCharacter { character = c, videoclip = Clip(c.ToString()) }).ToList();
+            var characters = Characters(4);
 
             var emotions = Names.Select(n =>
             {
@@ -57,6 +53,17 @@ namespace Player.Scenes
             {
                 Emotions = repository, Clips = clips, Pairs = new[] { Pair(emotions[1], emotions[2]), Pair(emotions[3], emotions[4]) },
             };
+        }
+
+        /// <summary>The characters repository: a blank clip of that length for every character.</summary>
+        public static CharactersRepository Characters(float clipLength)
+        {
+            var characters = ScriptableObject.CreateInstance<CharactersRepository>();
+            characters.positiveCharacters = Enum.GetValues(typeof(Emotion.PositiveCharacter)).Cast<Emotion.PositiveCharacter>()
+                .Select(c => new PositiveVideoCharacter { character = c, videoclip = new VideoClip { name = c.ToString(), length = clipLength } }).ToList();
+            characters.negativeCharacters = Enum.GetValues(typeof(Emotion.NegativeCharacter)).Cast<Emotion.NegativeCharacter>()
+                .Select(c => new NegativeVideoCharacter { character = c, videoclip = new VideoClip { name = c.ToString(), length = clipLength } }).ToList();
+            return characters;
         }
 
         private static VideoClip Clip(string name) => new VideoClip { name = name, length = 4 };

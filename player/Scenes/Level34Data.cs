@@ -35,11 +35,7 @@ namespace Player.Scenes
 
         public Level34Data()
         {
-            var characters = ScriptableObject.CreateInstance<CharactersRepository>();
-            characters.negativeCharacters = System.Enum.GetValues(typeof(NegativeCharacter)).Cast<NegativeCharacter>()
-                .Select(c => new NegativeVideoCharacter { character = c, videoclip = Video(c.ToString()) }).ToList();
-            characters.positiveCharacters = System.Enum.GetValues(typeof(PositiveCharacter)).Cast<PositiveCharacter>()
-                .Select(c => new PositiveVideoCharacter { character = c, videoclip = Video(c.ToString()) }).ToList();
+            var characters = EmotionData.Characters(5);
             var happy = NewEmotion(Happy, characters);
             var emotions = new List<Emotion> { happy };
             foreach (var (name, antagonizer, solver, functionalName, type, id) in Dysfunctional)
