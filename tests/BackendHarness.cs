@@ -4,14 +4,15 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Player;
+using Player.Scenes;
 using Servers;
 using Torranor.OIDC;
 using UnityEngine;
 
 /// <summary>
-/// The stand-in servers and a fresh engine with the Systems objects the sign-in and backend code
-/// use (BackendManager with its URL fields pointing at the servers, LevelsScoreManager), built as
-/// the Systems prefab would set them.
+/// The stand-in servers and a fresh engine with the player's Systems prefab (BackendManager with its
+/// URL fields pointing at the servers, LevelsScoreManager, TranslationManager, ...).
 /// </summary>
 internal sealed class BackendHarness : IDisposable
 {
@@ -23,6 +24,7 @@ internal sealed class BackendHarness : IDisposable
     {
         Server = StandInServers.Start(0, configure);
         EngineHost.Reset();
+        Content.Register(Endpoints.Of(Server));
         EngineHost.Boot();
         EngineHost.PersistentDataPath = DataPath;
         Backend = CreateBackend(levels);
@@ -30,24 +32,13 @@ internal sealed class BackendHarness : IDisposable
 
     public AuthHelper Auth => Backend.AuthHelper;
 
-    /// <summary>A new BackendManager (and so a new AuthHelper reading the cache), as on the next start.</summary>
+    /// <summary>A new Systems from the player's prefab (and so a new AuthHelper reading the cache), as on the next
+    /// start; the levels, when given, replace the prefab's score data.</summary>
     public BackendManager CreateBackend(params LevelsScoreManager.LevelData[] levels)
     {
-        var systems = new GameObject("Systems");
-        systems.SetActive(false);
-        var backend = systems.AddComponent<BackendManager>();
-        var urlsType = typeof(BackendManager).GetNestedType("EnvUrls", BindingFlags.NonPublic);
-        var urls = Activator.CreateInstance(urlsType);
-        urlsType.GetField("ApiUrl").SetValue(urls, Server.ApiUrl);
-        urlsType.GetField("AuthUrl").SetValue(urls, Server.AuthUrl);
-        urlsType.GetField("AiUrl").SetValue(urls, Server.AiUrl);
-        urlsType.GetField("LocalizationUrl").SetValue(urls, Server.LocalizationUrl);
-        foreach (var field in new[] { "_editorUrls", "_devUrls", "_prodUrls" })
-            Set(backend, field, urls);
-        Set(backend, "_authClient", "brivonor-game");
-        Set(systems.AddComponent<LevelsScoreManager>(), "_levelsData", levels);
-        systems.SetActive(true);
-        return backend;
+        var prefab = (GameObject)Resources.Load("Systems");
+        if (levels.Length > 0) Set(prefab.GetComponent<LevelsScoreManager>(), "_levelsData", levels);
+        return ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<BackendManager>();
     }
 
     public static void Set(object target, string field, object value) =>

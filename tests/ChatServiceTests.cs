@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading;
 using Chat;
 using TranslationSupport;
-using UnityEngine;
 using Xunit;
 
 public class ChatServiceTests
@@ -12,10 +11,7 @@ public class ChatServiceTests
     {
         using var host = new BackendHarness();
         host.SignIn();
-        var translations = new GameObject("Translations");
-        translations.SetActive(false);
-        BackendHarness.Set(translations.AddComponent<TranslationManager>(), "_languageIndexToSet", 1);
-        translations.SetActive(true);
+        TranslationManager.Instance.SetLanguage(1);
         var service = new RethinkChatService(2, "Well-being: above average", "Greet me");
         var history = new List<ChatMessage> { new ChatMessage(ChatRole.User, "Greet me") };
 

@@ -100,6 +100,8 @@ public sealed class PlayerLevel12Tests : IDisposable
     [Fact]
     public void J17_Level1_on_PC_scores_the_tablet_answers_uploads_the_result_and_moves_on_or_to_the_feedback_room()
     {
+        // The group plays in Trial mode: the result is stored under Trial and unlocks Level 2.
+        _servers.Settings.Group.Settings["AppMode"] = 0;
         var game = StartLevel(1, "Level1");
         string next = NextScene;
         Assert.Matches(@"Distance: \dm", game.Screen());
@@ -119,10 +121,11 @@ public sealed class PlayerLevel12Tests : IDisposable
         game.RunUntil(() => Scene == next);
 
         var result = Assert.Single(Uploaded("Level1"));
-        Assert.Equal((180, 5, 1), (result.ScoreLevel, result.AnswersCorrect, result.AnswersWrong));
+        Assert.Equal((180, 5, 1, "Trial"), (result.ScoreLevel, result.AnswersCorrect, result.AnswersWrong, result.CodeSubLevel));
 
         StaticLevelSwitching.SkipToLevelSelector();
         game.RunUntil(() => Scene == "LevelSelector");
+        Assert.Equal("[Level2] Level 2 (Fog)", game.Screen().Split('\n').Single(line => line.StartsWith("[Level2]")));
         Open(1, "Level1");
         for (int task = 1; task <= 6; task++)
         {

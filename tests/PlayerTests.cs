@@ -222,6 +222,7 @@ public sealed class PlayerTests : IDisposable
         var screen = game.Screen();
         Assert.DoesNotContain("[Save]", screen);
         Assert.Matches(@"FPS: \d+", screen);
+        Assert.Contains("[Avatar] (Avatar 3)", screen);
         Assert.Equal((ECameraMode.FreeCameraMovement, 2, 1.5f), (SettingsManager.CameraMode, SettingsManager.AvatarId, UniversalRenderPipeline.asset.renderScale));
 
         game = Start();

@@ -51,32 +51,6 @@ public class SdkTests
     }
 
     [Fact]
-    public void TheCoachAnswersEachTurnInTheLanguageAskedAndFinishesTheLevel()
-    {
-        using var host = new BackendHarness(settings => settings.CoachTurns = 2);
-        host.SignIn();
-        var api = host.Backend.AiClient.Api;
-
-        var chat = BackendHarness.Run(api.Chats.PostAsync(new ChatCreateRequest { Level = 2 }));
-        InvokeRequest Turn(string prompt) => new InvokeRequest
-        {
-            ChatId = chat.ChatId,
-            UserPrompt = prompt,
-            UserLanguage = "ro",
-            LevelResults = new InvokeRequest.InvokeRequest_level_results { String = "Scor: 7\nEmoții: calm" },
-        };
-        var first = BackendHarness.Run(api.Invoke.PostAsync(Turn("Salut")));
-        var second = BackendHarness.Run(api.Invoke.PostAsync(Turn("Mulțumesc")));
-
-        Assert.False(string.IsNullOrEmpty(chat.IntroMessage));
-        Assert.Contains("Pasul 1", first.AgentResponse);
-        Assert.Contains("Scor: 7; Emoții: calm", first.AgentResponse);
-        Assert.False(first.LevelFinished);
-        Assert.Contains("Mulțumesc", second.AgentResponse);
-        Assert.True(second.LevelFinished);
-    }
-
-    [Fact]
     public void AMappedErrorStatusIsReadIntoItsTypedException()
     {
         using var host = new BackendHarness();

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using TranslationSupport;
-using UnityEngine;
 using Xunit;
 
 public class TranslationTests
@@ -17,25 +16,22 @@ public class TranslationTests
         TranslationManager.TranslationsChanged += onChanged;
         try
         {
-            var go = new GameObject("Translations");
-            go.SetActive(false);
-            var manager = go.AddComponent<TranslationManager>();
-            BackendHarness.Set(manager, "_languageIndexToSet", 1);
+            // The Systems' manager, started in Romanian (index 0).
+            var manager = TranslationManager.Instance;
             manager.OnLanguageChangedEvent += () => languageChanged++;
-            go.SetActive(true);
 
-            Assert.Equal("en", manager.LanguageCode);
+            Assert.Equal("ro", manager.LanguageCode);
             // Once at Start for the bundled texts, once more when the server's export is merged.
             BackendHarness.StepUntil(() => changed == 2);
-            Assert.Equal("About the game", manager.GetTranslation("about"));
-            Assert.Equal("Back", manager.GetTranslation("back"));
+            Assert.Equal("Despre", manager.GetTranslation("about"));
 
-            manager.SetLanguage(0);
-            manager.SetLanguage(0);
+            manager.SetLanguage(1);
+            manager.SetLanguage(1);
             manager.SetLanguage(2);
 
             Assert.Equal((3, 1), (changed, languageChanged));
-            Assert.Equal("Despre", manager.GetTranslation("about"));
+            Assert.Equal("About the game", manager.GetTranslation("about"));
+            Assert.Equal("Back", manager.GetTranslation("back"));
         }
         finally
         {

@@ -104,7 +104,7 @@ public class Level1Manager : BaseLevelManager
         AddScore(isCorrectAnswer, GetTaskScore(isCorrectAnswer), true);
         
         // The index has already moved past the answered task, so equality means every task is
-        // done; returning here keeps CurrentTask from indexing past the list.
+        // done; returning here begins no task, and CurrentTask stays on the last one.
         if (_currentTaskIndex == emotionTasks.Count)
         {
             SendDataToFirebaseAndLoadNextScene();
@@ -154,7 +154,7 @@ public class Level1Manager : BaseLevelManager
     #region Custom methods
 
     
-    public EmotionTask CurrentTask => emotionTasks[_currentTaskIndex];
+    public EmotionTask CurrentTask => emotionTasks[Mathf.Min(_currentTaskIndex, emotionTasks.Count - 1)];
 
     public Emotion CurrentChosenEmotion => _chosenEmotions[_currentTaskIndex];
 

@@ -13,9 +13,10 @@ public class LevelInitializer : MonoBehaviour
     private void Awake()
     {
         StaticLevelSwitching.CurrentLevelCode = _level;
-        // The sublevel set in the scene is used only in Development mode; every other mode always
-        // starts at SubLevel1.
-        StaticLevelSwitching.CurrentSublevelCode = SettingsManager.GameMode == EGameMode.Development ? _sublevel : ESubLevelCode.SubLevel1;
+        // The sublevel set in the scene is used only in Development mode; Trial mode stores its results
+        // under Trial, and every other mode always starts at SubLevel1.
+        StaticLevelSwitching.CurrentSublevelCode = SettingsManager.GameMode == EGameMode.Development ? _sublevel
+            : SettingsManager.GameMode == EGameMode.Trial ? ESubLevelCode.Trial : ESubLevelCode.SubLevel1;
         StaticLevelSwitching.CurrentLevelStartTime = DateTime.Now;
         
         SoundManager.Instance.PlayGlobalSound("music", true);

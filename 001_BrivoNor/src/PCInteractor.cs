@@ -175,12 +175,12 @@ public class PCInteractor : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns a screen position when the camera can move, but a world point in static mode, and
+    /// Returns a screen position in static mode, but a world point when the camera can move, and
     /// Vector3.zero when the ray hits nothing.
     /// </summary>
     public Vector3 GetLookingPosition()
     {
-        if (!_cameraMovementDisabled)
+        if (_cameraMovementDisabled)
         {
             return Input.mousePosition;
         }

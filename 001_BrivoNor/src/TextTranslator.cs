@@ -6,7 +6,7 @@ public class TextTranslator : MonoBehaviour
 {
     [SerializeField] private TMPro.TextMeshProUGUI textObject; 
     /// <summary>
-    /// Index into translations; defaults to the second entry.
+    /// Index into translations; Update sets it to TranslationManager's language (the second entry while there is none).
     /// </summary>
     [SerializeField] private int currentLanguage = 1; 
     [SerializeField] private List<string> translations = new List<string>();

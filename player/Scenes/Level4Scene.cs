@@ -54,11 +54,11 @@ namespace Player.Scenes
                 + "everyone anew. Answers within two seconds score the most.");
             var threshold = typeof(ScreenScrollView).GetNestedType("ThresholdStruct", System.Reflection.BindingFlags.NonPublic);
             var thresholds = System.Array.CreateInstance(threshold, 2);
-            // Indexed by camera mode: the pointer in pixels with the free camera, the looked-at point in metres with the static one.
-            thresholds.SetValue(Ui.Set(System.Activator.CreateInstance(threshold), ("minimumThreshold", 20f), ("firstSpeedThreshold", 100f),
-                ("secondSpeedThreshold", 250f)), 0);
+            // Indexed by camera mode: the looked-at point in metres with the free camera, the pointer in pixels with the static one.
             thresholds.SetValue(Ui.Set(System.Activator.CreateInstance(threshold), ("minimumThreshold", 0.05f), ("firstSpeedThreshold", 0.3f),
-                ("secondSpeedThreshold", 0.6f)), 1);
+                ("secondSpeedThreshold", 0.6f)), 0);
+            thresholds.SetValue(Ui.Set(System.Activator.CreateInstance(threshold), ("minimumThreshold", 20f), ("firstSpeedThreshold", 100f),
+                ("secondSpeedThreshold", 250f)), 1);
             var scroll = Ui.Set(board.gameObject.AddComponent<ScreenScrollView>(), ("scrollSpeed", 0.9f), ("mouseScrollSpeed", 0.1f),
                 ("thresholds", thresholds), ("minimumY", 0f), ("maximumY", 1f), ("scrollObject", rules.transform));
             board.onHoldStart.AddPersistentListener(scroll.StartScrolling);

@@ -64,7 +64,9 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
-        public static Vector3 mousePosition => new Vector3(InputFeed.MousePosition.x, InputFeed.MousePosition.y, 0f);
+        /// <summary>A locked cursor stays in the middle of the screen.</summary>
+        public static Vector3 mousePosition => Cursor.lockState == CursorLockMode.Locked ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)
+            : new Vector3(InputFeed.MousePosition.x, InputFeed.MousePosition.y, 0f);
 
         public static Vector2 mouseScrollDelta => InputFeed.ScrollDelta;
 

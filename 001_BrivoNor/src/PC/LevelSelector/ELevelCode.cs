@@ -281,6 +281,7 @@ namespace PC.LevelSelector
         
         private void OnSettingsSaved()
         {
+            UpdateAvatar(SettingsManager.AvatarId);
             DrawFog();
             DrawStars();
             DrawLocks();

@@ -75,7 +75,7 @@ namespace Torranor.OIDC
         internal async Task<bool> SignInThroughBrowserAsync(string endpoint)
         {
             var verifier = RandomString();
-            var challenge = Base64Url(SHA256.HashData(Encoding.ASCII.GetBytes(verifier)));
+            var challenge = Base64Url(SHA256.Create().ComputeHash(Encoding.ASCII.GetBytes(verifier)));
             var expectedState = RandomString();
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -93,13 +93,15 @@ namespace Torranor.OIDC
                     ("code_challenge_method", "S256")));
 
                 Dictionary<string, string> reply;
+                // The timeout ends the wait by stopping the listener.
                 using (var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(_browserTimeoutSeconds)))
+                using (timeout.Token.Register(listener.Stop))
                 {
                     try
                     {
                         reply = await ReceiveRedirectAsync(listener, timeout.Token);
                     }
-                    catch (OperationCanceledException)
+                    catch (Exception) when (timeout.IsCancellationRequested)
                     {
                         Debug.LogWarning("Sign-in timed out: the browser never came back.");
                         return false;
@@ -239,13 +241,13 @@ namespace Torranor.OIDC
         {
             while (true)
             {
-                using var client = await listener.AcceptTcpClientAsync(cancellationToken);
+                using var client = await listener.AcceptTcpClientAsync();
                 using var stream = client.GetStream();
                 using var reader = new StreamReader(stream, Encoding.ASCII, false, 1024, true);
 
                 // "GET /callback?code=...&state=... HTTP/1.1", then headers up to a blank line.
-                var requestLine = await reader.ReadLineAsync(cancellationToken) ?? string.Empty;
-                while (!string.IsNullOrEmpty(await reader.ReadLineAsync(cancellationToken)))
+                var requestLine = await reader.ReadLineAsync() ?? string.Empty;
+                while (!string.IsNullOrEmpty(await reader.ReadLineAsync()))
                 {
                 }
 
@@ -297,7 +299,12 @@ namespace Torranor.OIDC
             return builder.ToString();
         }
 
-        private static string RandomString() => Base64Url(RandomNumberGenerator.GetBytes(32));
+        private static string RandomString()
+        {
+            var bytes = new byte[32];
+            RandomNumberGenerator.Create().GetBytes(bytes);
+            return Base64Url(bytes);
+        }
 
         private static string Base64Url(byte[] bytes) =>
             Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
