@@ -38,17 +38,19 @@ namespace Player
 
         private PlayerHost(float fixedStep) => _fixedStep = fixedStep;
 
-        public static PlayerHost Start(StandInServer servers, float fixedStep = 0f, string dataPath = null)
+        public static PlayerHost Start(StandInServer servers, float fixedStep = 0f, string dataPath = null, bool development = false)
         {
-            return Start(Endpoints.Of(servers), fixedStep, dataPath);
+            return Start(Endpoints.Of(servers), fixedStep, dataPath, development);
         }
 
-        /// <summary>Boots the engine (SystemsInitializer instantiates "Systems") and opens the register room.</summary>
-        public static PlayerHost Start(Endpoints urls, float fixedStep = 0f, string dataPath = null)
+        /// <summary>Boots the engine (SystemsInitializer instantiates "Systems") and opens the register room; a development
+        /// build sets Debug.isDebugBuild, as Unity's development builds do.</summary>
+        public static PlayerHost Start(Endpoints urls, float fixedStep = 0f, string dataPath = null, bool development = false)
         {
             EngineHost.Reset();
             if (dataPath != null) EngineHost.PersistentDataPath = dataPath;
             Content.Register(urls);
+            UnityEngine.Debug.isDebugBuild = development;
             EngineHost.Boot(typeof(BackendManager).Assembly);
             // The input module: pointer clicks and the selection reach the UI through it.
             var eventSystem = new GameObject("EventSystem");
@@ -108,10 +110,11 @@ namespace Player
                 case "key": Key(rest); return true;
                 case "hold": Hold(Before(rest), float.Parse(After(rest), CultureInfo.InvariantCulture)); return true;
                 case "drag": Drag(Before(rest), After(rest)); return true;
+                case "look": Look(float.Parse(Before(rest), CultureInfo.InvariantCulture), float.Parse(After(rest), CultureInfo.InvariantCulture)); return true;
                 case "wait": Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
                 case "quit": return false;
-                default: throw new ArgumentException("Lines: click <object> [value], type <text>, key <KeyCode or Map/Action>, "
-                    + "hold <key, Map/Action or object> <seconds>, drag <object> <object, up or down>, wait <seconds>, quit");
+                default: throw new ArgumentException("Lines: click <object> [value], type <text>, key <KeyCode or Map/Action, joined by +>, "
+                    + "hold <keys, Map/Actions or object> <seconds>, drag <object> <object, up or down>, look <dx> <dy>, wait <seconds>, quit");
             }
         }
 
@@ -159,42 +162,44 @@ namespace Player
         }
 
         /// <summary>Presses and releases a key (Return also submits the focused field; 1-9 are the digit keys) or an
-        /// action of MainInputActions, e.g. XRLeftController/Menu.</summary>
-        public void Key(string name)
+        /// action of MainInputActions, e.g. XRLeftController/Menu; in a chord joined by +, the last one is pressed while
+        /// the others are held, e.g. LeftShift+Q+R.</summary>
+        public void Key(string names)
         {
-            if (KeyOf(name) is KeyCode key)
+            var keys = names.Split('+');
+            var held = keys.Take(keys.Length - 1).ToList();
+            string last = keys[keys.Length - 1];
+            if (held.Count > 0)
             {
-                if (key == KeyCode.Return) FocusedField()?.Submit();
-                InputFeed.SetKey(key, true);
+                held.ForEach(key => Press(key, true));
                 Step();
-                InputFeed.SetKey(key, false);
             }
-            else
-            {
-                var action = ActionOf(name);
-                InputActionFeed.Press(action);
-                Step();
-                InputActionFeed.Release(action);
-            }
+            if (KeyOf(last) == KeyCode.Return) FocusedField()?.Submit();
+            Press(last, true);
+            Step();
+            Press(last, false);
+            held.ForEach(key => Press(key, false));
             Step();
         }
 
-        /// <summary>Holds a key (Mouse0 is the left mouse button), an action, or the pointer on a control or a world object
-        /// for that many seconds while the frames run.</summary>
+        /// <summary>Presses or lets go a key (Mouse0 is the left mouse button) or an action of MainInputActions.</summary>
+        private static void Press(string name, bool down)
+        {
+            if (KeyOf(name) is KeyCode key) InputFeed.SetKey(key, down);
+            else if (down) InputActionFeed.Press(ActionOf(name));
+            else InputActionFeed.Release(ActionOf(name));
+        }
+
+        /// <summary>Holds keys (Mouse0 is the left mouse button) and actions joined by +, or the pointer on a control or a
+        /// world object, for that many seconds while the frames run.</summary>
         public void Hold(string name, float seconds)
         {
-            if (KeyOf(name) is KeyCode key)
+            var keys = name.Split('+');
+            if (keys.All(key => KeyOf(key) != null || key.Contains('/')))
             {
-                InputFeed.SetKey(key, true);
+                keys.ToList().ForEach(key => Press(key, true));
                 Run(seconds);
-                InputFeed.SetKey(key, false);
-            }
-            else if (name.Contains('/'))
-            {
-                var action = ActionOf(name);
-                InputActionFeed.Press(action);
-                Run(seconds);
-                InputActionFeed.Release(action);
+                keys.ToList().ForEach(key => Press(key, false));
             }
             else if (Find(name) is GameObject target && ExecuteEvents.GetEventHandler<IPointerDownHandler>(target) != null
                 && EventSystem.IsPointerReachable(target))
@@ -206,7 +211,7 @@ namespace Player
             }
             else
             {
-                Point(World(name));
+                Point(World(name).position);
                 InputFeed.SetMouseButton(0, true);
                 Run(seconds);
                 InputFeed.SetMouseButton(0, false);
@@ -214,15 +219,21 @@ namespace Player
             Step();
         }
 
-        /// <summary>Presses the pointer on a world object, moves it onto another (or 300 pixels up or down), and lets go there.</summary>
+        /// <summary>Presses the pointer on a world object, moves it onto another (or near the held object's top or bottom
+        /// edge), and lets go there.</summary>
         public void Drag(string from, string to)
         {
-            Point(World(from));
+            var held = World(from);
+            Point(held.position);
             Run(0.3f);
             InputFeed.SetMouseButton(0, true);
             Run(0.2f);
-            if (to == "up" || to == "down") InputFeed.MousePosition += new Vector2(0f, to == "up" ? 300f : -300f);
-            else Point(World(to));
+            if (to == "up" || to == "down")
+            {
+                var box = held.GetComponent<BoxCollider>();
+                Point(held.TransformPoint(box.center + Vector3.up * box.size.y * (to == "up" ? 0.45f : -0.45f)));
+            }
+            else Point(World(to).position);
             Run(1f);
             InputFeed.SetMouseButton(0, false);
             Step();
@@ -327,27 +338,49 @@ namespace Player
         /// <summary>Points at the object as a person would and clicks.</summary>
         private void ClickWorld(Transform target)
         {
-            Point(target);
+            Point(target.position);
             InputFeed.SetMouseButton(0, true);
             Step();
             InputFeed.SetMouseButton(0, false);
         }
 
-        /// <summary>The mouse over the object in the static camera mode; otherwise the view turned to it, the locked cursor in the middle.</summary>
-        private static void Point(Transform target)
+        /// <summary>The mouse over the point in the static camera mode; otherwise the view turned to it.</summary>
+        private void Point(Vector3 position)
         {
-            var camera = Camera.main;
-            if (Cursor.lockState == CursorLockMode.Locked)
-            {
-                camera.transform.LookAt(target);
-                InputFeed.MousePosition = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
-            }
+            if (Cursor.lockState == CursorLockMode.Locked) TurnTo(position);
             else
             {
-                Vector3 seen = View(camera, target.position);
+                Vector3 seen = View(Camera.main, position);
                 InputFeed.MousePosition = new Vector2((seen.x + 1f) * 0.5f * UnityEngine.Screen.width, (seen.y + 1f) * 0.5f * UnityEngine.Screen.height);
             }
         }
+
+        /// <summary>Moves the mouse by that many pixels over a frame: PlayerLook turns the view by it in the free camera mode,
+        /// the pointer moves in the static one.</summary>
+        public void Look(float dx, float dy)
+        {
+            var moved = InputFeed.MousePosition + new Vector2(dx, dy);
+            InputFeed.MousePosition = new Vector2(Mathf.Clamp(moved.x, 0f, UnityEngine.Screen.width), Mathf.Clamp(moved.y, 0f, UnityEngine.Screen.height));
+            InputFeed.MouseDelta = new Vector2(dx, dy);
+            Step();
+        }
+
+        /// <summary>Moves the mouse until the view faces the point, as a person turns to look at it (5 pixels a degree at
+        /// PlayerLook's default sensitivity).</summary>
+        private void TurnTo(Vector3 position)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Vector3 now = Camera.main.transform.forward, wanted = position - Camera.main.transform.position;
+                float yaw = (Yaw(wanted) - Yaw(now) + 540f) % 360f - 180f, pitch = Pitch(wanted) - Pitch(now);
+                if (Math.Abs(yaw) < 0.2f && Math.Abs(pitch) < 0.2f) return;
+                Look(yaw * 5f, pitch * 5f);
+            }
+        }
+
+        private static float Yaw(Vector3 direction) => Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
+
+        private static float Pitch(Vector3 direction) => Mathf.Atan2(direction.y, new Vector2(direction.x, direction.z).magnitude) * Mathf.Rad2Deg;
 
         /// <summary>Where a point is on the camera's screen: x and y from -1 to 1 across it, z its depth.</summary>
         private static Vector3 View(Camera camera, Vector3 position)
@@ -359,15 +392,16 @@ namespace Player
         }
 
         /// <summary>
-        /// dotnet run --project player [-- [--vr] authUrl apiUrl aiUrl localizationUrl]: without the four URLs the stand-in servers
-        /// start in-process on their configured port; --vr plays with the headset (XR) on. Prints the screen, then runs the typed lines.
+        /// dotnet run --project player [-- [--vr] [--development] authUrl apiUrl aiUrl localizationUrl]: without the four URLs the
+        /// stand-in servers start in-process on their configured port; --vr plays with the headset (XR) on, --development runs a
+        /// development build. Prints the screen, then runs the typed lines.
         /// </summary>
         public static void Main(string[] args)
         {
-            bool vr = args.Contains("--vr");
-            args = args.Where(arg => arg != "--vr").ToArray();
+            bool vr = args.Contains("--vr"), development = args.Contains("--development");
+            args = args.Where(arg => arg != "--vr" && arg != "--development").ToArray();
             using var servers = args.Length == 4 ? null : StandInServers.Start(Servers.Settings.Load().Port);
-            using var game = Start(servers != null ? Endpoints.Of(servers) : new Endpoints(args[0], args[1], args[2], args[3]));
+            using var game = Start(servers != null ? Endpoints.Of(servers) : new Endpoints(args[0], args[1], args[2], args[3]), 0f, null, development);
             XRSettings.enabled = vr;
             var lines = new BlockingCollection<string>();
             new Thread(() =>

@@ -149,8 +149,8 @@ public sealed class PlayerLevel12Tests : IDisposable
         Assert.Contains("Score: 40", game.Screen());
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<HandTouchButton>(), b => b.Pressed);
 
-        player.position += new Vector3(0f, 0f, -10f);
-        game.Run(0.1f);
+        // The left thumbstick pulled back (S) walks the player away from the task.
+        game.Hold("S", 5f);
         Assert.Matches(@"GoToTask: .*\nDistance: 1\dm", game.Screen());
         Assert.DoesNotContain("Confirm", game.Screen());
 

@@ -169,9 +169,7 @@ public sealed class PlayerLevel34Tests : IDisposable
         Assert.True(body.position.z > start.z + 0.5f);
 
         var view = Camera.main.transform.forward;
-        InputFeed.MouseDelta = new Vector2(300, 0);
-        _game.Step();
-        InputFeed.MouseDelta = Vector2.zero;
+        _game.Look(300, 0);
         _game.Step();
         Assert.True(Camera.main.transform.forward.x > view.x + 0.2f);
 
@@ -182,10 +180,16 @@ public sealed class PlayerLevel34Tests : IDisposable
         _game.Click("Person1");
         Assert.Equal(1, answers);
 
+        // Held on the rules board, the point looked at moves up (free camera), then the pointer moves down (static camera).
         var rules = Find<Transform>("Rules");
         float top = rules.localPosition.y;
         _game.Drag("RulesBoard", "up");
         Assert.True(rules.localPosition.y > top + 0.5f);
+        SettingsManager.CameraMode = ECameraMode.StaticCamera;
+        _game.Step();
+        float scrolled = rules.localPosition.y;
+        _game.Drag("RulesBoard", "down");
+        Assert.True(rules.localPosition.y < scrolled - 0.5f);
     }
 
     [Fact]

@@ -24,10 +24,10 @@ public sealed class PlayerTests : IDisposable
     private static string Scene => SceneManager.GetActiveScene().name;
 
     /// <summary>Starts the player (again, as on the next run of the program) on the same data folder.</summary>
-    private PlayerHost Start()
+    private PlayerHost Start(bool development = false)
     {
         _game?.Dispose();
-        _game = PlayerHost.Start(_servers, 1 / 30f, _data);
+        _game = PlayerHost.Start(_servers, 1 / 30f, _data, development);
         _game.Step();
         return _game;
     }
@@ -261,17 +261,15 @@ public sealed class PlayerTests : IDisposable
         game.Click("Level1");
         ThroughIntro(game, "Level1");
         // The debug skip (Left Shift + Q held, R pressed) works in a development build only.
-        InputFeed.SetKey(KeyCode.LeftShift, true);
-        InputFeed.SetKey(KeyCode.Q, true);
-        game.Key("R");
+        game.Key("LeftShift+Q+R");
         game.Run(0.5f);
         Assert.Equal("Level1", Scene);
-        Debug.isDebugBuild = true;
-        game.Key("R");
+        game = Start(development: true);
+        WaitForLevelSelector(game);
+        game.Click("Level1");
+        ThroughIntro(game, "Level1");
+        game.Key("LeftShift+Q+R");
         game.RunUntil(() => Scene == "Quiz");
-        Debug.isDebugBuild = false;
-        InputFeed.SetKey(KeyCode.LeftShift, false);
-        InputFeed.SetKey(KeyCode.Q, false);
     }
 
     [Fact]

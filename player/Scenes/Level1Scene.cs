@@ -54,6 +54,8 @@ namespace Player.Scenes
         private static void PcPlayer(Transform canvas)
         {
             var player = PcRig.Build(canvas, Vector3.zero);
+            // A wall beside the start, on the right, that PlayerController's wall check finds: sprint and jump along it to wall run.
+            World.Drawn<MeshRenderer>(World.Solid("Wall", null, new Vector3(0.8f, 1.5f, 6f), new Vector3(0.6f, 3f, 14f)));
             var tablet = Ui.Add<PCTablet>("Tablet");
             var (taskPage, _) = Navigation(tablet.transform);
             var buttons = Enumerable.Range(1, 3).Select(i =>

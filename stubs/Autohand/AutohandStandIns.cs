@@ -24,9 +24,23 @@ namespace Autohand
     {
     }
 
-    /// <summary>The player's body: it is moved and turned as a whole, standing upright.</summary>
+    /// <summary>
+    /// The player's body: it is moved and turned as a whole, standing upright, and walks the way the head faces as
+    /// the left thumbstick is pushed (here the thumbstick is the keyboard's W/A/S/D, the Horizontal and Vertical axes).
+    /// </summary>
     public class AutoHandPlayer : MonoBehaviour
     {
+        /// <summary>Metres a second with the thumbstick pushed all the way.</summary>
+        public float moveSpeed = 2f;
+
+        private void Update()
+        {
+            var head = Camera.main != null ? Camera.main.transform : transform;
+            var forward = Vector3.ProjectOnPlane(head.forward, Vector3.up).normalized;
+            var right = Vector3.ProjectOnPlane(head.right, Vector3.up).normalized;
+            transform.position += (forward * Input.GetAxis("Vertical") + right * Input.GetAxis("Horizontal")) * moveSpeed * Time.deltaTime;
+        }
+
         public void SetPosition(Vector3 position) => transform.position = position;
 
         public void SetRotation(Quaternion rotation) => transform.rotation = Quaternion.Euler(0f, rotation.eulerAngles.y, 0f);

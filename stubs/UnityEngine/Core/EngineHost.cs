@@ -173,6 +173,7 @@ namespace UnityEngine
             SceneManager.Unregister();
             _resources.Clear();
             Platform = RuntimePlatform.LinuxPlayer;
+            Debug.isDebugBuild = false;
             PersistentDataPath = null;
             UrlOpened = null;
             Application.isPlaying = false;
@@ -208,7 +209,6 @@ namespace UnityEngine
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
-            Debug.isDebugBuild = false;
             XR.XRSettings.enabled = false;
             Rendering.Universal.UniversalRenderPipeline.asset.renderScale = 1f;
         }
