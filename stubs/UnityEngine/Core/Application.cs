@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            if (!EngineHost.RaiseUrlOpened(url)) SystemBrowser.Open(url);
+            SystemBrowser.Open(url);
         }
 
         internal static void ResetEvents() => logMessageReceived = null;
@@ -86,8 +86,6 @@ namespace UnityEngine
         public static bool isDebugBuild { get; set; }
 
         public static void Log(object message) => Write(LogType.Log, message);
-
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
 
         public static void LogWarning(object message) => Write(LogType.Warning, message);
 

@@ -54,15 +54,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate) => _predicate = predicate;
-
-        public override bool keepWaiting => !_predicate();
-    }
-
     /// <summary>
     /// A running routine. Nested IEnumerators run inside it; it waits on null (next frame),
     /// WaitForSeconds, WaitForEndOfFrame, another Coroutine or an AsyncOperation.
@@ -72,7 +63,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> Running = new List<Coroutine>();
 
         internal readonly MonoBehaviour _owner;
-        internal readonly IEnumerator _routine;
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         private object _wait;
         private int _waitFrame;
@@ -82,7 +72,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
-            _routine = routine;
             _stack.Push(routine);
         }
 

@@ -56,9 +56,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        /// <summary>Raised by Application.OpenURL; with no handler the stand-in system browser opens the address.</summary>
-        public static event Action<string> UrlOpened;
-
         /// <summary>Each frame after FixedUpdate, before Update: per-frame work of the stand-ins.</summary>
         internal static event Action FrameStarted;
 
@@ -95,13 +92,6 @@ namespace UnityEngine
                 if (!_loaded.TryGetValue(path, out var asset)) _loaded[path] = asset = CreateAsset(_resources[path]);
                 yield return (path, asset);
             }
-        }
-
-        internal static bool RaiseUrlOpened(string url)
-        {
-            if (UrlOpened == null) return false;
-            UrlOpened(url);
-            return true;
         }
 
         /// <summary>Resets the engine's state and runs the [RuntimeInitializeOnLoadMethod]s that come before the first scene.</summary>
@@ -174,7 +164,6 @@ namespace UnityEngine
             _resources.Clear();
             Platform = RuntimePlatform.LinuxPlayer;
             PersistentDataPath = null;
-            UrlOpened = null;
             Application.isPlaying = false;
             _mainThread = null;
         }

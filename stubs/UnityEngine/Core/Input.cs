@@ -47,7 +47,7 @@ namespace UnityEngine
     /// <summary>
     /// Keys and mouse buttons as the host set them. "Down"/"Up" hold for the next Step only.
     /// Axes: "Horizontal" (D/A, arrows) and "Vertical" (W/S, arrows) are -1..1, "Mouse X"/"Mouse Y"
-    /// are InputFeed.MouseDelta times 0.1 (Unity's default sensitivity); InputFeed.SetAxis overrides any axis.
+    /// are InputFeed.MouseDelta times 0.1 (Unity's default sensitivity).
     /// There is no touch screen.
     /// </summary>
     public static class Input
@@ -78,7 +78,6 @@ namespace UnityEngine
 
         public static float GetAxisRaw(string axisName)
         {
-            if (InputFeed.Axes.TryGetValue(axisName, out var value)) return value;
             switch (axisName)
             {
                 case "Horizontal": return Pair(KeyCode.D, KeyCode.RightArrow) - Pair(KeyCode.A, KeyCode.LeftArrow);
@@ -98,7 +97,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> Pressed = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> Released = new HashSet<KeyCode>();
-        internal static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
 
         /// <summary>Mouse position in screen pixels.</summary>
         public static Vector2 MousePosition { get; set; }
@@ -117,13 +115,6 @@ namespace UnityEngine
 
         public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
 
-        /// <summary>Holds the axis at this value until set again (NaN gives it back to the keys).</summary>
-        public static void SetAxis(string axisName, float value)
-        {
-            if (float.IsNaN(value)) Axes.Remove(axisName);
-            else Axes[axisName] = value;
-        }
-
         internal static void EndFrame()
         {
             Pressed.Clear();
@@ -136,7 +127,6 @@ namespace UnityEngine
         {
             EndFrame();
             Held.Clear();
-            Axes.Clear();
             MousePosition = Vector2.zero;
         }
     }

@@ -54,11 +54,6 @@ namespace UnityEngine
             if (routine != null) routine._done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Coroutine.Running.Where(c => c._owner == this && c._routine == routine)) c._done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in Coroutine.Running.Where(c => c._owner == this)) c._done = true;
@@ -69,11 +64,7 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Invocation.Add(this, methodName, time, repeatRate);
 
-        public void CancelInvoke() => Invocation.Cancel(this, null);
-
         public void CancelInvoke(string methodName) => Invocation.Cancel(this, methodName);
-
-        public bool IsInvoking(string methodName) => Invocation.All.Any(i => !i.Cancelled && i.Owner == this && i.Name == methodName);
 
         public static void print(object message) => Debug.Log(message);
     }

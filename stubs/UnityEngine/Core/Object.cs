@@ -31,8 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() => _instanceId;
-
         public override int GetHashCode() => _instanceId;
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && _destroyed;
@@ -58,16 +56,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Clone(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Clone(original, null, true, position, rotation);
-        }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {

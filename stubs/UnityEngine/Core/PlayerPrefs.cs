@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static float GetFloat(string key, float defaultValue = 0f) => Data.Floats.TryGetValue(key, out var value) ? value : defaultValue;
 
-        public static string GetString(string key, string defaultValue = "") => Data.Strings.TryGetValue(key, out var value) ? value : defaultValue;
-
         public static void SetInt(string key, int value)
         {
             Remove(key);
@@ -36,22 +34,9 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetString(string key, string value)
-        {
-            Remove(key);
-            Data.Strings[key] = value;
-            Save();
-        }
-
         public static void DeleteKey(string key)
         {
             Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            _store = new Store();
             Save();
         }
 

@@ -75,8 +75,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes => (byte[])_bytes.Clone();
-
         internal static TextAsset FromFile(string file) => new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file));
     }
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -19,10 +18,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle) => _handle = handle;
 
         public string name => SceneManager.NameOf(_handle);
-
-        public int buildIndex => SceneManager.IndexOf(name);
-
-        public GameObject[] GetRootGameObjects() => SceneManager.Roots(_handle).ToArray();
     }
 
     /// <summary>
@@ -42,8 +37,6 @@ namespace UnityEngine.SceneManagement
         private static int _lastHandle;
 
         static SceneManager() => Reset();
-
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static int sceneCountInBuildSettings => _registered.Count;
 
@@ -73,8 +66,6 @@ namespace UnityEngine.SceneManagement
 
         internal static string NameOf(int handle) => _names.TryGetValue(handle, out var name) ? name : null;
 
-        internal static int IndexOf(string name) => _registered.FindIndex(s => s.name == name);
-
         internal static string NameAt(int index) => index >= 0 && index < _registered.Count ? _registered[index].name : null;
 
         internal static IEnumerable<GameObject> Roots(int handle)
@@ -86,7 +77,6 @@ namespace UnityEngine.SceneManagement
         {
             _names.Clear();
             _pending.Clear();
-            sceneLoaded = null;
             _active = _lastHandle = 1;
             _names[_active] = "";
             _names[DontDestroyScene] = "DontDestroyOnLoad";
@@ -139,7 +129,6 @@ namespace UnityEngine.SceneManagement
             {
                 if (go.transform.parent == null) Lifecycle.Refresh(go);
             }
-            sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
         }
     }
 

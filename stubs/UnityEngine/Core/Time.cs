@@ -27,8 +27,6 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup => (float)_unscaledTime;
 
-        public static float fixedTime => (float)_fixedTime;
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeSinceLevelLoad => (float)(_time - _levelLoadTime);

@@ -83,13 +83,9 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public Transform root => _parent == null ? this : _parent.root;
-
         public int childCount => _children.Count;
 
         public Transform GetChild(int index) => _children[index];
-
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
 
         public void SetSiblingIndex(int index)
         {

@@ -8,8 +8,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     public enum PersistentListenerMode
     {
@@ -55,10 +53,6 @@ namespace UnityEngine.Events
         public int GetPersistentEventCount() => Persistent.Count;
 
         public Object GetPersistentTarget(int index) => Persistent[index].target;
-
-        public string GetPersistentMethodName(int index) => Persistent[index].methodName;
-
-        public void RemoveAllListeners() => Runtime.Clear();
 
         /// <summary>What a scene wires in the editor: a method without arguments on a scene object.</summary>
         public void AddPersistentListener(UnityAction call) => AddPersistent(call, PersistentListenerMode.Void);
@@ -200,23 +194,5 @@ namespace UnityEngine.Events
         /// <summary>What a scene wires in the editor as a dynamic listener: the event's own argument is passed on.</summary>
         public void AddPersistentListener(UnityAction<T0> call) => AddPersistent(call, PersistentListenerMode.EventDefined);
         public void Invoke(T0 arg0) => InvokeCalls(new[] { typeof(T0) }, new object[] { arg0 });
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => RemoveCall(call);
-        public void AddPersistentListener(UnityAction<T0, T1> call) => AddPersistent(call, PersistentListenerMode.EventDefined);
-        public void Invoke(T0 arg0, T1 arg1) => InvokeCalls(new[] { typeof(T0), typeof(T1) }, new object[] { arg0, arg1 });
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveCall(call);
-        public void AddPersistentListener(UnityAction<T0, T1, T2> call) => AddPersistent(call, PersistentListenerMode.EventDefined);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) => InvokeCalls(new[] { typeof(T0), typeof(T1), typeof(T2) }, new object[] { arg0, arg1, arg2 });
     }
 }

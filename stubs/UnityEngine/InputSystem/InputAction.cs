@@ -123,8 +123,6 @@ namespace UnityEngine.InputSystem
 
         public static void Press(InputAction action) => Feed(action, true, 1f);
         public static void Release(InputAction action) => Feed(action, false, 0f);
-        public static void SetValue(InputAction action, Vector2 value) => Feed(action, value != Vector2.zero, value);
-        public static void SetValue(InputAction action, float value) => Feed(action, value >= 0.5f, value);
 
         private static void Feed(InputAction action, bool pressed, object value)
         {

@@ -45,8 +45,6 @@ namespace UnityEngine
             }
         }
 
-        public int length => _keys.Length;
-
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));

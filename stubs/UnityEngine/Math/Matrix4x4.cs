@@ -12,8 +12,6 @@ namespace UnityEngine
         public float m02, m12, m22, m32;
         public float m03, m13, m23, m33;
 
-        public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
-
         // Translation * rotation * scale.
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {

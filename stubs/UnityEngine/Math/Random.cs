@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         private static System.Random _random = new System.Random();
 
-        public static void InitState(int seed) => _random = new System.Random(seed);
-
         // Both bounds can be returned.
         public static float value => (float)(_random.Next(0, 0x1000001) / (double)0x1000000);
 

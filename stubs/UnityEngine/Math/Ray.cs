@@ -20,8 +20,6 @@ namespace UnityEngine
             set => _direction = value.normalized;
         }
 
-        public Vector3 GetPoint(float distance) => origin + _direction * distance;
-
         public override string ToString() => $"Origin: {origin}, Dir: {_direction}";
     }
 }

@@ -34,14 +34,8 @@ namespace UnityEngine
         }
 
         public Vector2 min => new Vector2(xMin, yMin);
-        public Vector2 max => new Vector2(xMax, yMax);
         public float xMin => x;
         public float yMin => y;
-        public float xMax => x + width;
-        public float yMax => y + height;
-
-        // Min edges inside, max edges outside.
-        public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 
         public static bool operator ==(Rect a, Rect b) => a.Equals(b);
         public static bool operator !=(Rect a, Rect b) => !a.Equals(b);

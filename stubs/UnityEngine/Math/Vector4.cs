@@ -20,19 +20,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-
-        public static bool operator ==(Vector4 a, Vector4 b)
-        {
-            Vector4 d = a - b;
-            return d.x * d.x + d.y * d.y + d.z * d.z + d.w * d.w < Vector3.kEpsilon * Vector3.kEpsilon;
-        }
-
-        public static bool operator !=(Vector4 a, Vector4 b) => !(a == b);
-
-        public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
-        public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
-
         public bool Equals(Vector4 other) => x == other.x && y == other.y && z == other.z && w == other.w;
         public override bool Equals(object other) => other is Vector4 v && Equals(v);
         public override int GetHashCode() => HashCode.Combine(x, y, z, w);

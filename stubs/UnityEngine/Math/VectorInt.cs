@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public static bool operator ==(Vector2Int a, Vector2Int b) => a.x == b.x && a.y == b.y;
         public static bool operator !=(Vector2Int a, Vector2Int b) => !(a == b);
-        public static implicit operator Vector2(Vector2Int v) => new Vector2(v.x, v.y);
 
         public bool Equals(Vector2Int other) => this == other;
         public override bool Equals(object other) => other is Vector2Int v && this == v;
@@ -41,7 +40,6 @@ namespace UnityEngine
 
         public static bool operator ==(Vector3Int a, Vector3Int b) => a.x == b.x && a.y == b.y && a.z == b.z;
         public static bool operator !=(Vector3Int a, Vector3Int b) => !(a == b);
-        public static implicit operator Vector3(Vector3Int v) => new Vector3(v.x, v.y, v.z);
 
         public bool Equals(Vector3Int other) => this == other;
         public override bool Equals(object other) => other is Vector3Int v && this == v;

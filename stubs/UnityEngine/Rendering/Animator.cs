@@ -12,8 +12,6 @@ namespace UnityEngine
         /// <summary>Without a state machine nothing consumes a trigger, so it stays set.</summary>
         public void SetTrigger(string name) => _bools[name] = true;
 
-        public bool GetBool(string name) => _bools.TryGetValue(name, out var value) && value;
-
         /// <summary>No states to enter: the stand-in has no animation clips.</summary>
         public void Play(string stateName)
         {

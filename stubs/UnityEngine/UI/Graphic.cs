@@ -6,18 +6,11 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] private Color _color = Color.white;
-        [SerializeField] private bool _raycastTarget = true;
 
         public virtual Color color
         {
             get => _color;
             set => _color = value;
-        }
-
-        public virtual bool raycastTarget
-        {
-            get => _raycastTarget;
-            set => _raycastTarget = value;
         }
 
         /// <summary>Unity rebuilds the mesh on the next canvas update; the stand-in has no mesh.</summary>

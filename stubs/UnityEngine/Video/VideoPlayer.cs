@@ -11,20 +11,16 @@ namespace UnityEngine.Video
 
     /// <summary>
     /// Plays its clip silently: Play (or enabling with playOnAwake) prepares it on the next frame, then time
-    /// advances with the game time up to the clip's length, where loopPointReached is raised. A Behaviour in
+    /// advances with the game time up to the clip's length. A Behaviour in
     /// Unity; a MonoBehaviour here so that the engine stand-in sends it OnEnable and OnDisable.
     /// </summary>
     public class VideoPlayer : MonoBehaviour
     {
-        public delegate void EventHandler(VideoPlayer source);
-
         [SerializeField] private VideoClip _clip;
         [SerializeField] private bool _playOnAwake = true;
         [SerializeField] private bool _isLooping;
         [NonSerialized] private bool _playRequested;
         [NonSerialized] private bool _ticking;
-
-        public event EventHandler loopPointReached;
 
         public VideoClip clip
         {
@@ -91,7 +87,6 @@ namespace UnityEngine.Video
                 time = _clip.length;
                 _playRequested = false;
             }
-            loopPointReached?.Invoke(this);
         }
     }
 }
