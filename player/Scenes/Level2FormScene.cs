@@ -10,7 +10,8 @@ namespace Player.Scenes
         {
             var canvas = Levels.Base(ELevelCode.Level2);
             PcRig.Build(canvas, UnityEngine.Vector3.zero);
-            World.Keyboard(null, new UnityEngine.Vector3(-0.55f, 0.2f, 1.2f));
+            // Its rows (and Enter below them) around the eyes (1.84 m), so the pointer's ray meets each key head-on.
+            World.Keyboard(null, new UnityEngine.Vector3(-0.55f, 2.1f, 1.2f));
             var form = Ui.Add<Level2FormManager>("Form", canvas);
             Ui.Text(form.transform, "Question", "How many butterflies did you see?");
             var field = Ui.Add<TMP_InputField>("Answer", form.transform);
