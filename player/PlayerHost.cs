@@ -266,8 +266,9 @@ namespace Player
             else if (t.GetComponent<MeshRenderer>() is MeshRenderer mesh && mesh.enabled && Camera.main is Camera camera
                 && View(camera, t.position) is Vector3 seen && seen.z > 0f && Math.Abs(seen.x) <= 1f && Math.Abs(seen.y) <= 1f)
             {
-                // A drawn thing of the world in the camera's view (e.g. a butterfly to count).
-                screen.AppendLine($"{Name(t.gameObject)}: (in view)");
+                // A drawn thing of the world in the camera's view (e.g. a butterfly to count), with the height or size the
+                // player plays against for those measured (e.g. an attacker).
+                screen.AppendLine($"{Name(t.gameObject)}: (in view){(t.GetComponent<Measure>() is Measure measure ? " " + measure.Figure : "")}");
             }
             foreach (Transform child in t) Describe(child, screen);
         }

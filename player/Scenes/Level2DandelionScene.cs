@@ -16,8 +16,12 @@ namespace Player.Scenes
             PcRig.Build(canvas, Vector3.zero);
 
             var dandelion = World.Thing("Dandelion", null, new Vector3(0f, 1.4f, 1.5f));
+            var guide = Ui.Obj("GuideOutline", dandelion.transform);
+            var outline = Ui.Obj("PlayerOutline", dandelion.transform);
+            World.Measured(guide, false);
+            World.Measured(outline, false);
             var task = Ui.Add<DandelionTaskManager>("BreathGuide");
-            Ui.Set(task, ("_outlineToFollow", Ui.Obj("GuideOutline", dandelion.transform)), ("_playerOutline", Ui.Obj("PlayerOutline", dandelion.transform)),
+            Ui.Set(task, ("_outlineToFollow", guide), ("_playerOutline", outline),
                 ("_growCurve", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f)), ("_shrinkCurve", AnimationCurve.EaseInOut(0f, 1f, 1f, 0f)),
                 ("_minOutlineSize", 0.1f));
             // A second of matching the guide earns up to 10 points; a second of the opposite loses as much.

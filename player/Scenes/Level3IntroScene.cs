@@ -31,6 +31,7 @@ namespace Player.Scenes
             {
                 float x = -3 + 2 * i;
                 var attacker = World.Thing($"Attacker{i + 1}", world, new Vector3(x, 5, 0));
+                World.Measured(attacker, true);
                 var tower = World.Solid($"Tower{i + 1}", world, new Vector3(x, 0, 0), new Vector3(1, 0.2f, 1));
                 Ui.Set(World.Thing("Cannon", tower.transform, new Vector3(x, 1, 0)).AddComponent<LookAtTarget>(), ("_target", attacker.transform));
                 attackers.Add(attacker);
@@ -41,7 +42,11 @@ namespace Player.Scenes
             }
             var irationalius = World.Thing("Irationalius", world, new Vector3(-6, 2, 0));
             var retman = World.Thing("Retman", world, new Vector3(6, 2, 0));
-            foreach (var character in new[] { irationalius, retman }) Ui.Set(character.AddComponent<LookAt>(), ("usePlayer", true));
+            foreach (var character in new[] { irationalius, retman })
+            {
+                World.Measured(character, false);
+                Ui.Set(character.AddComponent<LookAt>(), ("usePlayer", true));
+            }
 
             var screen = World.Thing("IntroVideo", world, new Vector3(0, 4, 6)).AddComponent<VideoPlayer>();
             screen.clip = new VideoClip { name = "Level 3 intro", length = 20 };

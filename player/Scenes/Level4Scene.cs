@@ -41,7 +41,8 @@ namespace Player.Scenes
             }
             Ui.Set(manager, ("_benches", benches), ("_emotionClipsRepository", data.AllClips), ("_emotionTasks", people), ("_tasksCount", 5));
 
-            World.Thing("Dog", world, new Vector3(6, 0.5f, 10)).AddComponent<Animator>().gameObject.AddComponent<AnimalAI_lite>();
+            var dog = World.Thing("Dog", world, new Vector3(6, 0.5f, 10)).AddComponent<Animator>().gameObject.AddComponent<AnimalAI_lite>();
+            World.Drawn<MeshRenderer>(dog.gameObject);
             RulesBoard(world);
             HelpPanel(canvas);
         }

@@ -51,7 +51,9 @@ namespace Player.Scenes
 
             var aboutScreen = Ui.Obj("AboutScreen", canvas, false);
             var credits = Ui.Obj("Credits", aboutScreen.transform);
-            Ui.Set(aboutScreen.AddComponent<CreditsScroller>(), ("_content", Ui.Obj("Content", credits.transform).transform));
+            var content = Ui.Obj("Content", credits.transform).transform;
+            Ui.Text(content, "CreditsLine", "BrivoNor, a game about recognising emotions");
+            Ui.Set(aboutScreen.AddComponent<CreditsScroller>(), ("_content", content));
             var avatarScreen = Ui.Obj("AvatarScreen", canvas, false);
             for (int i = 0; i < avatars.Length; i++)
             {

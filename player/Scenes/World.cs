@@ -44,6 +44,13 @@ namespace Player.Scenes
             return renderer;
         }
 
+        /// <summary>A drawn thing whose height (its y) or size (its scale) the player plays against; the screen prints that figure.</summary>
+        public static MeshRenderer Measured(GameObject on, bool height)
+        {
+            on.AddComponent<Measure>().Height = height;
+            return Drawn<MeshRenderer>(on);
+        }
+
         /// <summary>Adds blank clips of the given lengths to the scene's SoundManager (Levels.Base makes it).</summary>
         public static void Sounds(IEnumerable<Sound> sounds) => Field<List<Sound>>(Object.FindObjectOfType<SoundManager>(), "_sounds").AddRange(sounds);
 
@@ -146,5 +153,16 @@ namespace Player.Scenes
             camera.tag = "MainCamera";
             return camera;
         }
+    }
+
+    /// <summary>Marks a drawn thing whose height or size the player plays against (World.Measured); the screen prints the figure.</summary>
+    internal sealed class Measure : MonoBehaviour
+    {
+        /// <summary>True for the height (the y of its position), false for the size (its scale).</summary>
+        public bool Height;
+
+        /// <summary>E.g. "height 4.9" or "size 1.3".</summary>
+        public string Figure => (Height ? "height " : "size ")
+            + (Height ? transform.position.y : transform.localScale.x).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
     }
 }
