@@ -163,6 +163,6 @@ namespace Player.Scenes
 
         /// <summary>E.g. "height 4.9" or "size 1.3".</summary>
         public string Figure => (Height ? "height " : "size ")
-            + (Height ? transform.position.y : transform.localScale.x).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
+            + (Height ? transform.position.y : transform.localScale.x).ToString("0.0#", System.Globalization.CultureInfo.InvariantCulture);
     }
 }
