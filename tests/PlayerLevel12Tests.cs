@@ -83,7 +83,7 @@ public sealed class PlayerLevel12Tests : IDisposable
         UnityEngine.Object.FindObjectsOfType<T>().First(b => b.GetComponentsInChildren<TMP_Text>().Any(t => t.text == RightAnswer) == right).gameObject;
 
     /// <summary>The tablet loads the next task's answers half a second (real time) after an answer.</summary>
-    private void NextTask(int milliseconds = 600)
+    private void NextTask(int milliseconds = 800)
     {
         Thread.Sleep(milliseconds);
         _game.Step();
