@@ -230,7 +230,7 @@ namespace Player
             Run(0.2f);
             if (to == "up" || to == "down")
             {
-                var box = held.GetComponent<BoxCollider>();
+                var box = held.GetComponent<BoxCollider>() ?? throw new ArgumentException($"'{from}' has no edges to drag to.");
                 Point(held.TransformPoint(box.center + Vector3.up * box.size.y * (to == "up" ? 0.45f : -0.45f)));
             }
             else Point(World(to).position);
