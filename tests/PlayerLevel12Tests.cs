@@ -82,11 +82,13 @@ public sealed class PlayerLevel12Tests : IDisposable
     private static GameObject Showing<T>(bool right) where T : Component =>
         UnityEngine.Object.FindObjectsOfType<T>().First(b => b.GetComponentsInChildren<TMP_Text>().Any(t => t.text == RightAnswer) == right).gameObject;
 
-    /// <summary>The tablet loads the next task's answers half a second (real time) after an answer.</summary>
-    private void NextTask(int milliseconds = 800)
+    /// <summary>Frames at about the real rate until done() holds: the tablets answer after real-time delays.</summary>
+    private void AwaitTablet(Func<bool> done) => _game.RunUntil(() => { Thread.Sleep(20); return done(); });
+
+    /// <summary>The tablet loads the next task's answers, none pushed, half a second (real time) after an answer.</summary>
+    private void NextTask()
     {
-        Thread.Sleep(milliseconds);
-        _game.Step();
+        AwaitTablet(() => !UnityEngine.Object.FindObjectsOfType<PCTabletButton>().Any(b => (bool)Field(typeof(PCTabletButton), "isPushed").GetValue(b)));
         _game.Run(0.3f);
     }
 
@@ -109,7 +111,7 @@ public sealed class PlayerLevel12Tests : IDisposable
         game.Click(Showing<PCTabletButton>(true).name);
         Assert.Contains("Score: 40", game.Screen());
         Assert.Contains("TaskScore: +40", game.Screen());
-        NextTask(1100);
+        NextTask();
         game.Click(Showing<PCTabletButton>(false).name);
         Assert.Contains("Score: 20", game.Screen());
         Assert.Contains("TaskStatus: Greșit", game.Screen());
@@ -129,8 +131,8 @@ public sealed class PlayerLevel12Tests : IDisposable
         Open(1, "Level1");
         for (int task = 1; task <= 6; task++)
         {
+            if (task > 1) NextTask();
             game.Click(Showing<PCTabletButton>(false).name);
-            NextTask();
         }
         game.RunUntil(() => Scene == "FeedbackRoom");
         Assert.Equal(0, FeedbackManager.LastLevelProgress.ScoreLevel);
@@ -145,8 +147,7 @@ public sealed class PlayerLevel12Tests : IDisposable
 
         Touch(Showing<EmotionBulletTabletButton>(true));
         Touch(GameObject.Find("Confirm"));
-        NextTask(300);
-        Assert.Contains("Score: 40", game.Screen());
+        AwaitTablet(() => game.Screen().Contains("Score: 40"));
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<HandTouchButton>(), b => b.Pressed);
 
         // The left thumbstick pulled back (S) walks the player away from the task.
