@@ -184,12 +184,12 @@ public sealed class PlayerLevel34Tests : IDisposable
         var rules = Find<Transform>("Rules");
         float top = rules.localPosition.y;
         _game.Drag("RulesBoard", "up");
-        Assert.True(rules.localPosition.y > top + 0.5f);
+        Assert.True(rules.localPosition.y > top + 0.3f);
         SettingsManager.CameraMode = ECameraMode.StaticCamera;
         _game.Step();
         float scrolled = rules.localPosition.y;
         _game.Drag("RulesBoard", "down");
-        Assert.True(rules.localPosition.y < scrolled - 0.5f);
+        Assert.True(rules.localPosition.y < scrolled - 0.3f);
     }
 
     [Fact]

@@ -87,7 +87,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Sphere tracing: the cast advances by each shape's distance until it touches the surface. A collider the
-        /// ray or sphere starts in is missed, except by the all-hits casts, which report it at distance 0, point zero.
+        /// ray or sphere starts in (or on, as the camera on its own body's top) is missed, except by the all-hits casts,
+        /// which report it at distance 0, point zero.
         /// </summary>
         private static List<RaycastHit> CastAll(Vector3 origin, Vector3 direction, float radius, float maxDistance, int layerMask,
             bool startOverlaps)
@@ -99,7 +100,7 @@ namespace UnityEngine
             {
                 Shape shape = collider.GetShape();
                 float gap = shape.Distance(origin) - radius;
-                if (gap <= 0f)
+                if (gap < 1e-4f)
                 {
                     if (startOverlaps) hits.Add(new RaycastHit { collider = collider, normal = -direction });
                     continue;
