@@ -20,6 +20,9 @@ namespace UnityEngine
         public const int AllLayers = -1;
         public const int DefaultRaycastLayers = ~(1 << 2);
 
+        /// <summary>How near a cast must come to a surface to touch it; a cast that starts this near starts on it.</summary>
+        private const float Contact = 1e-4f;
+
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity,
@@ -100,7 +103,7 @@ namespace UnityEngine
             {
                 Shape shape = collider.GetShape();
                 float gap = shape.Distance(origin) - radius;
-                if (gap < 1e-4f)
+                if (gap < Contact)
                 {
                     if (startOverlaps) hits.Add(new RaycastHit { collider = collider, normal = -direction });
                     continue;
@@ -110,7 +113,7 @@ namespace UnityEngine
                 {
                     Vector3 p = origin + direction * travelled;
                     gap = shape.Distance(p) - radius;
-                    if (gap < 1e-4f)
+                    if (gap < Contact)
                     {
                         Vector3 normal = shape.Normal(p);
                         hits.Add(new RaycastHit
