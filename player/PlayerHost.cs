@@ -108,13 +108,15 @@ namespace Player
                 case "click": Click(rest); return true;
                 case "type": Type(rest); return true;
                 case "key": Key(rest); return true;
+                case "press": Press(rest, true); Step(); return true;
+                case "release": Press(rest, false); Step(); return true;
                 case "hold": Hold(Before(rest), float.Parse(After(rest), CultureInfo.InvariantCulture)); return true;
                 case "drag": Drag(Before(rest), After(rest)); return true;
                 case "look": Look(float.Parse(Before(rest), CultureInfo.InvariantCulture), float.Parse(After(rest), CultureInfo.InvariantCulture)); return true;
                 case "wait": Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
                 case "quit": return false;
                 default: throw new ArgumentException("Lines: click <object> [value], type <text>, key <KeyCode or Map/Action, joined by +>, "
-                    + "hold <keys, Map/Actions or object> <seconds>, drag <object> <object, up or down>, look <dx> <dy>, wait <seconds>, quit");
+                    + "press / release <keys or Map/Actions, joined by +>, hold <keys, Map/Actions or object> <seconds>, drag <object> <object, up or down>, look <dx> <dy>, wait <seconds>, quit");
             }
         }
 
@@ -182,12 +184,15 @@ namespace Player
             Step();
         }
 
-        /// <summary>Presses or lets go a key (Mouse0 is the left mouse button) or an action of MainInputActions.</summary>
-        private static void Press(string name, bool down)
+        /// <summary>Presses or lets go keys (Mouse0 is the left mouse button) and actions of MainInputActions joined by +.</summary>
+        private static void Press(string names, bool down)
         {
-            if (KeyOf(name) is KeyCode key) InputFeed.SetKey(key, down);
-            else if (down) InputActionFeed.Press(ActionOf(name));
-            else InputActionFeed.Release(ActionOf(name));
+            foreach (string name in names.Split('+'))
+            {
+                if (KeyOf(name) is KeyCode key) InputFeed.SetKey(key, down);
+                else if (down) InputActionFeed.Press(ActionOf(name));
+                else InputActionFeed.Release(ActionOf(name));
+            }
         }
 
         /// <summary>Holds keys (Mouse0 is the left mouse button) and actions joined by +, or the pointer on a control or a
@@ -197,9 +202,9 @@ namespace Player
             var keys = name.Split('+');
             if (keys.All(key => KeyOf(key) != null || key.Contains('/')))
             {
-                keys.ToList().ForEach(key => Press(key, true));
+                Press(name, true);
                 Run(seconds);
-                keys.ToList().ForEach(key => Press(key, false));
+                Press(name, false);
             }
             else if (Find(name) is GameObject target && ExecuteEvents.GetEventHandler<IPointerDownHandler>(target) != null
                 && EventSystem.IsPointerReachable(target))
@@ -306,7 +311,8 @@ namespace Player
         /// <summary>A shown text, or a shown image's sprite or a playing video's clip (the stand-ins for their art) in parentheses.</summary>
         private static string Shown(GameObject go)
         {
-            if (go.GetComponent<TMP_Text>() is TMP_Text text && text.IsShown && !string.IsNullOrWhiteSpace(text.text)) return text.text.Replace('\n', ' ');
+            if (go.GetComponent<TMP_Text>() is TMP_Text text && text.IsShown && !string.IsNullOrWhiteSpace(text.text))
+                return text.text.Replace('\n', ' ') + (go.GetComponentInParent<Measure>() is Measure scrolled && scrolled.Scrolled ? " " + scrolled.Figure : "");
             if (go.GetComponent<VideoPlayer>() is VideoPlayer video && video.isActiveAndEnabled && video.isPrepared && video.clip != null)
                 return $"({video.clip.name})";
             return go.GetComponent<Image>() is Image image && image.IsShown && image.sprite != null ? $"({image.sprite.name})" : null;

@@ -161,12 +161,12 @@ public sealed class PlayerLevel34Tests : IDisposable
 
         SettingsManager.CameraMode = ECameraMode.FreeCameraMovement;
         Open(4, "Level4");
-        var body = Find<Transform>("Player");
-        var start = body.position;
-        InputFeed.SetKey(KeyCode.W, true);
-        _game.Run(1f);
-        InputFeed.SetKey(KeyCode.W, false);
-        Assert.True(body.position.z > start.z + 0.5f);
+        var body = Find<PC.Movement.PlayerController>("Player");
+        var start = body.transform.position;
+        _game.Execute("press W");
+        _game.Execute("wait 1");
+        _game.Execute("release W");
+        Assert.True(body.transform.position.z > start.z + 0.5f);
 
         var view = Camera.main.transform.forward;
         _game.Look(300, 0);
@@ -190,6 +190,16 @@ public sealed class PlayerLevel34Tests : IDisposable
         float scrolled = rules.localPosition.y;
         _game.Drag("RulesBoard", "down");
         Assert.True(rules.localPosition.y < scrolled - 0.3f);
+
+        // Crouching from a standstill only crouches; crouching while sprinting (away from the benches) slides.
+        _game.Execute("key C");
+        Assert.True(body.crouching && !body.sliding);
+        _game.Execute("key C");
+        _game.Execute("press LeftShift+S");
+        _game.Execute("wait 1");
+        _game.Execute("key C");
+        Assert.True(body.sliding);
+        _game.Execute("release LeftShift+S");
     }
 
     [Fact]

@@ -61,6 +61,7 @@ namespace Player.Scenes
             var buttons = Enumerable.Range(1, 3).Select(i =>
             {
                 var button = Ui.Add<PCTabletButton>($"Answer{i}", taskPage);
+                button.gameObject.layer = PcRig.PlayerLayer;
                 button.transform.localPosition = new Vector3((i - 2) * 0.15f, 0f, 0f);
                 var touch = button.gameObject.AddComponent<BoxCollider>();
                 touch.size = new Vector3(0.12f, 0.06f, 0.02f);

@@ -53,6 +53,7 @@ namespace Player.Scenes
             var board = World.Clickable("RulesBoard", world, new Vector3(-4, 1.5f, 4), new Vector3(1.5f, 1.5f, 0.1f));
             var rules = Ui.Text(board.transform, "Rules", "Someone on the benches is happy. Find them before the others do! Each round seats "
                 + "everyone anew. Answers within two seconds score the most.");
+            rules.gameObject.AddComponent<Measure>().Scrolled = true;
             var threshold = typeof(ScreenScrollView).GetNestedType("ThresholdStruct", System.Reflection.BindingFlags.NonPublic);
             var thresholds = System.Array.CreateInstance(threshold, 2);
             // Indexed by camera mode: the looked-at point in metres with the free camera, the pointer in pixels with the static one.

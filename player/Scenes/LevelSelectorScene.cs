@@ -52,6 +52,7 @@ namespace Player.Scenes
             var aboutScreen = Ui.Obj("AboutScreen", canvas, false);
             var credits = Ui.Obj("Credits", aboutScreen.transform);
             var content = Ui.Obj("Content", credits.transform).transform;
+            content.gameObject.AddComponent<Measure>().Scrolled = true;
             Ui.Text(content, "CreditsLine", "BrivoNor, a game about recognising emotions");
             Ui.Set(aboutScreen.AddComponent<CreditsScroller>(), ("_content", content));
             var avatarScreen = Ui.Obj("AvatarScreen", canvas, false);

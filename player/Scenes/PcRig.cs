@@ -12,8 +12,8 @@ namespace Player.Scenes
     /// </summary>
     internal static class PcRig
     {
-        /// <summary>The body's layer, outside the ground, wall and ceiling masks (the Default layer).</summary>
-        private const int PlayerLayer = 3;
+        /// <summary>The layer of the body and what it carries, outside the ground, wall and ceiling masks (the Default layer).</summary>
+        public const int PlayerLayer = 3;
         private const int DefaultLayers = 1;
 
         /// <summary>Builds the floor and the player standing at position; returns the body (what the scripts move and turn).</summary>
@@ -35,7 +35,7 @@ namespace Player.Scenes
                 ("cameraHolder", eyes), ("pMat", new PhysicsMaterial()), ("groundCheckSize", new Vector3(0.6f, 0.2f, 0.6f)),
                 ("groundLayers", (LayerMask)DefaultLayers), ("wallLayers", (LayerMask)DefaultLayers), ("playerLayers", (LayerMask)DefaultLayers),
                 ("wallCheckOffset", new Vector3(0f, 1f, 0f)), ("wallCheckSize", new Vector3(0.2f, 0.5f, 0.5f)),
-                ("walkSpeed", 30f), ("sprintSpeed", 50f), ("jumpHeight", 5f), ("debug", false));
+                ("walkSpeed", 30f), ("sprintSpeed", 50f), ("jumpHeight", 5f));
 
             // The rig rides on the body, so a teleport that turns the body turns the view too (also with PlayerLook off).
             var rig = Ui.Add<PlayerCamera>("CameraRig", body.transform);

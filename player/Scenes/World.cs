@@ -155,14 +155,20 @@ namespace Player.Scenes
         }
     }
 
-    /// <summary>Marks a drawn thing whose height or size the player plays against (World.Measured); the screen prints the figure.</summary>
+    /// <summary>Marks a drawn thing whose height or size the player plays against (World.Measured), or a scrolled content;
+    /// the screen prints the figure.</summary>
     internal sealed class Measure : MonoBehaviour
     {
         /// <summary>True for the height (the y of its position), false for the size (its scale).</summary>
         public bool Height;
 
-        /// <summary>E.g. "height 4.9" or "size 1.3".</summary>
-        public string Figure => (Height ? "height " : "size ")
-            + (Height ? transform.position.y : transform.localScale.x).ToString("0.0#", System.Globalization.CultureInfo.InvariantCulture);
+        /// <summary>True for a scrolled content: how far it has moved up (the y of its local position), after its texts.</summary>
+        public bool Scrolled;
+
+        /// <summary>E.g. "height 4.9", "size 1.3" or "(scrolled 0.42)".</summary>
+        public string Figure => Scrolled ? $"(scrolled {Number(transform.localPosition.y)})"
+            : (Height ? "height " : "size ") + Number(Height ? transform.position.y : transform.localScale.x);
+
+        private static string Number(float value) => value.ToString("0.0#", System.Globalization.CultureInfo.InvariantCulture);
     }
 }
