@@ -71,5 +71,12 @@ public class BackendTests
 
         Assert.Null(BackendHarness.Run(backend.Client.User.State.GetAsync()).GlobalScore);
         Assert.Equal("ion@example.com", backend.GetCurrentUserEmail());
+
+        // A pull whose group request fails leaves the uploads off.
+        host.Server.Settings.Group = null;
+        BackendHarness.Run(backend.PullFullStateAsync());
+        backend.GlobalScore = 98;
+        BackendHarness.StepFor(0.5);
+        Assert.Null(BackendHarness.Run(backend.Client.User.State.GetAsync()).GlobalScore);
     }
 }

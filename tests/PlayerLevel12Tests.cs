@@ -111,6 +111,10 @@ public sealed class PlayerLevel12Tests : IDisposable
         game.Click(Showing<PCTabletButton>(true).name);
         Assert.Contains("Score: 40", game.Screen());
         Assert.Contains("TaskScore: +40", game.Screen());
+        // A second press while the tablet waits for the next task answers nothing.
+        game.Run(0.3f);
+        game.Click(Showing<PCTabletButton>(false).name);
+        Assert.Contains("Score: 40", game.Screen());
         NextTask();
         game.Click(Showing<PCTabletButton>(false).name);
         Assert.Contains("Score: 20", game.Screen());

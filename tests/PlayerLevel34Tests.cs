@@ -156,6 +156,11 @@ public sealed class PlayerLevel34Tests : IDisposable
             _game.Click(label);
         }
         Assert.Equal("25", UnityEngine.Object.FindObjectOfType<TMPro.TMP_InputField>().text);
+        // Enter puts the keyboard away, though the field was focused.
+        _game.Run(0.3f);
+        _game.Click("Enter");
+        _game.Run(0.3f);
+        Assert.DoesNotContain("<Enter>", _game.Screen());
         _game.Key("Escape");
         _game.RunUntil(() => Scene == "LevelSelector");
 
@@ -190,6 +195,10 @@ public sealed class PlayerLevel34Tests : IDisposable
         float scrolled = rules.localPosition.y;
         _game.Drag("RulesBoard", "down");
         Assert.True(rules.localPosition.y < scrolled - 0.3f);
+        // The mouse wheel scrolls the board no further than its end.
+        InputFeed.ScrollDelta = new Vector2(0f, -50f);
+        _game.Step();
+        Assert.Equal(1f, rules.localPosition.y);
 
         // Crouching from a standstill only crouches; crouching while sprinting (away from the benches) slides.
         _game.Execute("key C");
@@ -200,6 +209,25 @@ public sealed class PlayerLevel34Tests : IDisposable
         _game.Execute("key C");
         Assert.True(body.sliding);
         _game.Execute("release LeftShift+S");
+
+        // Sprinting and jumping beside Level 1's wall runs along it, sinking slowly: never above the jump.
+        _game.Key("Escape");
+        _game.RunUntil(() => Scene == "LevelSelector");
+        Open(1, "Level1");
+        _game.Run(1f);
+        body = Find<PC.Movement.PlayerController>("Player");
+        bool wallRan = false;
+        float highest = 0f;
+        _game.Execute("press LeftShift+W+Space");
+        for (int frame = 0; frame < 45; frame++)
+        {
+            _game.Step();
+            wallRan |= body.wallRunning;
+            highest = Mathf.Max(highest, body.transform.position.y);
+        }
+        _game.Execute("release LeftShift+W+Space");
+        Assert.True(wallRan);
+        Assert.True(highest < 1.5f, $"The body rose to {highest} m.");
     }
 
     [Fact]

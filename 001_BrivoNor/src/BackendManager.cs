@@ -210,7 +210,10 @@ public class BackendManager : MonoBehaviour
         }
     }
 
-    private async Task DownloadUserDataAsync()
+    /// <summary>
+    /// False when the state or the group could not be fetched; the error is logged.
+    /// </summary>
+    private async Task<bool> DownloadUserDataAsync()
     {
         try
         {
@@ -223,10 +226,12 @@ public class BackendManager : MonoBehaviour
             }
 
             await PullGroupDataAsync();
+            return true;
         }
         catch (Exception ex)
         {
             Debug.LogException(ex);
+            return false;
         }
     }
     
@@ -253,7 +258,7 @@ public class BackendManager : MonoBehaviour
         while (AuthState.IsDoingWork)
             await Awaitable.NextFrameAsync();
 
-        await DownloadUserDataAsync();
+        bool downloaded = await DownloadUserDataAsync();
 
         try
         {
@@ -275,9 +280,11 @@ public class BackendManager : MonoBehaviour
                     .Deserialize<Dictionary<Guid, List<FirebaseQuizResponseModel>>>(jsonNode2);
             Debug.Log($"Downloaded {_currentUserQuizResponses.Sum(a => a.Value.Count)} quiz responses.");
 
-            // Set only after both collections load, which turns on automatic score uploads; if
-            // either load throws, uploads stay off.
-            _hash = GetHash();
+            // Set only after the state, the group and both collections load, which turns on
+            // automatic score uploads; if any load fails, uploads stay off, so the local score
+            // never overwrites the server's.
+            if (downloaded)
+                _hash = GetHash();
         }
         catch (Exception ex)
         {

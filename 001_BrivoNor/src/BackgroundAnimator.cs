@@ -70,7 +70,8 @@ public class BackgroundAnimator : MonoBehaviour
             retmanHolder.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder = -100 + i;
         }
 
-        optimistaHolder.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(firstColor.r, firstColor.g, firstColor.b, 1);
+        var optimistaFirstColor = optimistaHolder.GetChild(0).GetComponent<SpriteRenderer>().color;
+        optimistaHolder.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(optimistaFirstColor.r, optimistaFirstColor.g, optimistaFirstColor.b, 1);
 
         for (int i = 0; i < optimistaHolder.childCount; i++)
         {

@@ -23,13 +23,13 @@ public class ClipsPreviewer : MonoBehaviour
     {
         transform.Clear();
         List<EmotionClip> clips = repo.GetEmotionClips();
-        // Integer division drops the remainder: 10 clips in 3 rows spawn only 9. A yCount of 0
-        // throws.
-        int xCount = clips.Count / yCount;
+        // Rounded up, so the remainder fills a last, shorter column: 10 clips in 3 rows take 4
+        // columns. A yCount of 0 throws.
+        int xCount = (clips.Count + yCount - 1) / yCount;
         int clipIndex = 0;
         for (int x = 0; x < xCount; x++)
         {
-            for (int y = 0; y < yCount; y++)
+            for (int y = 0; y < yCount && clipIndex < clips.Count; y++)
             {
                 // Spacing adds to a unit step, so with xSpacing 1 columns sit 2 units apart.
                 Vector3 pos = new Vector3(x + x * xSpacing, y + y * ySpacing, 0);

@@ -69,6 +69,8 @@ public class DandelionTaskManager : MonoBehaviour
         Stopped?.Invoke();
 
         _isStarted = false;
+        // A release while disabled is not seen, so the hold ends here.
+        StopHolding();
 
         if (_breathCyclesCoroutine != null)
         {

@@ -42,8 +42,8 @@ public class FreeLookCamera : MonoBehaviour
         speed = Mathf.Clamp(speed, 0f, 10f);
 
         // UPDATE XANGLE, YANGLE
-        xAngle += -mouseY;
-        yAngle += mouseX;
+        xAngle += -mouseY * sensitivity;
+        yAngle += mouseX * sensitivity;
 
         // CLAMP XANGLE, YANGLE
         xAngle = Mathf.Clamp(xAngle, -86, 86);

@@ -37,9 +37,11 @@ public class HeadphonesPopup : MonoBehaviour
             _animating = true;
             await LMotion.Create(1f, 0f, 0.2f)
                 .BindToAlpha(_canvasGroup);
-            // _animating is never reset and the alpha stays at 0, so a later Show displays a fully
-            // transparent canvas and the button no longer hides it.
+            // The alpha and the flag are reset behind the hidden canvas, so a later Show displays it
+            // again and the button hides it again.
             _canvas.enabled = false;
+            _canvasGroup.alpha = 1f;
+            _animating = false;
         }
         catch (System.Exception e)
         {

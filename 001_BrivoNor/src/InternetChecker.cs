@@ -26,6 +26,7 @@ public class InternetChecker : MonoBehaviour
             yield return request.SendWebRequest();
             // Any request error, including a server error response, counts as disconnected.
             _isConnected = request.error == null;
+            request.Dispose();
             // Realtime wait keeps checking while the game is paused with timeScale 0.
             yield return new WaitForSecondsRealtime(_checkInterval);
         }

@@ -311,12 +311,14 @@ public class Level1Manager : BaseLevelManager
                 List<EmotionClip> l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
 
                 // Clips already given to earlier tasks are removed so the same clip is not shown
-                // twice.
+                // twice; once every clip of the type is used, they are all offered again.
                 foreach (var clip in usedClips)
                 {
                     if(l.Contains(clip))
                         l.Remove(clip);
                 }
+                if (l.Count == 0)
+                    l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
                 
                 int r = Random.Range(0, l.Count);
 
@@ -342,6 +344,8 @@ public class Level1Manager : BaseLevelManager
                     if(l.Contains(clip))
                         l.Remove(clip);
                 }
+                if (l.Count == 0)
+                    l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
                 
                 int r = Random.Range(0, l.Count);
 

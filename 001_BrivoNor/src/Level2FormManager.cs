@@ -69,11 +69,12 @@ public class Level2FormManager : BaseLevelManager
         // Measured from scene start to the last valid answer, so the time spent on feedback is
         // excluded.
         float taskDuration = (float) (_answerTime - _startTime).TotalSeconds;
-        int answerDifference = Mathf.Abs(BUTTERFLY_COUNT - _answer);
+        // Counted in long, so a very large answer cannot overflow.
+        long answerDifference = Math.Abs((long)BUTTERFLY_COUNT - _answer);
         
         // 15 points are lost per butterfly off, e.g. an answer of 20 gives 375 - 75 = 300; 25 or
         // more off scores 0.
-        int score = Mathf.Max(375 - answerDifference * 15, 0);
+        int score = (int)Math.Max(375 - answerDifference * 15, 0);
         const int threeStarsAnswerThreshold = 12;
         // A difference of up to 12 counts as five stars and anything larger as four; exactly one
         // flag is 1.

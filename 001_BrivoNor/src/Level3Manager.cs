@@ -359,7 +359,6 @@ public class Level3Manager : BaseLevelManager
 		if (emotionTasks.Count > emotionClipsRepository.emotionClips.Count)
 		{
 			Debug.LogError("More tasks than clips in repository! Looping from start...");
-			return;
 		}
 
 		var antagonizerList = GenerateAntagonizerList();
@@ -368,13 +367,15 @@ public class Level3Manager : BaseLevelManager
 		{
 			var antagonizer    = antagonizerList[i];
 			var possibleClips  = emotionClipsRepository.GetClipsWithAntagonizer(antagonizer);
-			// Removes clips already given to earlier tasks, so no clip repeats. If every clip for
-			// this antagonizer is already used, possibleClips is empty and the next index throws.
+			// Removes clips already given to earlier tasks, so no clip repeats. Once every clip for
+			// this antagonizer is used, they are all offered again.
 			foreach (var definedClip in definedClips)
 			{
 				if (possibleClips.Contains(definedClip))
 					possibleClips.Remove(definedClip);
 			}
+			if (possibleClips.Count == 0)
+				possibleClips = emotionClipsRepository.GetClipsWithAntagonizer(antagonizer);
 
 			var randomIndex        = Random.Range(0, possibleClips.Count);
 			var randomEmotionClip  = possibleClips[randomIndex];

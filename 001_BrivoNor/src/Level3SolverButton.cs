@@ -39,10 +39,10 @@ public class Level3SolverButton : MonoBehaviour
 	[Button]
 	private void ApplyTintColor()
 	{
-		// Gives this renderer its own copy of the material; the tint below is then set on the
-		// shared source asset.
+		// Gives this renderer its own copy of the material and tints that copy, leaving the shared
+		// source asset as it is.
 		videoPlayer.GetComponent<Renderer>().material = new Material(hologramMaterial);
-		hologramMaterial.SetColor("_ColorTint", Color.Lerp(Color.white, hologramColor, tintStrength));
+		videoPlayer.GetComponent<Renderer>().material.SetColor("_ColorTint", Color.Lerp(Color.white, hologramColor, tintStrength));
 		backgroundSprite.color     = new Color(hologramColor.r, hologramColor.g, hologramColor.b, backgroundSprite.color.a);
 		foregroundBaseSprite.color = new Color(hologramColor.r, hologramColor.g, hologramColor.b, foregroundBaseSprite.color.a);
 		backgroundBaseSprite.color = new Color(hologramColor.r, hologramColor.g, hologramColor.b, backgroundBaseSprite.color.a);

@@ -29,9 +29,8 @@ public class OnlyOneEdgeModifier : ProceduralImageModifier
 
         set
         {
-            // Unlike Radius, this setter does not mark the vertices dirty, so the change shows
-            // only after the next rebuild.
             side = value;
+            _Graphic.SetVerticesDirty();
         }
     }
     

@@ -82,7 +82,7 @@ public class PCInteractor : MonoBehaviour
     {
         _cameraMovementDisabled = cameraMode == ECameraMode.StaticCamera;
 
-        if (_cameraMovementDisabled)
+        if (_cameraMovementDisabled && _playerLook)
         {
             // Aligns the anchor with the player's current facing when the camera stops moving.
             _cameraAnchor.forward = _playerLook.transform.forward;

@@ -17,6 +17,8 @@ public class PCTablet : MonoBehaviour
 
     private Transform cam;
 
+    private bool answeredCurrentTask;
+
     [SerializeField]
     private Vector3 _positionOffset = new Vector3(0f, 0.4f, -0.26f);
 
@@ -107,6 +109,11 @@ public class PCTablet : MonoBehaviour
 
     public async void CheckInTask()
     {
+        // A press while the answered task waits for the next one (or after the last task) is
+        // ignored, so a task is finished once.
+        if (answeredCurrentTask) return;
+        answeredCurrentTask = true;
+
         // Read before finishing the task, because finishing advances to the next task.
         var isLastTask = Level1Manager.Instance.IsLastTask();
         Level1Manager.Instance.FinishCurrentTaskAndGoToNext(AllButtonsPressedCorrectly());
@@ -128,6 +135,8 @@ public class PCTablet : MonoBehaviour
         {
             LoadNextTaskToTablet();
         }
+
+        answeredCurrentTask = false;
     }
 
     private bool AllButtonsPressedCorrectly()

@@ -114,10 +114,12 @@ public class PanelBase : MonoBehaviour
             .BindToAlpha(_contentPanelCanvasGroup)
             .AddTo(_motions);
 
-        LMotion.Create(0f, 1f, _showDuration * 0.75f)
-            .WithEase(Ease.OutQuad)
-            .BindToAlpha(_blackPanelCanvasGroup)
-            .AddTo(_motions);
+        // The black panel is optional.
+        if (_blackPanelCanvasGroup != null)
+            LMotion.Create(0f, 1f, _showDuration * 0.75f)
+                .WithEase(Ease.OutQuad)
+                .BindToAlpha(_blackPanelCanvasGroup)
+                .AddTo(_motions);
 
         await positionMotion;
         
@@ -166,16 +168,17 @@ public class PanelBase : MonoBehaviour
             .BindToLocalScale(_contentPanel)
             .AddTo(_motions);
 
-        // Assumes both canvas groups exist; a missing black panel makes this throw.
         LMotion.Create(_contentPanelCanvasGroup.alpha, 0f, _hideDuration * 0.85f)
             .WithEase(Ease.InQuad)
             .BindToAlpha(_contentPanelCanvasGroup)
             .AddTo(_motions);
 
-        LMotion.Create(_blackPanelCanvasGroup.alpha, 0f, _hideDuration * 0.85f)
-            .WithEase(Ease.InQuad)
-            .BindToAlpha(_blackPanelCanvasGroup)
-            .AddTo(_motions);
+        // The black panel is optional.
+        if (_blackPanelCanvasGroup != null)
+            LMotion.Create(_blackPanelCanvasGroup.alpha, 0f, _hideDuration * 0.85f)
+                .WithEase(Ease.InQuad)
+                .BindToAlpha(_blackPanelCanvasGroup)
+                .AddTo(_motions);
 
         await positionMotion;
         

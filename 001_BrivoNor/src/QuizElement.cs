@@ -192,10 +192,11 @@ public class QuizElement : MonoBehaviour
     private void InitializeSlider(SliderQuizQuestion scaleQuestion)
     {
         ConfigureSliderListeners();
-        _sliderClicked = false;
         _slider.wholeNumbers = scaleQuestion.UseWholeNumbers;
         _slider.minValue = scaleQuestion.Interval.x;
         _slider.maxValue = scaleQuestion.Interval.y;
+        // Cleared after the range is set, whose clamp of the value raises a change event.
+        _sliderClicked = false;
         // Starts at the midpoint without raising change events, so it doesn't count as an answer;
         // for Interval (1, 7) it starts at 4.
         _slider.SetValueWithoutNotify((_slider.minValue + _slider.maxValue) * 0.5f);

@@ -96,6 +96,7 @@ public class ScreenScrollView : MonoBehaviour
             // The input is negated in HandleInput, so a positive wheel delta moves the object
             // down.
             this.ScrollByAmount(this.mouseScroll * this.mouseScrollSpeed);
+            this.ClampScrollArea();
         }
     }
 
@@ -162,8 +163,7 @@ public class ScreenScrollView : MonoBehaviour
         // per frame, the object moves 0.12 units.
         this.ScrollByAmount(Time.deltaTime * this.currentSpeed * scrollingDirection);
 
-        // Only click-hold scrolling is clamped; wheel and joystick scrolling in Update move the
-        // object without this clamp.
+        // Wheel and joystick scrolling in Update are clamped the same way.
         this.ClampScrollArea();
     }
 

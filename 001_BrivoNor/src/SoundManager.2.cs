@@ -118,7 +118,7 @@ public class SoundManager : MonoBehaviour
         // The literal "none" means no custom name; any other value names the sound for later
         // pause, interrupt and continue lookups.
         if (customName == "none") playedSound.name = sound.name;
-        else                      playedSound.name = customName;
+        else                      playedSound.name = customName.ToLower();
 
         playedSound.loop = loop;
 
@@ -146,7 +146,7 @@ public class SoundManager : MonoBehaviour
         var playedSound = new PlayedSound(sound, volume);
 
         if (customName == "none") playedSound.name = sound.name;
-        else                      playedSound.name = customName;
+        else                      playedSound.name = customName.ToLower();
 
         playedSound.loop = loop;
 
@@ -224,7 +224,7 @@ public class SoundManager : MonoBehaviour
     {
         var instantiatedSound = new GameObject();
         if (customName == "none") instantiatedSound.name = "Sound Object " + sound.name;
-        else                      instantiatedSound.name = "Sound Object " + customName;
+        else                      instantiatedSound.name = "Sound Object " + customName.ToLower();
 
         instantiatedSound.transform.SetParent(transform);
         instantiatedSound.transform.position = position;
@@ -253,7 +253,7 @@ public class SoundManager : MonoBehaviour
     {
         var instantiatedSound = new GameObject();
         if (customName == "none") instantiatedSound.name = "Sound Object " + sound.name;
-        else                      instantiatedSound.name = "Sound Object " + customName;
+        else                      instantiatedSound.name = "Sound Object " + customName.ToLower();
 
         instantiatedSound.transform.SetParent(transform);
 

@@ -190,5 +190,9 @@ public class VRKeyboard : MonoBehaviour
                 inputField.caretPosition = inputField.text.Length;
             }
         }
+        else if(GetFocusedInputField() is TMP_InputField focused) // unfocus it, or AutoShowKeyboard reopens the keyboard
+        {
+            focused.DeactivateInputField();
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace Player.Scenes
             Ui.Set(controller, ("orientation", orientation), ("model", Ui.Obj("Model", body.transform).transform), ("capsuleCollider", capsule),
                 ("cameraHolder", eyes), ("pMat", new PhysicsMaterial()), ("groundCheckSize", new Vector3(0.6f, 0.2f, 0.6f)),
                 ("groundLayers", (LayerMask)DefaultLayers), ("wallLayers", (LayerMask)DefaultLayers), ("playerLayers", (LayerMask)DefaultLayers),
-                ("wallCheckOffset", new Vector3(0f, 1f, 0f)), ("wallCheckSize", new Vector3(0.2f, 0.5f, 0.5f)),
+                ("wallCheckOffset", new Vector3(0f, 1f, 0f)), ("wallCheckSize", new Vector3(0.4f, 1f, 1f)),
                 ("walkSpeed", 30f), ("sprintSpeed", 50f), ("jumpHeight", 5f));
 
             // The rig rides on the body, so a teleport that turns the body turns the view too (also with PlayerLook off).

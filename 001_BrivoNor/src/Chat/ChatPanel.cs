@@ -157,10 +157,11 @@ namespace Chat
             SetTyping(true);
             SetInteractable(false);
 
-            ChatResult result = await _service.SendAsync(_history, _cancellation.Token);
+            CancellationToken token = _cancellation.Token;
+            ChatResult result = await _service.SendAsync(_history, token);
 
-            // The panel was closed while waiting.
-            if (!_open) return;
+            // The panel was closed (and perhaps opened again) while waiting.
+            if (!_open || token.IsCancellationRequested) return;
 
             _busy = false;
             SetTyping(false);

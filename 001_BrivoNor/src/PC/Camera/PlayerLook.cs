@@ -42,7 +42,7 @@ namespace PC.Camera
         // Start is called before the first frame update
         void Start()
         {
-            xRotation = transform.localRotation.eulerAngles.x;
+            xRotation = Mathf.DeltaAngle(0f, transform.localRotation.eulerAngles.x);
             yRotation = transform.localRotation.eulerAngles.y;
 
             // The editor keeps a free cursor so its own UI stays usable.
@@ -95,8 +95,9 @@ namespace PC.Camera
 
         public void SetRotation(Quaternion rot)
         {
-            // Takes effect on the next UpdateRotation. Any roll in the rotation is dropped.
-            xRotation = rot.eulerAngles.x;
+            // Takes effect on the next UpdateRotation. Any roll in the rotation is dropped. The pitch
+            // is read as -180 to 180, so an upward look (euler 270 to 360) stays upward.
+            xRotation = Mathf.DeltaAngle(0f, rot.eulerAngles.x);
             yRotation = rot.eulerAngles.y;
         }
 

@@ -121,7 +121,7 @@ namespace PC.Movement
         [BoxGroup("Wall Run")]
         [ShowIf("enableWallRun")]
         [SerializeField]
-        public float wallRunGravity = 3f;
+        public float wallRunGravity = -3f;
         [BoxGroup("Wall Run")]
         [ShowIf("enableWallRun")]
         [SerializeField]
@@ -252,7 +252,7 @@ namespace PC.Movement
 
         public static float WalkSpeed { get { return instance.walkSpeed; } }
         public static float SprintSpeed { get { return instance.sprintSpeed; } }
-        public static float Speed { get { return (instance.sprinting ? instance.sprintSpeed : instance.walkSpeed) * SpeedMultiplier; } }
+        public static float Speed { get { return (Sprinting ? instance.sprintSpeed : instance.walkSpeed) * SpeedMultiplier; } }
 
         public static float SpeedMultiplier
         {
@@ -359,8 +359,8 @@ namespace PC.Movement
             }
         }
 
-        public static bool IsRightWall { get { return Physics.CheckBox(instance.orientation.TransformPoint(Vector3.right * instance.colliderRadius + instance.wallCheckOffset), instance.wallCheckSize, instance.orientation.rotation, instance.wallLayers); } }
-        public static bool IsLeftWall { get { return Physics.CheckBox(instance.orientation.TransformPoint(-Vector3.right * instance.colliderRadius + instance.wallCheckOffset), instance.wallCheckSize, instance.orientation.rotation, instance.wallLayers); } }
+        public static bool IsRightWall { get { return Physics.CheckBox(instance.orientation.TransformPoint(Vector3.right * instance.colliderRadius + instance.wallCheckOffset), instance.wallCheckSize * 0.5f, instance.orientation.rotation, instance.wallLayers); } }
+        public static bool IsLeftWall { get { return Physics.CheckBox(instance.orientation.TransformPoint(-Vector3.right * instance.colliderRadius + instance.wallCheckOffset), instance.wallCheckSize * 0.5f, instance.orientation.rotation, instance.wallLayers); } }
 
         public static bool IsWallRunning
         {
