@@ -75,7 +75,7 @@ namespace Chat
             if (!_open) return;
             _open = false;
 
-            // Cancelling here makes a pending RequestAsync see _open false and stop before
+            // Cancelling here makes a pending RequestAsync see its token cancelled and stop before
             // touching the cleared history.
             ResetPanel();
 
@@ -160,8 +160,8 @@ namespace Chat
             CancellationToken token = _cancellation.Token;
             ChatResult result = await _service.SendAsync(_history, token);
 
-            // The panel was closed (and perhaps opened again) while waiting.
-            if (!_open || token.IsCancellationRequested) return;
+            // The panel was closed (and perhaps opened again) while waiting: Close cancels the request.
+            if (token.IsCancellationRequested) return;
 
             _busy = false;
             SetTyping(false);
