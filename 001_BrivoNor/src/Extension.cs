@@ -119,7 +119,7 @@ public static class Extension
 	/// <summary>
 	/// Returns the sign of value as 1, -1 or 0, not its magnitude.
 	/// </summary>
-	public static float Abs(float value) =>
+	public static float Sign(float value) =>
 		value switch
 		{
 			var v when v > 0 => 1,

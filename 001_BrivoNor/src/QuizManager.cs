@@ -53,7 +53,7 @@ public class QuizManager : MonoBehaviour
         _currentQuizQuestionsBundle = questionsBundle;
 
         _ui.SetActive(true);
-        var questions = questionsBundle.Questionss;
+        var questions = questionsBundle.Questions;
 
         // The list is cleared and the old children destroyed so that reloading never leaves stale
         // elements. Destroy only takes effect at the end of the frame.

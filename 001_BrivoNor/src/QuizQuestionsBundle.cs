@@ -10,6 +10,6 @@ public class QuizQuestionsBundle : ScriptableObject
 
     public string HeadingKey;
 
-    public BaseQuizQuestion[] Questionss => _questionss;
+    public BaseQuizQuestion[] Questions => _questionss;
     public string Heading => _heading;
 }

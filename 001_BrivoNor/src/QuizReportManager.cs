@@ -299,7 +299,7 @@ public class QuizReportManager : MonoBehaviour
         var total = 0;
         // The ids must read "Well-Being 1.1" through "1.N", with N the bundle length. A missing or
         // non-numeric answer makes int.Parse throw.
-        for (var i = 1; i <= _wellBeingBundle.Questionss.Length; i++)
+        for (var i = 1; i <= _wellBeingBundle.Questions.Length; i++)
         {
             var id = $"Well-Being 1.{i}";
             var answer = GetLatestResponseForQuizWithId(responses, id);
@@ -318,7 +318,7 @@ public class QuizReportManager : MonoBehaviour
     private void OnMentalHealthQuizFinished(System.Collections.Generic.IReadOnlyList<FirebaseQuizResponseModel> responses)
     {
         var total = 0;
-        for (var i = 1; i <= _mentalHealthBundle.Questionss.Length; i++)
+        for (var i = 1; i <= _mentalHealthBundle.Questions.Length; i++)
         {
             var id = $"Mental-Health 1.{i}";
             var answer = GetLatestResponseForQuizWithId(responses, id);
@@ -338,7 +338,7 @@ public class QuizReportManager : MonoBehaviour
     private void OnResilienceQuizFinished(System.Collections.Generic.IReadOnlyList<FirebaseQuizResponseModel> responses)
     {
         var total = 0;
-        for (var i = 1; i <= _resilienceBundle.Questionss.Length; i++)
+        for (var i = 1; i <= _resilienceBundle.Questions.Length; i++)
         {
             var id = $"Resilience 1.{i}";
             var answer = GetLatestResponseForQuizWithId(responses, id);

@@ -49,7 +49,7 @@ public class ScreenScrollView : MonoBehaviour
     [SerializeField]
     private Transform scrollObject;
 
-    private Vector3 intialMousePosition;
+    private Vector3 initialMousePosition;
 
     private bool currentlyScrolling;
 
@@ -136,8 +136,8 @@ public class ScreenScrollView : MonoBehaviour
      */
     private void ScrollWithClickHold()
     {
-        // When $cursorPositon.y is above $intialMousePosition.y, we scroll up.
-        // When $cursorPositon.y is under $intialMousePosition.y, we scroll down.
+        // When $cursorPositon.y is above $initialMousePosition.y, we scroll up.
+        // When $cursorPositon.y is under $initialMousePosition.y, we scroll down.
         // When it is equal to 0, nothing happens.
 
 
@@ -196,7 +196,7 @@ public class ScreenScrollView : MonoBehaviour
         Vector3 currentLookingPosition = PCInteractor.Instance.GetLookingPosition();
         // This also stores mouseDistance, which ScrollWithClickHold reads to pick the speed zone,
         // so the direction must be computed before that zone is used again next frame.
-        this.mouseDistance = Mathf.Abs(currentLookingPosition.y - this.intialMousePosition.y);
+        this.mouseDistance = Mathf.Abs(currentLookingPosition.y - this.initialMousePosition.y);
 
         // If we are too close to the initial point, then we don't scroll
         if (this.mouseDistance <= this.thresholds[(int)SettingsManager.CameraMode].minimumThreshold)
@@ -205,11 +205,11 @@ public class ScreenScrollView : MonoBehaviour
         }
 
         // Only the vertical offset matters; horizontal cursor movement never scrolls.
-        if (currentLookingPosition.y > this.intialMousePosition.y)
+        if (currentLookingPosition.y > this.initialMousePosition.y)
         {
             return 1;
         }
-        if (currentLookingPosition.y < this.intialMousePosition.y)
+        if (currentLookingPosition.y < this.initialMousePosition.y)
         {
             return -1;
         }
@@ -229,7 +229,7 @@ public class ScreenScrollView : MonoBehaviour
         this.currentlyScrolling = true;
         // The anchor is captured once per press; the distance is measured from here until
         // StopScrolling.
-        this.intialMousePosition = PCInteractor.Instance.GetLookingPosition();
+        this.initialMousePosition = PCInteractor.Instance.GetLookingPosition();
     }
 
     /**

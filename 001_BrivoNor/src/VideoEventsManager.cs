@@ -57,7 +57,7 @@ public class VideoEventsManager : MonoBehaviour
         }
     }
 
-    void GetCorrespondngEvents()
+    void GetCorrespondingEvents()
     {
         string intro = _introManager.GetIntroNameForNextScene();
         foreach(var bundle in _eventsBundles)
@@ -76,7 +76,7 @@ public class VideoEventsManager : MonoBehaviour
 
     private void Start()
     {
-        GetCorrespondngEvents();
+        GetCorrespondingEvents();
     }
 
     private void Update()

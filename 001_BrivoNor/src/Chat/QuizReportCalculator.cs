@@ -68,11 +68,11 @@ namespace Chat
         // Sums the latest stored answers of the bundle's questions; -1 when any is missing or not a number.
         private static int Total(QuizQuestionsBundle bundle, string questionPrefix)
         {
-            if (bundle == null || bundle.Questionss == null || BackendManager.Instance == null) return -1;
+            if (bundle == null || bundle.Questions == null || BackendManager.Instance == null) return -1;
 
             int total = 0;
             // Question ids are 1-based, as in "Resilience 1.1" up to the bundle's length.
-            for (int i = 1; i <= bundle.Questionss.Length; i++)
+            for (int i = 1; i <= bundle.Questions.Length; i++)
             {
                 // One missing or non-numeric answer drops the whole bundle from the report rather
                 // than giving a partial total.
