@@ -259,15 +259,15 @@ public class AnimalAI_lite : MonoBehaviour
     /// <summary>
     /// The parameter is the zone's collider. Zones are recognised by their tags.
     /// </summary>
-    void OnTriggerEnter(Collider animal)
+    void OnTriggerEnter(Collider zone)
     {
-        if (animal.CompareTag("SleepTr") == true)
+        if (zone.CompareTag("SleepTr") == true)
         {
             sleep = true;
             isWalking = false;
         }
 
-        if (animal.CompareTag("EatTr") == true)
+        if (zone.CompareTag("EatTr") == true)
         {
             eating = true;
             isWalking = false;

@@ -102,9 +102,9 @@ public class BackendManager : MonoBehaviour
     /// </summary>
     private AuthHelper CreateAuthHelper()
     {
-        var gameObject = new GameObject();
-        gameObject.SetActive(false);
-        var helper = gameObject.AddComponent<AuthHelper>();
+        var helperObject = new GameObject();
+        helperObject.SetActive(false);
+        var helper = helperObject.AddComponent<AuthHelper>();
         helper.ClientId = _authClient;
         helper.AuthUrl = Urls.AuthUrl;
 
@@ -115,8 +115,8 @@ public class BackendManager : MonoBehaviour
         hash.Append(helper.AuthUrl);
         helper.CacheFileName = $"auth_cache_{hash}.json";
 
-        gameObject.SetActive(true);
-        DontDestroyOnLoad(gameObject);
+        helperObject.SetActive(true);
+        DontDestroyOnLoad(helperObject);
 
         return helper;
     }
@@ -197,11 +197,11 @@ public class BackendManager : MonoBehaviour
     {
         try
         {
-            var rq = new UpdateUserStateRequest
+            var request = new UpdateUserStateRequest
             {
                 GlobalScore = GlobalScore
             };
-            await Client.User.State.PostAsync(rq);
+            await Client.User.State.PostAsync(request);
             Debug.Log("Upload successful.");
         }
         catch (Exception ex)
@@ -262,22 +262,22 @@ public class BackendManager : MonoBehaviour
 
         try
         {
-            var jsonNode =
+            var levelsProgressNode =
                 await System.Text.Json.Nodes.JsonNode.ParseAsync(await Client.Collections["gameResults"].List
                     .GetAsync());
             // Both maps are keyed by group id and hold every group's entries; filtering by the
             // current group happens at read time.
             _currentUserLevelsProgress =
                 System.Text.Json.JsonSerializer
-                    .Deserialize<Dictionary<Guid, List<FirebaseLevelProgressModel>>>(jsonNode);
+                    .Deserialize<Dictionary<Guid, List<FirebaseLevelProgressModel>>>(levelsProgressNode);
             Debug.Log($"Downloaded {_currentUserLevelsProgress.Sum(a => a.Value.Count)} levels.");
             
-            var jsonNode2 =
+            var quizResponsesNode =
                 await System.Text.Json.Nodes.JsonNode.ParseAsync(await Client.Collections["quizResponses"].List
                     .GetAsync());
             _currentUserQuizResponses =
                 System.Text.Json.JsonSerializer
-                    .Deserialize<Dictionary<Guid, List<FirebaseQuizResponseModel>>>(jsonNode2);
+                    .Deserialize<Dictionary<Guid, List<FirebaseQuizResponseModel>>>(quizResponsesNode);
             Debug.Log($"Downloaded {_currentUserQuizResponses.Sum(a => a.Value.Count)} quiz responses.");
 
             // Set only after the state, the group and both collections load, which turns on
@@ -312,8 +312,8 @@ public class BackendManager : MonoBehaviour
             return null;
         }
 
-        var base64Dict = tokenParts[1];
-        var decoded = System.Buffers.Text.Base64Url.DecodeFromChars(base64Dict.AsSpan());
+        var payload = tokenParts[1];
+        var decoded = System.Buffers.Text.Base64Url.DecodeFromChars(payload.AsSpan());
         var json = System.Text.Encoding.UTF8.GetString(decoded);
         var claims = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(json);
         var tokenClaims = new List<System.Security.Claims.Claim>();
@@ -338,14 +338,14 @@ public class BackendManager : MonoBehaviour
     
     public bool TryGetClaim(string claimType, out string claimValue)
     {
-        if (AuthState is not SignedIn signIn)
+        if (AuthState is not SignedIn signedIn)
         {
             claimValue = null;
             return false;
         }
 
         // The token is re-parsed on every call; the first claim of the type wins.
-        foreach (var claim in Parse(signIn.State.IdentityToken))
+        foreach (var claim in Parse(signedIn.State.IdentityToken))
         {
             if (string.Equals(claim.Type, claimType, StringComparison.Ordinal))
             {

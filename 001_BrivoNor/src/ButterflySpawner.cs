@@ -83,12 +83,12 @@ public class ButterflySpawner : MonoBehaviour
             PathResult result = ButterflyPathfinding.StartFindPath(pair.startPos, pair.targetPos);
             if (result.success)
             {
-                GameObject butter = Instantiate(butterfly, pair.startPos, Quaternion.identity, transform);
-                Butterfly butterflyScript = butter.GetComponent<Butterfly>();
+                GameObject butterflyObject = Instantiate(butterfly, pair.startPos, Quaternion.identity, transform);
+                Butterfly butterflyScript = butterflyObject.GetComponent<Butterfly>();
                 butterflyScript.InitializePath(result);
                 butterflyScript.speed = Random.Range(minSpeed, maxSpeed);
 
-                SoundManager.Instance.PlayLocalSound("butterfly", butter.transform.position);
+                SoundManager.Instance.PlayLocalSound("butterfly", butterflyObject.transform.position);
                 
                 _butterfliesToSpawn--;
                 // With 5 ± 1, the next spawn comes 4 to 6 seconds later.

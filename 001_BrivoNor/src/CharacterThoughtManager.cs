@@ -31,7 +31,7 @@ public class CharacterThoughtManager : MonoBehaviour
     {
         if (subtitles.Count > 0)
         {
-            List<SubtitleClass> subtitlessToDelete = new List<SubtitleClass>();
+            List<SubtitleClass> subtitlesToDelete = new List<SubtitleClass>();
             foreach (SubtitleClass subtitle in subtitles)
             {
                 // Each subtitle steps through fade in, hold, fade out, then removal; alpha changes
@@ -72,15 +72,15 @@ public class CharacterThoughtManager : MonoBehaviour
                 else
                 {
                     Destroy(subtitle.subtitleObject);
-                    subtitlessToDelete.Add(subtitle);
+                    subtitlesToDelete.Add(subtitle);
                 }
             }
 
             // Removal is deferred to here because removing from the list while the foreach walks
             // it would throw.
-            if (subtitlessToDelete.Count > 0)
+            if (subtitlesToDelete.Count > 0)
             {
-                foreach (SubtitleClass subtitle in subtitlessToDelete)
+                foreach (SubtitleClass subtitle in subtitlesToDelete)
                 {
                     subtitles.Remove(subtitle);
                 }
@@ -107,14 +107,14 @@ public class CharacterThoughtManager : MonoBehaviour
 
     private Vector2 RandomSubtitlePosition()
     {
-        Vector2 cSize = canvas.GetComponent<RectTransform>().sizeDelta;
+        Vector2 canvasSize = canvas.GetComponent<RectTransform>().sizeDelta;
         // Scales the model's size by the canvas size against a 1920x1080 reference; e.g. a
         // 400-wide model on a 960-wide canvas takes 200, leaving x in -380..380.
-        float widthSubtitle = cSize.x * subtitleDimensions.x / 1920;
-        float heightSubtitle = cSize.y * subtitleDimensions.y / 1080;
+        float widthSubtitle = canvasSize.x * subtitleDimensions.x / 1920;
+        float heightSubtitle = canvasSize.y * subtitleDimensions.y / 1080;
 
-        float width = cSize.x - widthSubtitle;
-        float height = cSize.y - heightSubtitle;
+        float width = canvasSize.x - widthSubtitle;
+        float height = canvasSize.y - heightSubtitle;
 
         float x = Random.Range(-width / 2, width / 2);
         // y only spans from the canvas's lower edge up to its centre, so subtitles appear only in
@@ -129,21 +129,21 @@ public class CharacterThoughtManager : MonoBehaviour
     /// </summary>
     public static void PlayRandomPositiveThought(float volume, bool withSubtitles)
     {
-        CharacterThought ct = instance.positiveThoughts.GetRandomThought();
-        var audioLength = SoundManager.Instance.PlayGlobalSound(ct.name, false, volume, "none");
+        CharacterThought thought = instance.positiveThoughts.GetRandomThought();
+        var audioLength = SoundManager.Instance.PlayGlobalSound(thought.name, false, volume, "none");
         if (withSubtitles)
         {
-            instance.CreateSubtitle(ct.AudioLineKey, audioLength);
+            instance.CreateSubtitle(thought.AudioLineKey, audioLength);
         }
     }
 
     public static void PlayRandomNegativeThought(float volume, bool withSubtitles)
     {
-        CharacterThought ct = instance.negativeThoughts.GetRandomThought();
-       var audioLength = SoundManager.Instance.PlayGlobalSound(ct.name, false, volume, "none");
+        CharacterThought thought = instance.negativeThoughts.GetRandomThought();
+       var audioLength = SoundManager.Instance.PlayGlobalSound(thought.name, false, volume, "none");
         if (withSubtitles)
         {
-            instance.CreateSubtitle(ct.AudioLineKey, audioLength);
+            instance.CreateSubtitle(thought.AudioLineKey, audioLength);
         }
     }
 

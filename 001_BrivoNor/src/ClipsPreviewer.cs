@@ -40,10 +40,10 @@ public class ClipsPreviewer : MonoBehaviour
     }
     public void SpawnClip(GameObject clipObject, EmotionClip clip, Vector3 pos)
     {
-        GameObject etObject = Instantiate(clipObject, this.transform);
-        etObject.transform.position = pos;
-        EmotionTask et = etObject.GetComponent<EmotionTask>();
-        et.AssignClipToVideoPlayer(clip);
-        et.BeginTask();
+        GameObject taskObject = Instantiate(clipObject, this.transform);
+        taskObject.transform.position = pos;
+        EmotionTask task = taskObject.GetComponent<EmotionTask>();
+        task.AssignClipToVideoPlayer(clip);
+        task.BeginTask();
     }
 }

@@ -78,15 +78,15 @@ public class EmotionClipsRepository : ScriptableObject
 
     public EmotionClip GetRandomEmotionOfType(string type)
     {
-        var allEmotions = GetEmotionClipsOfType(type);
+        var clipsOfType = GetEmotionClipsOfType(type);
         // When no clip matches, Random.Range(0, 0) gives 0 and indexing the empty list throws.
-        return allEmotions[Random.Range(0, allEmotions.Count)];
+        return clipsOfType[Random.Range(0, clipsOfType.Count)];
     }
 
     public EmotionClip GetRandomEmotionNotOfType(string type)
     {
-        var allEmotions = GetEmotionClipsNotOfType(type);
-        return allEmotions[Random.Range(0, allEmotions.Count)];
+        var clipsNotOfType = GetEmotionClipsNotOfType(type);
+        return clipsNotOfType[Random.Range(0, clipsNotOfType.Count)];
     }
 
     public List<EmotionClip> GetEmotionClips()

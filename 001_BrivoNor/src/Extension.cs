@@ -67,16 +67,16 @@ public static class Extension
 
 	public static void Clear(this Transform t)
 	{
-		GameObject[] _list = new GameObject[t.childCount];
+		GameObject[] children = new GameObject[t.childCount];
 		int i = 0;
 		foreach (Transform child in t)
-			_list[i++] = child.gameObject;
+			children[i++] = child.gameObject;
 		
 		if (Application.isEditor)
-			foreach (var o in _list) UnityEngine.Object.DestroyImmediate(o.gameObject); // immediate, not safe
+			foreach (var o in children) UnityEngine.Object.DestroyImmediate(o.gameObject); // immediate, not safe
 		
 		if (Application.isPlaying)
-			foreach (var o in _list) UnityEngine.Object.Destroy(o.gameObject); // will be destroyed on end of the frame 
+			foreach (var o in children) UnityEngine.Object.Destroy(o.gameObject); // will be destroyed on end of the frame 
 	}
 	
 	/// <summary>
@@ -298,7 +298,7 @@ public static class Extension
 	{
 		if (!typeof(T).IsEnum)
 		{
-			throw new ArgumentException($"T must be an enumerated type");
+			throw new ArgumentException("T must be an enumerated type");
 		}
 
 		// Convert.ToInt32 throws OverflowException for enums whose underlying values do not fit in

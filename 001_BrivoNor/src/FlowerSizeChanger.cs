@@ -41,15 +41,15 @@ public class FlowerSizeChanger : MonoBehaviour
 
         // This is measured from currentSize, which is never updated after Start, so each new
         // target lies near the starting size.
-        float randomOffset = currentSize + (randomOffsetMagnitude * multiplier);
+        float targetSize = currentSize + (randomOffsetMagnitude * multiplier);
 
         // An out-of-range target is reflected the other way at half the step. This is not clamped,
         // so it can still land outside [min, max].
-        if(randomOffset > maxSize) randomOffset = currentSize - randomOffsetMagnitude/2f;
-        else if(randomOffset < minSize) randomOffset = currentSize + randomOffsetMagnitude/2f;
+        if(targetSize > maxSize) targetSize = currentSize - randomOffsetMagnitude/2f;
+        else if(targetSize < minSize) targetSize = currentSize + randomOffsetMagnitude/2f;
 
         startSize = currentSize;
-        desiredSize = randomOffset;
+        desiredSize = targetSize;
         currentOffset = 0;
     }
 }

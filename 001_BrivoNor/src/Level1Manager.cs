@@ -118,18 +118,18 @@ public class Level1Manager : BaseLevelManager
     
     /// <summary>
     /// Correct answers earn 20 plus a speed bonus of up to 20, and wrong ones cost 20. The first 2
-    /// seconds are free: answered after 5 s gives pc = 3, so 20 + 17 = 37; any answer after 22 s or
+    /// seconds are free: answered after 5 s gives timeTaken = 3, so 20 + 17 = 37; any answer after 22 s or
     /// more earns just 20.
     /// </summary>
     private int GetTaskScore(bool correct)
     {
-        var pc = (Time.time - _currentTaskStartedTime);
+        var timeTaken = (Time.time - _currentTaskStartedTime);
         //we substract some time to allow user to prepare
-        pc -= 2;
-        pc = Mathf.Max(0, pc);
+        timeTaken -= 2;
+        timeTaken = Mathf.Max(0, timeTaken);
         
         if(correct)
-            return 20 + Mathf.Max(20 - (int)pc, 0);
+            return 20 + Mathf.Max(20 - (int)timeTaken, 0);
         else
             return - 20;
     }
@@ -308,21 +308,21 @@ public class Level1Manager : BaseLevelManager
                     continue;
                 }
 
-                List<EmotionClip> l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
+                List<EmotionClip> possibleClips = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
 
                 // Clips already given to earlier tasks are removed so the same clip is not shown
                 // twice; once every clip of the type is used, they are all offered again.
                 foreach (var clip in usedClips)
                 {
-                    if(l.Contains(clip))
-                        l.Remove(clip);
+                    if(possibleClips.Contains(clip))
+                        possibleClips.Remove(clip);
                 }
-                if (l.Count == 0)
-                    l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
+                if (possibleClips.Count == 0)
+                    possibleClips = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
                 
-                int r = Random.Range(0, l.Count);
+                int randomIndex = Random.Range(0, possibleClips.Count);
 
-                EmotionClip chosenClip = l[r];
+                EmotionClip chosenClip = possibleClips[randomIndex];
                 usedClips.Add(chosenClip);
                 
                 emotionTasks[i].AssignClipToVideoPlayer(chosenClip);
@@ -335,21 +335,21 @@ public class Level1Manager : BaseLevelManager
             List<EmotionClip> usedClips = new List<EmotionClip>();
             for (int i = 0; i < emotionTasks.Count; i++)
             {
-                List<EmotionClip> l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
+                List<EmotionClip> possibleClips = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
                 
                 //remove used already   
                 
                 foreach (var clip in usedClips)
                 {
-                    if(l.Contains(clip))
-                        l.Remove(clip);
+                    if(possibleClips.Contains(clip))
+                        possibleClips.Remove(clip);
                 }
-                if (l.Count == 0)
-                    l = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
+                if (possibleClips.Count == 0)
+                    possibleClips = emotionClipsRepository.GetEmotionClipsOfType(_chosenEmotions[i].emotionName);
                 
-                int r = Random.Range(0, l.Count);
+                int randomIndex = Random.Range(0, possibleClips.Count);
 
-                EmotionClip chosenClip = l[r];
+                EmotionClip chosenClip = possibleClips[randomIndex];
                 usedClips.Add(chosenClip);
             
                 emotionTasks[i].AssignClipToVideoPlayer(chosenClip);

@@ -75,11 +75,11 @@ public class Level2FormManager : BaseLevelManager
         // 15 points are lost per butterfly off, e.g. an answer of 20 gives 375 - 75 = 300; 25 or
         // more off scores 0.
         int score = (int)Math.Max(375 - answerDifference * 15, 0);
-        const int threeStarsAnswerThreshold = 12;
+        const int fiveStarsAnswerThreshold = 12;
         // A difference of up to 12 counts as five stars and anything larger as four; exactly one
         // flag is 1.
-        int is5Stars = Convert.ToInt32(answerDifference <= threeStarsAnswerThreshold);
-        int is4Stars = Convert.ToInt32(answerDifference > threeStarsAnswerThreshold);
+        int is5Stars = Convert.ToInt32(answerDifference <= fiveStarsAnswerThreshold);
+        int is4Stars = Convert.ToInt32(answerDifference > fiveStarsAnswerThreshold);
         
         return new FirebaseLevelProgressModel(score, taskDuration, is5Stars,
             is4Stars, BUTTERFLY_COUNT, _answer);

@@ -219,19 +219,19 @@ public class Level3Manager : BaseLevelManager
 
 	protected override FirebaseLevelProgressModel GetFirebaseLevelData()
 	{
-		float sumBestTimes = 0f;
+		float totalSolutionTime = 0f;
 		foreach (float time in _solutionTimes)
 		{
-			sumBestTimes += time;
+			totalSolutionTime += time;
 		}
 
 		// Divides by the task count rather than the number of recorded times, so skipped tasks
 		// lower the average.
-		float avarageBestTime = sumBestTimes / emotionTasks.Count;
+		float averageSolutionTime = totalSolutionTime / emotionTasks.Count;
 
 		return new FirebaseLevelProgressModel(
 		                                      Score,
-		                                      avarageBestTime,
+		                                      averageSolutionTime,
 		                                      _correctAnswers,
 		                                      _wrongAnswers,
 		                                      0,
@@ -437,10 +437,10 @@ public class Level3Manager : BaseLevelManager
 	[Button]
 	public void SpawnTasks()
 	{
-		var tasks = transform.GetChild(0).childCount;
+		var existingTaskCount = transform.GetChild(0).childCount;
 		// Only adds tasks until the count matches the repository's clip count; existing tasks are
 		// never removed.
-		for (var i = tasks; i < Mathf.Max(tasks, emotionClipsRepository.emotionClips.Count); i++)
+		for (var i = existingTaskCount; i < Mathf.Max(existingTaskCount, emotionClipsRepository.emotionClips.Count); i++)
 			Instantiate(emotionTaskPrefab, transform.GetChild(0));
 
 		GrabEmotionTasksFromScene();

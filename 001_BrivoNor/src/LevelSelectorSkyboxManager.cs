@@ -10,7 +10,7 @@ public class LevelSelectorSkyboxManager : MonoBehaviour
     [SerializeField] private List<Cubemap> cubemaps;
 
     private Cubemap currentCubemap;
-    private bool state;
+    private bool secondTextureShown;
     private MotionHandle _blendMotion;
 
     /// <summary>
@@ -24,18 +24,18 @@ public class LevelSelectorSkyboxManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The material blends between two cubemaps, _Tex at _Blend 0 and _Tex2 at _Blend 1; state tells which one is
+    /// The material blends between two cubemaps, _Tex at _Blend 0 and _Tex2 at _Blend 1; secondTextureShown tells which one is
     /// shown. The new cubemap goes into the other one and _Blend moves over to it.
     /// </summary>
     private void BlendToCubemap(Cubemap newCubemap)
     {
         if (newCubemap == currentCubemap) return;
         currentCubemap = newCubemap;
-        state = !state;
+        secondTextureShown = !secondTextureShown;
 
-        skyboxMaterial.SetTexture(state ? "_Tex2" : "_Tex", newCubemap);
+        skyboxMaterial.SetTexture(secondTextureShown ? "_Tex2" : "_Tex", newCubemap);
         if (_blendMotion.IsActive()) _blendMotion.TryCancel();
-        _blendMotion = LMotion.Create(skyboxMaterial.GetFloat("_Blend"), state ? 1f : 0f, BLEND_DURATION)
+        _blendMotion = LMotion.Create(skyboxMaterial.GetFloat("_Blend"), secondTextureShown ? 1f : 0f, BLEND_DURATION)
             .Bind(value => skyboxMaterial.SetFloat("_Blend", value));
     }
 }

@@ -12,10 +12,10 @@ public class LookAtTarget : MonoBehaviour
     {
         if (_target != null)
         {
-            Quaternion ootRotation = Quaternion.LookRotation(_target.position - transform.position);
+            Quaternion targetRotation = Quaternion.LookRotation(_target.position - transform.position);
             // The blend factor changes with frame time, so it eases in rather than turning at a
             // fixed speed. Above 1 per frame it snaps straight to the target.
-            transform.rotation = Quaternion.Slerp(transform.rotation, ootRotation, _rotationSpeed * Time.deltaTime);
+            transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, _rotationSpeed * Time.deltaTime);
         }
     }
 }

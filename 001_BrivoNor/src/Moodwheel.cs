@@ -33,12 +33,12 @@ public class Moodwheel : MonoBehaviour
         intensityText.SetUnlocalized("");
         
         // Spawn object & assign emotions
-        var items = emotions.Count;
+        var emotionCount = emotions.Count;
         // Buttons are spread around the circle clockwise from the top. For example, with 8
         // emotions each step is 45 degrees, and button 2 sits at (radius, 0).
-        var angleStep = 360f / items;
+        var angleStep = 360f / emotionCount;
 
-        for (var i = 0; i < items; i++)
+        for (var i = 0; i < emotionCount; i++)
         {
             var x = (float)Math.Sin(Mathf.Deg2Rad * angleStep * i) * radius;
             var y = (float)Math.Cos(Mathf.Deg2Rad * angleStep * i) * radius;

@@ -260,7 +260,7 @@ public class QuizElement : MonoBehaviour
             _toggleValues.Add(toggle, optionValue);
             // After the first pick the group stops allowing all toggles off, so the answer can be
             // changed but not cleared.
-            toggle.onValueChanged.AddListener((val) => { if (val) { _toggleGroup.allowSwitchOff = false; } });
+            toggle.onValueChanged.AddListener((isOn) => { if (isOn) { _toggleGroup.allowSwitchOff = false; } });
         }
     }
 

@@ -120,14 +120,14 @@ public class QuizItemsDrawer : MonoBehaviour
 
     private void SpawnItem(string item, int index)
     {
-        var prefab = Instantiate(itemPrefab, holder);
+        var itemObject = Instantiate(itemPrefab, holder);
 
-        prefab.GetComponent<RectTransform>().anchoredPosition = GetItemPosition(index);
-        prefab.GetComponentInChildren<TMPro.TextMeshProUGUI>().SetLocalized(_itemKeys[item]);
+        itemObject.GetComponent<RectTransform>().anchoredPosition = GetItemPosition(index);
+        itemObject.GetComponentInChildren<TMPro.TextMeshProUGUI>().SetLocalized(_itemKeys[item]);
 
         var isOn = _itemStates[item];
 
-        var toggle = prefab.GetComponent<Toggle>();
+        var toggle = itemObject.GetComponent<Toggle>();
 
         toggle.isOn = isOn;
         // Each new toggle writes back into _itemStates, so checked states survive page changes.

@@ -196,7 +196,7 @@ public class QuizManager : MonoBehaviour
 
         foreach (var quizElement in _quizElements)
         {
-            var quizId = quizElement.GetQuestionId();
+            var questionId = quizElement.GetQuestionId();
 
             // Commas become the Arabic thousands separator (U+066C), which looks alike but is not
             // a comma, so comma-separated output still splits cleanly.
@@ -205,7 +205,7 @@ public class QuizManager : MonoBehaviour
 
             var firebaseQuizResponseModel = new FirebaseQuizResponseModel
             {
-                Question = question, Answer = givenAnswer, QuestionId = quizId, Time = DateTime.Now, Platform = Utils.GetPlatformName(),
+                Question = question, Answer = givenAnswer, QuestionId = questionId, Time = DateTime.Now, Platform = Utils.GetPlatformName(),
                 ClientVersion = Application.version
             };
             firebaseQuizResponseModels.Add(firebaseQuizResponseModel);

@@ -33,13 +33,13 @@ namespace TranslationSupport
 
         public string Render(Func<string, string> translate)
         {
-            string formattedKey = translate(Key);
+            string translation = translate(Key);
 
             // With no arguments the translation is returned as is, so braces in it are never read
             // as placeholders.
             if (_arguments.Length == 0)
             {
-                return formattedKey;
+                return translation;
             }
 
             object[] resolvedArguments = new object[_arguments.Length];
@@ -56,7 +56,7 @@ namespace TranslationSupport
             {
                 // The invariant culture keeps number formatting the same on every device locale,
                 // e.g. 1.5 rather than 1,5.
-                return string.Format(CultureInfo.InvariantCulture, formattedKey, resolvedArguments);
+                return string.Format(CultureInfo.InvariantCulture, translation, resolvedArguments);
             }
             catch (FormatException)
             {

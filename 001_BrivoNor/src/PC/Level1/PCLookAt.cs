@@ -9,10 +9,10 @@ namespace PC.Level1
         void Update()
         {
             transform.LookAt(target.position, Vector3.up);
-            var localEulerAngles = transform.eulerAngles;
+            var eulerAngles = transform.eulerAngles;
             // Keeps only yaw, turned 180°, so the object stays upright with its back toward the
             // target.
-            transform.rotation = Quaternion.Euler(0, localEulerAngles.y + 180f, 0);
+            transform.rotation = Quaternion.Euler(0, eulerAngles.y + 180f, 0);
         }
     }
 }
