@@ -59,21 +59,21 @@ public class ButterflyPathfinding : MonoBehaviour
         int indexOfSecond = Random.Range(0, zoneList.Count);
         EntityZone secondZone = zoneList[indexOfSecond];
 
-        Vector3 b1 = firstZone.GetRandomPointInZone(butterflySize);
+        Vector3 startPoint = firstZone.GetRandomPointInZone(butterflySize);
         // Vector3.zero is the "no free point" result of GetRandomPointInZone, so a free point that
         // really lies at the origin is also rejected.
-        if (b1 == Vector3.zero)
+        if (startPoint == Vector3.zero)
         {
             return new PathPair(Vector3.zero, Vector3.zero, false);
         }
 
-        Vector3 b2 = secondZone.GetRandomPointInZone(butterflySize);
-        if (b2 == Vector3.zero)
+        Vector3 targetPoint = secondZone.GetRandomPointInZone(butterflySize);
+        if (targetPoint == Vector3.zero)
         {
             return new PathPair(Vector3.zero, Vector3.zero, false);
         }
 
-        return new PathPair(b1, b2, true);
+        return new PathPair(startPoint, targetPoint, true);
     }
 
     private PathResult FindPath(Vector3 start, Vector3 target)
@@ -113,7 +113,7 @@ public class ButterflyPathfinding : MonoBehaviour
         }
         else
         {
-            result = new PathResult(path!.Cast<Vector3>().ToArray(), true);
+            result = new PathResult(path.ToArray(), true);
         }
 
         return result;

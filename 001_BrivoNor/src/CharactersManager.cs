@@ -25,10 +25,10 @@ public class CharactersManager : MonoBehaviour
         {
             // Each character must have at least 8 children; exactly one of the first 8 is left
             // active.
-            int val = UnityEngine.Random.Range(0, 8);
+            int activeIndex = Random.Range(0, 8);
             for (int i = 0; i < 8; i++)
             {
-                if (i == val)
+                if (i == activeIndex)
                     character.transform.GetChild(i).gameObject.SetActive(true);
                 else
                     character.transform.GetChild(i).gameObject.SetActive(false);

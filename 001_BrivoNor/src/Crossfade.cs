@@ -21,7 +21,7 @@ public class Crossfade : MonoBehaviour
   }
 
   /// <summary>
-  /// Unfreezing on Start happens only if StopUnfreeze was called before this object's Start ran.
+  /// Unfreezing on Start is skipped if StopUnfreeze was called before this object's Start ran.
   /// </summary>
   private bool _unfreeze = true;
 

@@ -121,11 +121,11 @@ public class DandelionTaskManager : MonoBehaviour
     {
         // A press wins over a release in the same frame; the release is then missed and holding
         // continues.
-        if ((Input.GetMouseButtonDown(0) || InputManager.Instance.InputActions.XRRightController.Trigger.WasPressedThisFrame()))
+        if (Input.GetMouseButtonDown(0) || InputManager.Instance.InputActions.XRRightController.Trigger.WasPressedThisFrame())
         {
             StartHolding();
         }
-        else if ((Input.GetMouseButtonUp(0) || InputManager.Instance.InputActions.XRRightController.Trigger.WasReleasedThisFrame()))
+        else if (Input.GetMouseButtonUp(0) || InputManager.Instance.InputActions.XRRightController.Trigger.WasReleasedThisFrame())
         {
             StopHolding();
         }

@@ -67,7 +67,7 @@ public class IntroManager : MonoBehaviour
         public Vector3 positionOffset;
     }
 
-    private System.Collections.IEnumerator Start() {
+    private IEnumerator Start() {
 
         if (!LoadIntroForNextScene()) {
             SkipIntro();
@@ -75,8 +75,9 @@ public class IntroManager : MonoBehaviour
         }
 
         // HashSet.Add returns false for a level already seen, so the popup is skipped there. The
-        // sublevel check comes first, which means sublevels below 3 never mark a level as shown.
-        if ((int)_currentIntroVideo.subLevelCode >= 3 && _headphonePopupsShown.Add(_currentIntroVideo.levelCode)) {
+        // sublevel check comes first, which means sublevels below SubLevel1 never mark a level as
+        // shown.
+        if (_currentIntroVideo.subLevelCode >= ESubLevelCode.SubLevel1 && _headphonePopupsShown.Add(_currentIntroVideo.levelCode)) {
             _headphonesPopup.Show();
 
             while (_headphonesPopup.IsOpen)
@@ -259,7 +260,7 @@ public class IntroManager : MonoBehaviour
     private bool CheckIfIntroIsSkippable()
     {
         // Editor and debug builds can always skip, before any backend check runs.
-        if (UnityEngine.Application.isEditor || Debug.isDebugBuild) return true;
+        if (Application.isEditor || Debug.isDebugBuild) return true;
         Debug.Log("Checking if level is skippable:");
 
         if (_currentIntroVideo.associatedName.Contains("Optimista"))

@@ -123,13 +123,13 @@ public class Level3IntroManager : BaseLevelManager
             return;
         }
 
-        foreach (Renderer g in _videoRenderers)
+        foreach (Renderer videoRenderer in _videoRenderers)
         {
             // Reading .material gives each renderer its own material instance, so the alpha
             // changes do not reach the shared asset.
-            Color c = g.material.color;
+            Color c = videoRenderer.material.color;
             c.a = alpha;
-            g.material.color = c;
+            videoRenderer.material.color = c;
         }
     }
 
@@ -369,7 +369,7 @@ public class Level3IntroManager : BaseLevelManager
         }
         // Returns the average over all attackers, which is 1 only when every attacker is at the
         // bottom. An empty list gives 0/0, which is NaN.
-        return finalPercent / (float)attackerCount;
+        return finalPercent / attackerCount;
     }
 
     private Vector3 GetTowerShootingPosition(int i) => towers[i].transform.position + towerShootingOffset * Vector3.up;
@@ -401,13 +401,13 @@ public class Level3IntroManager : BaseLevelManager
 
     private float GetAttackerDistancePercent(int i)
     {
-        float towerBottomPosition = GetAttackerSpawnPoint(i).y;
+        float attackerSpawnY = GetAttackerSpawnPoint(i).y;
         float targetLineY = GetTowerShootingPosition(i).y + attackerShootingOffset;
         float attackerTipY = attackers[i].transform.position.y;
         
         // Gives 0 at spawn height and 1 at the firing line. InverseLerp clamps the result, so an
         // attacker beyond either end still counts as 0 or 1.
-        return Mathf.InverseLerp(towerBottomPosition, targetLineY, attackerTipY);
+        return Mathf.InverseLerp(attackerSpawnY, targetLineY, attackerTipY);
     }
 
     [Button]

@@ -99,7 +99,7 @@ public class PCTablet : MonoBehaviour
         player.position = Level1Manager.Instance.CurrentTask.GetWaypointPosition();
 
         // Rotate the player to face the next task
-        var playerDirection = Level1Manager.Instance.CurrentTask.transform.position - player.transform.position;
+        var playerDirection = Level1Manager.Instance.CurrentTask.transform.position - player.position;
         var playerTargetRotation = Quaternion.LookRotation(playerDirection);
         // The player body and PlayerLook are both set, so the camera look direction matches the
         // new facing.

@@ -70,7 +70,7 @@ public class ScreenScrollView : MonoBehaviour
         
         // The view always starts at minimumY, the top of the content, whatever position it was
         // saved with in the scene.
-        this.scrollObject.transform.localPosition = new Vector3(this.scrollObject.localPosition.x, this.minimumY, this.scrollObject.localPosition.z);
+        this.scrollObject.localPosition = new Vector3(this.scrollObject.localPosition.x, this.minimumY, this.scrollObject.localPosition.z);
     }
 
     /**

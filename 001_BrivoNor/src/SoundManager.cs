@@ -53,7 +53,7 @@ public class SoundManager : MonoBehaviour
 
             if (playedSound.playTime > 0)
             {
-                playedSound.playTime -= 1f * Time.fixedDeltaTime;
+                playedSound.playTime -= Time.fixedDeltaTime;
                 // Clamped to exactly zero so the equality check below can fire; a 0.3 s remainder
                 // minus a 0.02 s step would never land on zero by itself.
                 playedSound.playTime = Mathf.Max(0f, playedSound.playTime);
@@ -292,7 +292,7 @@ public class SoundManager : MonoBehaviour
     public List<Sound> GetSoundsWithName(string name)
     {
         var sounds = new List<Sound>();
-        var startSounds = new List<Sound>();
+        var partialMatches = new List<Sound>();
         var searchName = name.ToLower();
 
         for (var i = 0; i < _sounds.Count; i++)
@@ -304,11 +304,11 @@ public class SoundManager : MonoBehaviour
 
             if (_sounds[i].name.Contains(searchName))
             {
-                startSounds.Add(_sounds[i]);
+                partialMatches.Add(_sounds[i]);
             }
         }
 
-        return sounds.Count > 0 ? sounds : startSounds;
+        return sounds.Count > 0 ? sounds : partialMatches;
     }
 
     private List<PlayedSound> GetPlayedSoundsByName(string name)

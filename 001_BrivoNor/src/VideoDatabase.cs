@@ -41,8 +41,8 @@ public sealed class VideoDatabase : ScriptableObject {
     /// Entries are numbered from 1 in the messages. The same entry can report both a key error and
     /// a missing clip.
     /// </summary>
-    public System.Collections.Generic.IEnumerable<string> GetValidationErrors() {
-        System.Collections.Generic.HashSet<string> keys = new(StringComparer.Ordinal);
+    public IEnumerable<string> GetValidationErrors() {
+        HashSet<string> keys = new(StringComparer.Ordinal);
         for (int i = 0; i < _videos.Count; ++i) {
             Entry video = _videos[i];
             if (video == null) yield return $"Video entry {i + 1} is empty.";

@@ -70,11 +70,10 @@ namespace Chat
             // The feedback screen is hidden while the chat is up.
             if (_screen != null) _screen.SetActive(false);
 
-            ChatTexts texts = _texts;
             string results = QuizReportCalculator.Build(_wellBeingBundle, _mentalHealthBundle, _resilienceBundle);
 
             _chatPanel.Closed += OnChatClosed;
-            _chatPanel.Open((int) StaticLevelSwitching.CurrentLevelCode, results, texts);
+            _chatPanel.Open((int) StaticLevelSwitching.CurrentLevelCode, results, _texts);
         }
 
         private void OnChatClosed()

@@ -48,8 +48,8 @@ namespace PC.Camera
             // The editor keeps a free cursor so its own UI stays usable.
             if (!Application.isEditor)
             {
-                UnityEngine.Cursor.visible = false;
-                UnityEngine.Cursor.lockState = CursorLockMode.Locked;
+                Cursor.visible = false;
+                Cursor.lockState = CursorLockMode.Locked;
             }
         }
 
@@ -64,15 +64,15 @@ namespace PC.Camera
 
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                UnityEngine.Cursor.visible = true;
-                UnityEngine.Cursor.lockState = CursorLockMode.None;
+                Cursor.visible = true;
+                Cursor.lockState = CursorLockMode.None;
             }
 
             // A left click re-locks the cursor after Escape has released it.
             if (Input.GetMouseButton(0))
             {
-                UnityEngine.Cursor.visible = false;
-                UnityEngine.Cursor.lockState = CursorLockMode.Locked;
+                Cursor.visible = false;
+                Cursor.lockState = CursorLockMode.Locked;
             }
         }
 
